@@ -1,0 +1,16 @@
+namespace DevExpress.RealtorWorld.Xpf.Helpers {
+    using System.Windows;  using DevExpress.Mvvm;
+	using DevExpress.Mvvm.POCO;
+	using DevExpress.Xpf.LayoutControl;
+	using DevExpress.Xpf.LayoutControl.Serialization;
+	using DevExpress.Xpf.Editors;
+	using DevExpress.Xpf.Core;
+
+
+	/// <summary>
+	/// Tile with a selection flag that the hosting layout can read and set.
+	/// </summary>
+	public interface ITileExt: ITile {
+		bool IsSelected { get; set; }
+	}
+}

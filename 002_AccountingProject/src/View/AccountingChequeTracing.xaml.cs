@@ -1,0 +1,140 @@
+using AccountingProject.DataAccess;
+using AccountingProject.Entity;
+using AccountingProject.Facade;
+using System;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Shapes;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.LayoutControl;
+using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
+using DevExpress.Xpf.Grid;
+
+namespace AccountingProject.View
+{
+    /// <summary>
+    /// Interaction logic for AccountingChequeTracing.xaml
+    /// </summary>
+    public partial class AccountingChequeTracing : UserControl
+    {
+        /// <summary>
+        /// Merged cheque and voucher tracing rows, each with a due date in CVVadeTarih.
+        /// </summary>
+        DataTable dt = null;
+        public AccountingChequeTracing()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// The Backspace handler is attached to the host window on every load, in the same way as
+        /// on the list screen.
+        /// </summary>
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            Window parent = Window.GetWindow(this);
+            parent.KeyDown += new KeyEventHandler(window_KeyDown);
+            paoc.Header = "Çek & Senet Takip";
+            gbCV.Header = "Çek & Senet Takip";
+            LoadData();
+        }
+        private void btnHome_Click(object sender, RoutedEventArgs e)
+        {
+            DevExpress.Xpf.WindowsUI.NavigationFrame parent = DevExpress.Xpf.Core.Native.LayoutHelper.FindParentObject<DevExpress.Xpf.WindowsUI.NavigationFrame>(this);
+            if (parent != null)
+            {
+                parent.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.Root;
+                parent.GoBack();
+            }
+        }
+        private void window_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == Key.Back)
+            {
+                DevExpress.Xpf.WindowsUI.NavigationFrame parent = DevExpress.Xpf.Core.Native.LayoutHelper.FindParentObject<DevExpress.Xpf.WindowsUI.NavigationFrame>(this);
+                if (parent != null)
+                {
+                    parent.GoBack();
+                }
+            }
+        }
+        private void btnReport_Click(object sender, RoutedEventArgs e)
+        {
+        }
+        /// <summary>
+        /// Adds the remaining-day count, its text and a status icon to each row. Icons are green
+        /// above 10 days, orange for 6–10 days and light red for 5 or fewer days or overdue.
+        /// </summary>
+        private void LoadData()
+        {
+            dt = C1Cheque_Provider.C1ChequeTracing();
+            DataTable dt2 = C1Voucher_Provider.C1VoucherTracing();
+            dt.Merge(dt2);
+            
+            if (dt != null)
+            {
+                if (dt.Rows.Count > 0)
+                {
+                    dt.Columns.Add("RemainingDaysStr", Type.GetType("System.String"));
+                    dt.Columns.Add("RemainingDays", Type.GetType("System.Int32"));
+                    dt.Columns.Add("ImgTracing", Type.GetType("System.String"));
+                    string imgpath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Icon\\");
+                    foreach (DataRow myRow in dt.Rows)
+                    {
+                        DateTime mydt = (DateTime)myRow["CVVadeTarih"];
+                        DateTime mydt2 = DateTime.Now;
+                        // TimeSpan.Days truncates toward zero and one is added. For example, 2.5
+                        // days left shows 3, and 0.5 days overdue gives -0 + 1 = 1, shown as still
+                        // remaining.
+                        TimeSpan remaingdays = mydt - mydt2;
+                        myRow["RemainingDays"] = remaingdays.Days+1;
+                        // The column temporarily holds only the folder path; the icon file name is
+                        // appended below and the row is written back at the end of the loop.
+                        myRow["ImgTracing"] = imgpath + "\\";
+                        string a1 =  myRow["ImgTracing"].ToString();
+                        int a2 =  Convert.ToInt32(myRow["RemainingDays"]);
+
+                        if (a2 < 0)
+                        {
+                            string b1 = a2.ToString() + " Gün Geçti";
+                            // Removing the minus sign turns -3 into "3 Gün Geçti", so overdue days
+                            // show as a positive count.
+                            b1 = b1.Replace("-","");
+                            myRow["RemainingDaysStr"] = b1;
+                            a1 = a1 + "lightred.png";
+                        }
+                        else
+                        {
+                            string b1 = a2.ToString() + " Gün Kaldı";
+                            myRow["RemainingDaysStr"] = b1;
+
+                            // The last branch catches every value from 0 to 5, so each
+                            // non-negative count gets exactly one icon.
+                            if (a2 > 10)
+                            {
+                                a1 = a1 + "green.png";
+                            }
+                            else if (a2 <= 10 && a2 > 5)
+                            {
+                                a1 = a1 + "orange.png";
+                            }
+                            else if (a2 <= 5)
+                            {
+                                a1 = a1 + "lightred.png";
+                            }
+
+                        }
+
+
+                        myRow["ImgTracing"] = a1;
+
+                    }
+
+                }
+            }
+            gcPayments.ItemsSource = dt;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using DataManager;
+using DataManager.ServiceUtils;
+using SelectDesktop.Windows;
+
+namespace SelectDesktop
+{
+    public partial class App
+    {
+        /// <summary>
+        /// Startup window comes from StartupUri in App.xaml, not from this constructor.
+        /// </summary>
+        public App() : base()
+        {
+        }
+    }
+}

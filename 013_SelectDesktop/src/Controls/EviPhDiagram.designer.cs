@@ -1,0 +1,60 @@
+namespace SelectDesktop.Controls {
+    using System;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Ink;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Shapes;
+    
+    
+    /// <summary>
+    /// EviPhDiagram
+    /// </summary>
+    public partial class EviPhDiagram : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+        
+        internal System.Windows.Shapes.Line standardDischargeLine;
+        
+        internal System.Windows.Shapes.Line standardSuctionLine;
+        
+        private bool _contentLoaded;
+        
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/SelectDesktop;component/controls/eviphdiagram.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\Controls\EviPhDiagram.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.standardDischargeLine = ((System.Windows.Shapes.Line)(target));
+            return;
+            case 2:
+            this.standardSuctionLine = ((System.Windows.Shapes.Line)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}

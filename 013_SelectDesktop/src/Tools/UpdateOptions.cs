@@ -1,0 +1,9 @@
+namespace SelectDesktop.Tools
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class UpdateOptions
+    {
+    }
+}
