@@ -9,7 +9,7 @@ namespace SelectBusiness
         /// Number of decimal places to keep: 1 for the temperature-like parameters listed, 2 for
         /// all others.
         /// </summary>
-        public static int Precision(SelectObjects.Params param)
+        public static int Precision(this SelectObjects.Params param)
         {
             int ret;
 
@@ -32,7 +32,7 @@ namespace SelectBusiness
         /// remove floating-point residue. For example, capacity 12.34 uses step 0.05 and gives
         /// 12.35.
         /// </summary>
-        public static double KRound(double value, SelectObjects.Params param)
+        public static double KRound(this double value, SelectObjects.Params param)
         {
             double scale = 0.01;
             int digits = Precision(param);

@@ -12,6 +12,10 @@ namespace SelectConfiguration
         INTERNAL = 3,
         OEM = 4,
         TEST = 99,
+        /// <summary>
+        /// No build-folder suffix.
+        /// </summary>
+        Standard = 0,
     }
     
     public class Config

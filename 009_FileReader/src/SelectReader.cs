@@ -445,7 +445,7 @@ namespace FileReader
 		{
             // create a condensing unit
             CondensingUnit unit = new CondensingUnit(compressor.modelName, -compressor.index, compressor, 0, 0, 0, compressor.idDraw2d, compressor.idDraw3d, 
-				compressor.idDrawPr, compressor.idIntroText, compressor.stdCond, 0, 0, compressor.SparePartsKey, 0, 'D', CuType.Default);
+				compressor.idDrawPr, compressor.idIntroText, compressor.stdCond, 0, 0, compressor.SparePartsKey, 0, 'D', CuType.Normal);
 			unit.Drawing2d = GetDrawing(unit.idDraw2d, DRAWING_KIND_COMPRESSOR, DRAWING_SUBKIND_2D, data);
 			unit.Drawing3d = GetDrawing(unit.idDraw3d, DRAWING_KIND_COMPRESSOR, DRAWING_SUBKIND_3D, data);
 			unit.PhotoRealismDrawing = GetDrawing(unit.idDrawPr, DRAWING_KIND_COMPRESSOR, DRAWING_SUBKIND_PR, data);
@@ -703,17 +703,17 @@ namespace FileReader
 							{
 								// UnitBPT
 								byte unitId = reader.ReadByte();
-								MeasurementUnits units = MeasurementUnits.C;
+								MeasurementUnits units = MeasurementUnits.SI;
 								if (unitId == 2)
 								{
-									units = MeasurementUnits.F;
+									units = MeasurementUnits.Imperial;
 								}
 								else if (unitId == 3)
 								{
 									units = MeasurementUnits.PSI;
 								}
 
-								if (units != MeasurementUnits.C)
+								if (units != MeasurementUnits.SI)
 								{
 									foreach (Envelope env in datas.envelopeList)
 									{
@@ -762,7 +762,7 @@ namespace FileReader
 				if (performanceDatas.TryGetValue(compressor.bks_idx, out perfData))
 				{
 					compressor.data = perfData;
-                    if (compressor.powerSupply == null && perfData.comp_typ != CompressorType.HFC) // no power supply defined
+                    if (compressor.powerSupply == null && perfData.comp_typ != CompressorType.OPEN) // no power supply defined
                     {
                         removeList.Add(compressor);
                     }
@@ -803,7 +803,7 @@ namespace FileReader
 				if (performanceDatas.TryGetValue(hiddenCompressor.bks_idx, out perfData))
 				{
 					hiddenCompressor.data = perfData;
-					if (hiddenCompressor.powerSupply == null && perfData.comp_typ != CompressorType.HFC) // no power supply defined
+					if (hiddenCompressor.powerSupply == null && perfData.comp_typ != CompressorType.OPEN) // no power supply defined
 					{
 						removeHiddenList.Add(hiddenCompressor);
 					}
@@ -900,7 +900,7 @@ namespace FileReader
 				bool useNx2 = false;
 				if (perfData.CapControlData != null)
 				{
-					useNx2 = perfData.CapControlData.CapControlKind == CapControlMethod.Nx2;
+					useNx2 = perfData.CapControlData.CapControlKind == CapControlMethod.method1;
 				}
 
 				for (int i = 0; i < 6; i++)
@@ -1202,7 +1202,7 @@ namespace FileReader
 						{
 							CondensingUnit condUnit = new CondensingUnit(name, index, compressor, minSST,
 								lrlA, capMod, currLim, relCap, nt_66or50, modelName, (int)condenserFan, liquidLoss, liquidInjection, introtext, 
-								aspirType, dataType, cuType == 1 ? CuType.Co2MultiPressure : CuType.Default);
+								aspirType, dataType, cuType == 1 ? CuType.CO2 : CuType.Normal);
 							condUnit.Co2Data = co2Unit;
 							condUnit.Drawing2d = GetDrawing(condUnit.idDraw2d, DRAWING_KIND_CONDUNIT, DRAWING_SUBKIND_2D, data);
 							condUnit.Drawing3d = GetDrawing(condUnit.idDraw3d, DRAWING_KIND_CONDUNIT, DRAWING_SUBKIND_3D, data);

@@ -4,7 +4,6 @@ using SelectBusiness.ViewModels;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.Services.Drawing;
 
 namespace SelectBusiness.Abstract
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
-using SelectBusiness.Services.Drawing;
 using SelectBusiness.ViewModels;
 
 namespace SelectBusiness.Abstract

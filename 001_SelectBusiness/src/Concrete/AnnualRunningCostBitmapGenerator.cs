@@ -387,8 +387,8 @@ namespace SelectBusiness.Concrete
             int start = 0;
             foreach (CustomLoadIntervalViewModel interval in customLoads.Intervals)
             {
-                decimal load = timePeriod == RunningCostPeriod.DayMode ? interval.DayLoad : interval.DayLoad * (interval.NightLoadPercentage / 100);
-                int hours = timePeriod == RunningCostPeriod.DayMode ? (int)interval.DayHours : (int)interval.NightHours;
+                decimal load = timePeriod == RunningCostPeriod.Day ? interval.DayLoad : interval.DayLoad * (interval.NightLoadPercentage / 100);
+                int hours = timePeriod == RunningCostPeriod.Day ? (int)interval.DayHours : (int)interval.NightHours;
 
                 Point topLeft = scale(start, (int)load);
                 Point bottomRight = scale(start + hours, customLoads.GetMinCapacity(timePeriod));

@@ -63,8 +63,8 @@ namespace SelectBusiness.Concrete
                                  : (AppDomain.CurrentDomain.BaseDirectory));
 
                 // Appending the build configuration makes InstallPath non-empty, so the Languages
-                // fallback below applies only when the configuration is None.
-                if (Config.BuildConfiguration != BuildVersion.None)
+                // fallback below applies only when the configuration is Standard.
+                if (Config.BuildConfiguration != BuildVersion.Standard)
                   InstallPath += Config.BuildConfiguration.ToString() + "\\";
 
             if (!string.IsNullOrWhiteSpace(InstallPath))

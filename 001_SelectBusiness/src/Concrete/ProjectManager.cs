@@ -687,7 +687,7 @@ namespace SelectBusiness.Concrete
             {
                 if (project.IsCondensingUnitView)
                 {
-                    CondensingUnit cu = _selectData.GetCondensingUnitByIndex(chosenCompressor.Index);
+                    CondensingUnit cu = (CondensingUnit)_selectData.GetCondensingUnitByIndex(chosenCompressor.Index);
                     return cu.ToString();
                 }
                 else
@@ -741,7 +741,7 @@ namespace SelectBusiness.Concrete
             {
                 if (project.IsCondensingUnitView)
                 {
-                    CondensingUnit cu = _selectData.GetCondensingUnitByIndex(chosenCompressor.Index);
+                    CondensingUnit cu = (CondensingUnit)_selectData.GetCondensingUnitByIndex(chosenCompressor.Index);
                     project.CondensingUnitIndex = cu.index;
                 }
                 else
@@ -1462,7 +1462,7 @@ namespace SelectBusiness.Concrete
             {
                 if (project.IsCondensingUnitView)
                 {
-                    CondensingUnit cu = _selectData.GetCondensingUnitByIndex(chosenCompressor.Index);
+                    CondensingUnit cu = (CondensingUnit)_selectData.GetCondensingUnitByIndex(chosenCompressor.Index);
                     project.CondensingUnitIndex = cu.index;
                 }
                 else

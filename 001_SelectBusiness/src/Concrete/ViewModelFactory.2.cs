@@ -491,9 +491,9 @@ namespace SelectBusiness.Concrete
                 
                 for (int j = 0; j < sourceTable.columnHeads.Count; j++)
                 {
-                    // Error codes at or above AnUserLimitIsWrong replace the value with the code.
+                    // Fatal error codes (FirstFatalError and above) replace the value with the code.
                     // Smaller codes still show the converted, rounded value.
-                    if (row.errorNumber(j) < CalculationError.AnUserLimitIsWrong)
+                    if (row.errorNumber(j) < ErrorCode.FirstFatalError)
                     {
                         rowViewModel.RowValues.Add(UnitConversions.ConvertFromSI(row.getData(j, viewParam), viewParam, sourceTable.units).KRound(viewParam).ToRoundedString(viewParam.Precision(), DecimalSeparator));
                     }

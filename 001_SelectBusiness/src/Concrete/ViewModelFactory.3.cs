@@ -12,7 +12,6 @@ using SelectionListRowViewModel = SelectBusiness.ViewModels.SelectionListRowView
 using PolynomialsViewModel = SelectBusiness.ViewModels.PolynomialsViewModel;
 using BaseModel = SelectBusiness.SelectObjects.BaseModel;
 using OpConditions = SelectBusiness.SelectObjects.OpConditions;
-using CompressorEnvelopeLimit = SelectBusiness.SelectObjects.CompressorEnvelopeLimit;
 using Compressor = SelectBusiness.SelectObjects.Compressor;
 using CondensingUnit = SelectBusiness.SelectObjects.CondensingUnit;
 using Refrigerant = SelectBusiness.SelectObjects.Refrigerant;
@@ -418,7 +417,7 @@ namespace SelectBusiness.Concrete
 
 							// The inside test uses the envelope from the list, not the
 							// speed-specific one. Only cOnline counts as inside.
-							if (envelope.inside(viewModel.Cond, viewModel.Evap, refrigerant.glide) == CompressorEnvelopeLimit.cOnline)
+							if (envelope.inside(viewModel.Cond, viewModel.Evap, refrigerant.glide) == ErrorCode.NoError)
 							{
 								viewModel.ConditionsInsideEnvelope = true;
 							}
@@ -444,7 +443,7 @@ namespace SelectBusiness.Concrete
 					if (!viewModel.ConditionsInsideEnvelope)
 					{
 						if (compressor.data.MaximumSuperheatEnvelope.inside(viewModel.Cond, viewModel.Evap, refrigerant.glide)
-							== CompressorEnvelopeLimit.cOnline || compressor.data.MaximumSuperheatEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
+							== ErrorCode.NoError || compressor.data.MaximumSuperheatEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
 						{
 							viewModel.ConditionsInsideEnvelope = true;
 						}
@@ -466,7 +465,7 @@ namespace SelectBusiness.Concrete
 					if (!viewModel.ConditionsInsideEnvelope)
 					{
 						if (compressor.data.ControlledDischargeEnvelope.inside(viewModel.Cond, viewModel.Evap, refrigerant.glide)
-							== CompressorEnvelopeLimit.cOnline || compressor.data.ControlledDischargeEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
+							== ErrorCode.NoError || compressor.data.ControlledDischargeEnvelope.isInTriangle(viewModel.Cond, viewModel.Evap, refrigerant.glide))
 						{
 							viewModel.ConditionsInsideEnvelope = true;
 						}

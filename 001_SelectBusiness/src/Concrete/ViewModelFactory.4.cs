@@ -87,10 +87,10 @@ namespace SelectBusiness.Concrete
                 // mark this as having advanced opConds - so the calculation does not use ARI conditions
                 tempOpCon.advanced = true;
                 // update the temporary op cons with the user values.
-                tempOpCon.SuctionGasReturnTemperature = UnitConversions.ConvertToSI(system.SuctionGasReturn, Params.CondTemp, preferences.Units);
-                tempOpCon.LiquidTemperature = UnitConversions.ConvertToSI(system.LiquidTemperature, Params.CondTemp, preferences.Units);
-                tempOpCon.EvaporatingTemperature = UnitConversions.ConvertToSI(system.EvaporatingTemperature, Params.CondTemp, preferences.Units);
-                tempOpCon.CondensingTemperature = UnitConversions.ConvertToSI(system.CondensingTemperature, Params.CondTemp, preferences.Units);
+                tempOpCon.SuctionGasReturnTemperature = UnitConversions.ConvertToSI((double)system.SuctionGasReturn, Params.CondTemp, preferences.Units);
+                tempOpCon.LiquidTemperature = UnitConversions.ConvertToSI((double)system.LiquidTemperature, Params.CondTemp, preferences.Units);
+                tempOpCon.EvaporatingTemperature = UnitConversions.ConvertToSI((double)system.EvaporatingTemperature, Params.CondTemp, preferences.Units);
+                tempOpCon.CondensingTemperature = UnitConversions.ConvertToSI((double)system.CondensingTemperature, Params.CondTemp, preferences.Units);
                 // make sure that these have blue checkboxes
                 tempOpCon.useSGR = true;
                 tempOpCon.useLiq = true;
@@ -98,11 +98,11 @@ namespace SelectBusiness.Concrete
                 tempOpCon.useEvapTemp = true;
                 // These values go through the temperature-difference conversion, not the
                 // absolute-temperature one used for the four temperatures above.
-                tempOpCon.UsefulSuperheat = UnitConversions.ConvertToSI(system.UsefulSuperheat, Params.TempDiff, preferences.Units);
+                tempOpCon.UsefulSuperheat = UnitConversions.ConvertToSI((double)system.UsefulSuperheat, Params.TempDiff, preferences.Units);
                 tempOpCon.useAll = false;
-                tempOpCon.slpd = UnitConversions.ConvertToSI(system.SuctionLinePd, Params.TempDiff, preferences.Units);
-                tempOpCon.dlpd = UnitConversions.ConvertToSI(system.DischargeLinePd, Params.TempDiff, preferences.Units);
-                tempOpCon.heatgain = UnitConversions.ConvertToSI(system.EviLiquidLineTempRise, Params.TempDiff, preferences.Units);
+                tempOpCon.slpd = UnitConversions.ConvertToSI((double)system.SuctionLinePd, Params.TempDiff, preferences.Units);
+                tempOpCon.dlpd = UnitConversions.ConvertToSI((double)system.DischargeLinePd, Params.TempDiff, preferences.Units);
+                tempOpCon.heatgain = UnitConversions.ConvertToSI((double)system.EviLiquidLineTempRise, Params.TempDiff, preferences.Units);
 
                 // update the temporary opcons with calculated intermediate cycle values
                 tempOpCon.calculateCycle(baseModel.refrigerant);

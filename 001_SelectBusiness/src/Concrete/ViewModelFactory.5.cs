@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SelectBusiness.Abstract;
-using SelectBusiness.ExtensionMethods;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
@@ -382,7 +381,7 @@ namespace SelectBusiness.Concrete
                         // The condensing-unit values that OpCondsInAsercomEnvelope reads later
                         // through getValue come from this object after calculate has run with
                         // these conditions.
-                        baseModel.calculate(opConditions, project.IsCondensingUnitView ? ProductClass.Condensing : ProductClass.Compressor);
+                        baseModel.calculate(opConditions, project.IsCondensingUnitView ? ProductClass.CondUnit : ProductClass.Compressor);
                         // CategoryValue 10 to 19 inclusive switches the label to drive frequency.
                         // For example, 15 does and 20 does not.
                         if (baseModel.family.CategoryValue >= 10 && baseModel.family.CategoryValue <= 19)
@@ -425,7 +424,7 @@ namespace SelectBusiness.Concrete
                 {
                     // CompressorIndex is filled by SetConditionsSettingsFromBaseModel above, so
                     // this must stay after it. With no model, GetValueOrDefault passes 0.
-                    viewModel.MaxSpeedHz = _selectData.MaxSpeedHzForCompressorIndex(viewModel.CompressorIndex.GetValueOrDefault(), opConditions.percentLoaded);
+                    viewModel.MaxSpeedHz = (double)_selectData.MaxSpeedHzForCompressorIndex(viewModel.CompressorIndex.GetValueOrDefault(), opConditions.percentLoaded);
                 }
                 else
                 {

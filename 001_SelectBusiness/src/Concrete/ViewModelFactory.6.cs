@@ -7,7 +7,6 @@ using SelectBusiness.Abstract;
 using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
-using SelectBusiness.Data;
 
 namespace SelectBusiness.Concrete
 {
@@ -636,7 +635,7 @@ namespace SelectBusiness.Concrete
                             {
                                 result.Envelopes.Add(GetViewModelForEnvelope(envelope, model.RequiredHzSpeed));
 
-                                if (envelope.inside(testCond, testEvap, refrigerant.glide) == Inside.INSIDE)
+                                if (envelope.inside(testCond, testEvap, refrigerant.glide) == ErrorCode.NoError)
                                     result.ConditionsInsideEnvelope = true;
 
                             }
@@ -677,7 +676,7 @@ namespace SelectBusiness.Concrete
                         if (!result.ConditionsInsideEnvelope)
                         {
                             if (compressor.data.MaximumSuperheatEnvelope.inside(testCond, testEvap, refrigerant.glide) ==
-                                Inside.INSIDE || compressor.data.MaximumSuperheatEnvelope.isInTriangle(result.Cond, result.Evap, refrigerant.glide))
+                                ErrorCode.NoError || compressor.data.MaximumSuperheatEnvelope.isInTriangle(result.Cond, result.Evap, refrigerant.glide))
                                 result.ConditionsInsideEnvelope = true;
                         }
                     }
@@ -696,7 +695,7 @@ namespace SelectBusiness.Concrete
                         if (!result.ConditionsInsideEnvelope)
                         {
                             if (compressor.data.ControlledDischargeEnvelope.inside(testCond, testEvap, refrigerant.glide) ==
-                                Inside.INSIDE || compressor.data.ControlledDischargeEnvelope.isInTriangle(result.Cond, result.Evap, refrigerant.glide))
+                                ErrorCode.NoError || compressor.data.ControlledDischargeEnvelope.isInTriangle(result.Cond, result.Evap, refrigerant.glide))
                                 result.ConditionsInsideEnvelope = true;
                         }
                     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.Abstract;
-using SelectConfig;
 using SelectBusiness.ViewModels;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -667,7 +666,7 @@ namespace SelectBusiness.Concrete
             double capacity = 0; //in W
             double power = 0; //in W
             double heatRejection = 0; //in W
-            if (condUnit.errorCode == ErrorCode.None)
+            if (condUnit.errorCode == ErrorCode.NoError)
             {
                 capacity = condUnit.getValue(Params.Capacity);
                 power = condUnit.getValue(Params.Power);

@@ -586,14 +586,14 @@ namespace SelectBusiness.Concrete
         /// <summary>
         /// The path is joined by plain string concatenation, so the settings must carry their own
         /// directory separators. AllowUpdates counts only when it is exactly "true". Builds other
-        /// than Select read from a subfolder named after the build.
+        /// than Standard read from a subfolder named after the build.
         /// </summary>
         public List<CountryViewModel> GetListOfCountries()
         {
             bool allowUpdates = Config.GetSetting("AllowUpdates") == "true";
             string appDataDir = allowUpdates ? Config.GetSetting("AppDataPath") : Config.GetSetting("AppDataInstallPath");
             string appDir = allowUpdates ? Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) : System.AppDomain.CurrentDomain.BaseDirectory;
-            if (Config.BuildConfiguration != BuildVersion.Select)
+            if (Config.BuildConfiguration != BuildVersion.Standard)
             {
                 appDataDir += Config.BuildConfiguration.ToString() + "\\";
             }

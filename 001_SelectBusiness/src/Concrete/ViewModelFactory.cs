@@ -530,7 +530,7 @@ namespace SelectBusiness.Concrete
 
 					if (condensingUnit.SeprLt != null)
 					{
-						if (condensingUnit.SeprLt.Error == SeprError.None)
+						if (condensingUnit.SeprLt.Error == ErrorCode.NoError)
 						{
 							// COP-based results show only the first COP entry. Otherwise SEPR and
 							// whole-number annual kWh are shown.
@@ -553,7 +553,7 @@ namespace SelectBusiness.Concrete
 					if (condensingUnit.SeprMt != null)
 					{
 
-						if (condensingUnit.SeprMt.Error == SeprError.None)
+						if (condensingUnit.SeprMt.Error == ErrorCode.NoError)
 						{
 							if (condensingUnit.SeprMt.UsesCOP)
 							{

@@ -23,10 +23,10 @@ namespace SelectBusiness.Models
         public ErrorCode ErrorCode { get; set; }
 
         /// <summary>
-        /// Relies on the order of the ErrorCode enum: every code at or above CalcMaxCurrentExceeded
+        /// Relies on the order of the ErrorCode enum: every code at or above FirstFatalError
         /// counts as fatal, so a new code must be placed on the correct side of it.
         /// </summary>
-        public bool IsFatalError { get { return (int)this.ErrorCode >= (int)ErrorCode.CalcMaxCurrentExceeded; } }
+        public bool IsFatalError { get { return (int)this.ErrorCode >= (int)ErrorCode.FirstFatalError; } }
 
         public bool IsVariableSpeed { get; set; }
 

@@ -166,7 +166,7 @@ namespace SelectBusiness.SelectObjects {
             calcComp(_OpCond, mod_ratio);
 
             // Fudge for Heat Pump COP, which is based on the condenser capacity and power
-            if (mode == ProductClass.HeatPump && this.errorCode <= ErrorCode.AdditionalWarning && getValue(Params.Power) != 0) {
+            if (mode == ProductClass.HeatPump && this.errorCode <= ErrorCode.LowSuperheatRiskZone && getValue(Params.Power) != 0) {
                 // For heat pumps the refrigeration COP is kept as RefCop, and COP becomes heating
                 // capacity over power; the power check avoids division by zero.
                 this.setValue(Params.RefCop, getValue(Params.COP));     // allow 'refrigerant' COP to be shown for heat pump
@@ -249,9 +249,9 @@ namespace SelectBusiness.SelectObjects {
         /// Returns true if the model can be operated fixed speed but has a default variable 
         /// </summary>
         public override bool isVariableSpeed() {
-            // Depends on the enum order: every method strictly between noCapControl and method5
+            // Depends on the enum order: every method after noCapControl up to method4
             // counts as variable.
-            return (capacityControl() > CapControlMethod.noCapControl && capacityControl() < CapControlMethod.method5);
+            return (capacityControl() > CapControlMethod.noCapControl && capacityControl() <= CapControlMethod.method4);
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace SelectBusiness.SelectObjects {
                     }
                     // At exactly 33 only the 33 record is calculated and its result stands
                     // unscaled, which is why the scaling below skips loading 33.
-                    if (status <= ErrorCode.AdditionalWarning && loading > 33) {
+                    if (status <= ErrorCode.LowSuperheatRiskZone && loading > 33) {
                         status = doCalc(opConditions, rat, loaded66); // use this one
                         if (loading >= 66.6) {
                             proportionBelowPerfData = new PerfData(performanceValues); // this becomes the lower base for scaling
@@ -368,7 +368,7 @@ namespace SelectBusiness.SelectObjects {
                         status = ErrorCode.LowLoading;
                     else {
                         status = doCalc(opConditions, rat, loaded66);
-                        if (status <= ErrorCode.AdditionalWarning) {
+                        if (status <= ErrorCode.LowSuperheatRiskZone) {
                             proportionBelowPerfData = new PerfData(performanceValues);
                             status = doCalc(opConditions, rat, data);
                             // For example, loading 75 gives (75 - 50) / 50 = 0.5.
@@ -378,7 +378,7 @@ namespace SelectBusiness.SelectObjects {
                 }
                 // COP is rebuilt from the blended capacity and power; blending the ratio itself
                 // would give a different value.
-                if (status <= ErrorCode.AdditionalWarning && loading != 33) {  // the normal condition, scale the values
+                if (status <= ErrorCode.LowSuperheatRiskZone && loading != 33) {  // the normal condition, scale the values
                     performanceValues.setValue(scaledValue(Params.Capacity, proportionBelowPerfData, loadProportion), Params.Capacity);
                     performanceValues.setValue(scaledValue(Params.Power, proportionBelowPerfData, loadProportion), Params.Power);
                     if (performanceValues.getValue(Params.Power) != 0) {
@@ -405,9 +405,9 @@ namespace SelectBusiness.SelectObjects {
 
             errorCode = status;
             performanceValues.errorCode = status; // provide this for the detailed report
-            // Any error above AdditionalWarning zeroes Params 1 to 25, so this depends on those
+            // Any error above LowSuperheatRiskZone zeroes Params 1 to 25, so this depends on those
             // enum values being the result parameters. Warnings keep their values.
-            if (status > ErrorCode.AdditionalWarning) {
+            if (status > ErrorCode.LowSuperheatRiskZone) {
                 // set all to zero                
                 for (int index = 1; index < 26; index++) {
                     Params val = (Params)index;
@@ -732,7 +732,7 @@ namespace SelectBusiness.SelectObjects {
             // appcheck returns true only for a clean point. Warnings such as NeedsFan or
             // Engineering let the calculation continue, and that status is what doCalc finally
             // returns.
-            if (!appcheck(tevapEnv, tcondEnv, pcond, tsuct, tsuch, RequiredHzSpeed, theData, out status) && status > ErrorCode.AdditionalWarning) {
+            if (!appcheck(tevapEnv, tcondEnv, pcond, tsuct, tsuch, RequiredHzSpeed, theData, out status) && status > ErrorCode.LowSuperheatRiskZone) {
                 return status;
             }
 
@@ -1866,11 +1866,11 @@ namespace SelectBusiness.SelectObjects {
                 if (loaded66 != null) {
                     double sel100 = 0;
                     double sel66 = 0;
-                    if (doCalc(opConditions, 1.0, data) <= ErrorCode.AdditionalWarning) {
+                    if (doCalc(opConditions, 1.0, data) <= ErrorCode.LowSuperheatRiskZone) {
                         sel100 = getPrimaryValue(mode);
                         // If full load does not exceed the requirement, loading stays 100.
                         if (sel100 > opConditions.reqCap) {	// only if it has something to interpolate over
-                            if (doCalc(opConditions, 1.0, loaded66) <= ErrorCode.AdditionalWarning) {
+                            if (doCalc(opConditions, 1.0, loaded66) <= ErrorCode.LowSuperheatRiskZone) {
                                 sel66 = getPrimaryValue(mode);
                                 if (loaded33 == null) // linear interpolation between 50 and 100
                                 {
@@ -1891,7 +1891,7 @@ namespace SelectBusiness.SelectObjects {
                                         sel100 = sel66;
                                         // Below the 66 stage the 33 record becomes the lower
                                         // point; if the 33 calculation fails, loading is 66.667.
-                                        if (doCalc(opConditions, 1.0, loaded33) <= ErrorCode.AdditionalWarning) {
+                                        if (doCalc(opConditions, 1.0, loaded33) <= ErrorCode.LowSuperheatRiskZone) {
                                             sel66 = getPrimaryValue(mode);
                                             if (opConditions.reqCap > sel66) {
                                                 if (sel100 != sel66) {
@@ -1923,7 +1923,7 @@ namespace SelectBusiness.SelectObjects {
                         }
                     }
                 }
-                else if (doCalc(opConditions, 1.0, data) <= ErrorCode.AdditionalWarning) {
+                else if (doCalc(opConditions, 1.0, data) <= ErrorCode.LowSuperheatRiskZone) {
                     // Without child records, loading is the plain capacity fraction, never under
                     // 10: 6 of 10 gives 60. This branch compares against requiredCap, the one
                     // above against opConditions.reqCap.
@@ -2242,7 +2242,7 @@ namespace SelectBusiness.SelectObjects {
 	
                         // Each calculate replaces the stored values, so they belong to the last
                         // pressure tried, which need not be p. p changes only for a usable status.
-                        if (status <= ErrorCode.AdditionalWarning ) {
+                        if (status <= ErrorCode.LowSuperheatRiskZone ) {
                             p = middlepress;
                         }
                         return status;

@@ -310,7 +310,11 @@ namespace SelectBusiness.SelectObjects
         /// <summary>
         /// kCal
         /// </summary>
-        KCal = 2
+        KCal = 2,
+        /// <summary>
+        /// Envelope given in pressures (psi)
+        /// </summary>
+        PSI = 3
     }
 
     /// <summary>
@@ -492,7 +496,31 @@ namespace SelectBusiness.SelectObjects
         /// <summary>
         /// Displacement
         /// </summary>
-        Displacement = 35
+        Displacement = 35,
+        /// <summary>
+        /// Net capacity
+        /// </summary>
+        NetCapacity = 36,
+        /// <summary>
+        /// Gross net capacity
+        /// </summary>
+        GrossNetCapacity = 37,
+        /// <summary>
+        /// Superheat
+        /// </summary>
+        Superheat = 38,
+        /// <summary>
+        /// Pressure drop
+        /// </summary>
+        PressureDrop = 39,
+        /// <summary>
+        /// Water volume flow
+        /// </summary>
+        WaterVolume = 40,
+        /// <summary>
+        /// Total water volume flow
+        /// </summary>
+        TotalWaterVolume = 41
     }
 
     /// <summary>
@@ -633,5 +661,16 @@ namespace SelectBusiness.SelectObjects
         /// Components
         /// </summary>
         Components = 3
+    }
+
+    /// <summary>
+    /// Values of DayNightRecord.Tag (dayNight.dat)
+    /// </summary>
+    public static class EDNTableType
+    {
+        /// <summary>
+        /// Location given as temperature bins rather than monthly means
+        /// </summary>
+        public const int BinMemberTable = 1;
     }
 }

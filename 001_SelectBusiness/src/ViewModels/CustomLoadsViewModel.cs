@@ -43,11 +43,11 @@ namespace SelectBusiness.ViewModels
         public double GetMinCapacity(SelectObjects.RunningCostPeriod timePeriod)
         {
             double min = double.MaxValue;
-            // DayOnly uses DayLoad. Every other period uses the night load, which is DayLoad
+            // Day uses DayLoad. Every other period uses the night load, which is DayLoad
             // scaled by NightLoadPercentage.
             foreach (CustomLoadIntervalViewModel interval in Intervals)
             {
-                if (timePeriod == SelectObjects.RunningCostPeriod.DayOnly)
+                if (timePeriod == SelectObjects.RunningCostPeriod.Day)
                 {
                     if ((double)interval.DayLoad < min)
                     {
@@ -82,7 +82,7 @@ namespace SelectBusiness.ViewModels
             double max = double.MinValue;
             foreach (CustomLoadIntervalViewModel interval in Intervals)
             {
-                if (timePeriod == SelectObjects.RunningCostPeriod.DayOnly)
+                if (timePeriod == SelectObjects.RunningCostPeriod.Day)
                 {
                     if ((double)interval.DayLoad > max)
                     {
@@ -112,11 +112,11 @@ namespace SelectBusiness.ViewModels
         /// <returns></returns>
         public double MaxHours(SelectObjects.RunningCostPeriod timePeriod)
         {
-            // DayOnly sums DayHours and every other period sums NightHours. An empty list gives 0.
+            // Day sums DayHours and every other period sums NightHours. An empty list gives 0.
             double hours = 0d;
             foreach (CustomLoadIntervalViewModel interval in Intervals)
             {
-                if (timePeriod == SelectObjects.RunningCostPeriod.DayOnly)
+                if (timePeriod == SelectObjects.RunningCostPeriod.Day)
                 {
                     hours += interval.DayHours;
                 }

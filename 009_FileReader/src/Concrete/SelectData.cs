@@ -9,7 +9,6 @@ using SelectBusiness.Models;
 using SelectBusiness.Resources;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.SelectObjects.Interfaces;
-using SelectBusiness.Tracking;
 
 namespace FileReader.Concrete
 {
@@ -180,11 +179,11 @@ namespace FileReader.Concrete
         public List<BaseModel> GetCondensingUnits(Refrigerant refrigerant, PowerSupply powerSupply, Family[] families, ErpFilterOptions erpFilter)
         {
             // A unit passes the ERP filter when its SeprStatus is positive, when the filter is
-            // Off, or when it is an HLR unit.
+            // AllModels, or when it is an HLR unit.
             List<CondensingUnit> condUnits = CondensingUnits.Where(condensingUnit => condensingUnit.refrigerant == refrigerant &&
                                                                                      condensingUnit.powerSupply == powerSupply &&
                                                                                      families.Contains(condensingUnit.family) &&
-                                                                                     (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.Off || condensingUnit.isHlr)).ToList();
+                                                                                     (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.AllModels || condensingUnit.isHlr)).ToList();
 
             return condUnits.Select(condensingUnit => (BaseModel)condensingUnit).ToList();
         }
@@ -194,7 +193,7 @@ namespace FileReader.Concrete
             List<CondensingUnit> condUnits = CondensingUnits.Where(condensingUnit => condensingUnit.refrigerant == refrigerant &&
                                                                                      condensingUnit.powerSupply == powerSupply &&
                                                                                      families.Contains(condensingUnit.family) &&
-                                                                                     (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.Off || condensingUnit.isHlr) &&
+                                                                                     (condensingUnit.SeprStatus > 0 || erpFilter == ErpFilterOptions.AllModels || condensingUnit.isHlr) &&
                                                                                      condensingUnit.ApplicationRangeIsInFilterSet(modelFilter)).ToList();
 
             return condUnits.Select(condensingUnit => (BaseModel)condensingUnit).ToList();
@@ -438,34 +437,34 @@ namespace FileReader.Concrete
 
             switch (param)
             {
-                case Params.capacity:
-                case Params.net_capacity:
-                case Params.power:
-                case Params.gross_net_capacity:
+                case Params.Capacity:
+                case Params.NetCapacity:
+                case Params.Power:
+                case Params.GrossNetCapacity:
                     result = "kW";
                     break;
-                case Params.load:
+                case Params.PercentLoaded:
                     result = "%";
                     break;
-                case Params.massflow:
+                case Params.MassFlow:
                     result = "g/s";
                     break;
-                case Params.superHeat:
+                case Params.Superheat:
                     // The degree sign is an HTML entity, so it renders only where the text is
                     // shown as HTML.
                     result = "&deg;C";
                     break;
-                case Params.current:
+                case Params.Current:
                     // The project's base model index must resolve to a model here. If getVNom
                     // returns 400, the text is "400V, A".
                     BaseModel baseModel = GetBaseModelByIndex(project.BaseModelIndex, project.IsCondensingUnitView);
                     result = String.Format("{0}{1}, {2}", baseModel.getVNom(), "V", "A");
                     break;
-                case Params.pressure_drop:
+                case Params.PressureDrop:
                     result = "bar";
                     break;
-                case Params.water_vol:
-                case Params.tot_water_vol:
+                case Params.WaterVolume:
+                case Params.TotalWaterVolume:
                     result = "m3/h";
                     break;
             }
@@ -560,7 +559,7 @@ namespace FileReader.Concrete
         public decimal MaxSpeedHzForCompressorIndex(int index)
         {
             Compressor comp = GetCompressorByIndex(index);
-            if (comp != null && comp.isVariableSpeed() && comp.data.comp_typ == CompressorType.Screw)
+            if (comp != null && comp.isVariableSpeed() && comp.data.comp_typ == CompressorType.SCREW)
             {
                 return 117;
             }
@@ -576,7 +575,7 @@ namespace FileReader.Concrete
         public decimal MaxSpeedHzForCompressorIndex(int index, int loading)
         {
             Compressor comp = GetCompressorByIndex(index);
-            if (comp != null && comp.isVariableSpeed() && comp.data.comp_typ == CompressorType.Screw)
+            if (comp != null && comp.isVariableSpeed() && comp.data.comp_typ == CompressorType.SCREW)
             {
                 decimal result = -1;
                 List<VariableEnvelope> envelopes = comp.EnvelopeList(loading).OfType<VariableEnvelope>().ToList();

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Linq;
+using FileReader;
+using FileReader.Concrete;
+using Xunit;
+
+namespace Select.Tests
+{
+    public class DataSetTests
+    {
+        static readonly string DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CUSTOMER") + Path.DirectorySeparatorChar;
+
+        [Fact]
+        public void ShippedDataSetLoadsWithTheReader()
+        {
+            var store = new DataStore();
+
+            Assert.True(new SelectReader(DataPath).LoadData(store));
+
+            Assert.Equal(new[] { "R134a", "R404A" }, store.Refrigerants.Values.Select(r => r.name).OrderBy(n => n));
+            Assert.Equal(6, store.Compressors.Count);
+            Assert.All(store.Compressors.Values, c => Assert.NotEmpty(c.data.envelopeList));
+            Assert.Equal(2, store.CondensingUnits.Count);
+            Assert.Equal(2, store.DayNightRecords.Count);
+            Assert.NotEmpty(store.Compressors[1].ElectricalData);
+            Assert.Equal("8.50 / 12", store.VersionInfo.DataFullVersionInfo);
+            Assert.NotEmpty(store.VersionInfo.DataFileStatus);
+            Assert.All(store.VersionInfo.DataFileStatus, s => Assert.Equal("OK", s.Value));
+            Assert.False(store.VersionInfo.IsInvalidKey);
+        }
+
+        [Fact]
+        public void InternalDataWithoutKeyFileIsFlagged()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(folder);
+            try
+            {
+                foreach (string file in Directory.GetFiles(DataPath))
+                    File.Copy(file, folder + Path.GetFileName(file));
+                byte[] header = File.ReadAllBytes(folder + "header5.DWM");
+                BitConverter.GetBytes((short)-850).CopyTo(header, 0);
+                File.WriteAllBytes(folder + "header5.DWM", header);
+                var store = new DataStore();
+
+                Assert.True(new SelectReader(folder).LoadData(store));
+
+                Assert.True(store.VersionInfo.DataFilesRequireKey);
+                Assert.True(store.VersionInfo.IsInvalidKey);
+                Assert.Equal("NoKeyFile", Assert.Single(store.VersionInfo.DataFileStatus, s => s.Key == "SelectOEM.key").Value);
+                Assert.EndsWith("[INTERNAL]", store.VersionInfo.DataFullVersionInfo);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
