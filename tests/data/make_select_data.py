@@ -35,9 +35,9 @@ write("header5.DWM", [
     rec("h35sBBf", 850, s("Select data", 35), 0, 0, REV),
     rec("H35sBBf", 1, s("R404A", 35), ord("R"), ord("D"), 0.7),
     rec("H35sBBf", 2, s("R134a", 35), ord("R"), ord("D"), 0.7),
-    rec("H35sBBf", 1, s("Scroll Refrigeration", 35), ord("E"), ord("C"), 12),
-    rec("H35sBBf", 2, s("Semi-hermetic", 35), ord("E"), ord("C"), 22),
-    rec("H35sBBf", 1, s("Outdoor Units", 35), ord("E"), ord("U"), 32),
+    rec("H35sBBf", 1, s("Scroll Refrigeration", 35), ord("E"), ord("C"), 2),
+    rec("H35sBBf", 2, s("Semi-hermetic", 35), ord("E"), ord("C"), 12),
+    rec("H35sBBf", 1, s("Outdoor Units", 35), ord("E"), ord("U"), 11),
 ], 43)
 
 # envtype5.DWM: envelope types (code < 40) and power supplies (code = frequency)

@@ -15,6 +15,7 @@ namespace SelectBusiness.ViewModels
 		/// Nothing here raises this event; derived classes that need change notification must raise
 		/// it themselves.
 		/// </summary>
+		[field: NonSerialized]
 		public event PropertyChangedEventHandler PropertyChanged;
 
 		#endregion

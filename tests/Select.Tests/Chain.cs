@@ -1,0 +1,44 @@
+using System;
+using SelectBusiness.Abstract;
+using SelectBusiness.Concrete;
+
+namespace Select.Tests
+{
+    /// <summary>
+    /// The business objects joined as MainViewModel's constructor joins them, with the project's
+    /// desktop repositories, and a new project as MainWindow starts one.
+    /// </summary>
+    public class Chain
+    {
+        public readonly ISelectData SelectData = FileReader.Concrete.SelectData.Instance;
+        public readonly ISelectDataManager SelectDataManager;
+        public readonly IProjectRepository ProjectRepository = new DataManager.Concrete.DesktopProjectRepository();
+        public readonly IUserRepository UserRepository = new DataManager.Concrete.DesktopUserRepository();
+        public readonly ICustomDataRepository CustomDataRepository = new DataManager.Concrete.CustomDataFileRepository();
+        public readonly ProjectManager ProjectManager;
+        public readonly UserManager UserManager;
+        public readonly ViewModelFactory ViewModelFactory;
+        public readonly ProjectFileStoreManager ProjectFileStoreManager;
+        public readonly EnvelopeBitmapGenerator EnvelopeBitmapGenerator;
+        public readonly AnnualRunningCostBitmapGenerator AnnualRunningCostBitmapGenerator;
+        public readonly VersionManager VersionManager;
+        public readonly CustomDataManager CustomDataManager;
+        public readonly Guid UserId;
+
+        public Chain()
+        {
+            SelectDataManager = new SelectDataManager(SelectData);
+            ProjectManager = new ProjectManager(ProjectRepository, SelectDataManager, CustomDataRepository);
+            UserManager = new UserManager(UserRepository);
+            ViewModelFactory = new ViewModelFactory(ProjectRepository, SelectDataManager, UserRepository, ProjectManager, CustomDataRepository, ".");
+            ProjectFileStoreManager = new ProjectFileStoreManager(new DataManager.Concrete.ProjectFileStore(), ProjectRepository, ProjectManager);
+            EnvelopeBitmapGenerator = new EnvelopeBitmapGenerator(ViewModelFactory);
+            AnnualRunningCostBitmapGenerator = new AnnualRunningCostBitmapGenerator(ViewModelFactory);
+            VersionManager = new VersionManager(SelectDataManager);
+            CustomDataManager = new CustomDataManager(CustomDataRepository);
+
+            UserId = UserManager.GetUserDetails(Guid.Empty).UserId;
+            ProjectFileStoreManager.NewProject(UserId);
+        }
+    }
+}
