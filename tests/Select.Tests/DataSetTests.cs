@@ -21,7 +21,7 @@ namespace Select.Tests
             Assert.Equal(new[] { "R134a", "R404A" }, store.Refrigerants.Values.Select(r => r.name).OrderBy(n => n));
             Assert.Equal(6, store.Compressors.Count);
             Assert.All(store.Compressors.Values, c => Assert.NotEmpty(c.data.envelopeList));
-            Assert.Equal(2, store.CondensingUnits.Count);
+            Assert.Equal(3, store.CondensingUnits.Count);
             Assert.Equal(2, store.DayNightRecords.Count);
             Assert.NotEmpty(store.Compressors[1].ElectricalData);
             Assert.Equal("8.50 / 12", store.VersionInfo.DataFullVersionInfo);

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using SelectBusiness.SelectObjects;
 using Xunit;
 
 namespace Select.Tests
@@ -7,14 +9,41 @@ namespace Select.Tests
     {
         readonly Chain chain = new Chain();
 
+        static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
+
         [Fact]
-        public void SelectionListHoldsTheModelsOfTheProjectsFamilies()
+        public void SelectionListHoldsTheFamilysModelsAndFlagsAPointOutsideTheEnvelope()
         {
             var list = chain.ViewModelFactory.GetSelectionListForCurrentProject(chain.UserId, 0, false);
 
-            Assert.NotNull(list);
-            Assert.Equal(2, list.AllCompressors.Count);
-            Assert.Equal(2, list.ValidCompressors.Count);
+            Assert.Equal(new[] { "ZS21K4E-TFD", "ZS30K4E-TFD" }, list.ValidCompressors.Select(c => c.BaseModelName));
+            Assert.Empty(list.ErrorCompressors);
+
+            chain.ProjectManager.SetEvapTempAndCondTemp(chain.UserId, -10, 80, MeasurementUnits.SI);
+            list = chain.ViewModelFactory.GetSelectionListForCurrentProject(chain.UserId, 0, false);
+
+            Assert.Empty(list.ValidCompressors);
+            Assert.Equal(2, list.ErrorCompressors.Count);
+            Assert.All(list.ErrorCompressors, c => Assert.True(c.IsFatalError));
+        }
+
+        [Fact]
+        public void PerformanceOfTheSelectedModelComesFromItsPolynomials()
+        {
+            chain.ProjectManager.SetSelectedBaseModel(chain.UserId, 2);
+
+            var performance = chain.ViewModelFactory.GetPerformanceForCurrentProject(chain.UserId);
+
+            string Value(string name) => performance.PerformanceData.Single(p => p.Name.StartsWith(name)).Value;
+            Assert.Equal("ZS30K4E-TFD", Value("[key.Compressor]"));
+            // -10/45 C with the data set's polynomials for this model (capacity scaled 1.4, power and current 1.3)
+            Assert.Equal(1.4 * (16000 - 5200 - 5850 + 600 + 900) / 1000, Number(Value("[key.Capacity]")), 2);
+            Assert.Equal(1.3 * (400 + 120 + 2475 - 135 + 405) / 1000, Number(Value("[key.Power]")), 2);
+            Assert.Equal(1.3 * (2.5 + 0.2 + 4.05), Number(Value("[key.CurrentAt]")), 0.01);
+            // mass flow = capacity / enthalpy difference (gas at -10 C + 10 K superheat, liquid at 45 C)
+            var refrigerant = chain.SelectData.GetRefrigerantByDisplayName("R404A");
+            double dh = refrigerant.p1_h_V(0, refrigerant.p1_p_D(-10)) - refrigerant.p1_h_L(45, refrigerant.p1_p_B(45));
+            Assert.Equal(1.4 * 6.45 / dh * 1000, Number(Value("[key.MassFlow]")), 0.5);
         }
     }
 }

@@ -38,6 +38,7 @@ write("header5.DWM", [
     rec("H35sBBf", 1, s("Scroll Refrigeration", 35), ord("E"), ord("C"), 2),
     rec("H35sBBf", 2, s("Semi-hermetic", 35), ord("E"), ord("C"), 12),
     rec("H35sBBf", 1, s("Outdoor Units", 35), ord("E"), ord("U"), 11),
+    rec("H35sBBf", 2, s("Indoor Units", 35), ord("E"), ord("U"), 21),
 ], 43)
 
 # envtype5.DWM: envelope types (code < 40) and power supplies (code = frequency)
@@ -85,11 +86,11 @@ write("comp5.DWM", [
 ], 162)
 
 
-def performance(index, scale, env=(1, 0, 0, 0, 0, 0), compressor_type=2, speed=0):
+def performance(index, scale, power_scale, env=(2, 0, 0, 0, 0, 0), compressor_type=2, speed=0):
     # EN 12900 polynomials in degC: capacity W, power W, current A, mass flow g/s
     cap = [16000 * scale, 520 * scale, -130 * scale, 6 * scale, -2 * scale, 0, 0, 0, 0, 0]
-    pel = [400 * scale, -12 * scale, 55 * scale, 0, 0.3 * scale, 0.2 * scale, 0, 0, 0, 0]
-    cur = [2.5 * scale, -0.02 * scale, 0.09 * scale, 0, 0, 0, 0, 0, 0, 0]
+    pel = [400 * power_scale, -12 * power_scale, 55 * power_scale, 0, 0.3 * power_scale, 0.2 * power_scale, 0, 0, 0, 0]
+    cur = [2.5 * power_scale, -0.02 * power_scale, 0.09 * power_scale, 0, 0, 0, 0, 0, 0, 0]
     mf = [110 * scale, 3.4 * scale, -0.4 * scale, 0, 0, 0, 0, 0, 0, 0]
     r = rec("Hh9d", index, 0, 14.0 * scale, 14.0 * scale, 15.0 * scale, 135.0, 0.0, 0.0, 0.0, 0.0, 0.0)
     r += rec("BhfB", compressor_type, 0, 1.0, 2)
@@ -102,7 +103,7 @@ def performance(index, scale, env=(1, 0, 0, 0, 0, 0), compressor_type=2, speed=0
 
 head = bytearray(478)
 struct.pack_into("<d", head, 4, REV)
-write("crate5.DWM", [bytes(head)] + [performance(i + 1, sc) for i, sc in enumerate([1.0, 1.4, 0.8, 1.1, 2.0, 2.6])], 478)
+write("crate5.DWM", [bytes(head)] + [performance(i + 1, *sc) for i, sc in enumerate([(1.0, 1.0), (1.4, 1.3), (0.8, 0.8), (1.1, 1.05), (2.0, 2.1)])] + [performance(6, 2.6, 2.5, (1, 0, 0, 0, 0, 0), 5)], 478)
 
 # rpmdata.DWM: header skipped; no variable-speed data yet
 write("rpmdata.DWM", [bytes(324)], 324)
@@ -122,13 +123,14 @@ write("envdata5.DWM", [bytes(head)] + points, 15)
 def condensing_unit(index, name, family, compressor_id, motor, sepr=1):
     codes = bytes([motor]).ljust(20, b"\0")
     return (rec("H25sBhH", index, s(name, 25), 0, family, compressor_id) + codes +
-            rec("ffHHHH40sHBfH35sBcBfhhffff", 1.0, 0.25, 1, 3, 0, 0, s("intro." + name, 40), 0, 0, 0.0, 0,
+            rec("ffHHHH40sHBfH35sBcBfhhffff", 1.0, 0.25, index, 3, 0, 0, s("intro." + name, 40), 0, 0, 0.0, 0,
                 s("spares." + name, 35), sepr, b"D", 0, 0.0, 0, 0, 0.0, 0.0, 0.0, 0.0))
 
 
 head = bytearray(179)
 struct.pack_into("<f", head, 52, REV)
-write("cond5.DWM", [bytes(head), condensing_unit(1, "OMZ-21-TFD", 1, 1, 1), condensing_unit(2, "OMZ-30-TFD", 1, 2, 1)], 179)
+write("cond5.DWM", [bytes(head), condensing_unit(1, "OMZ-21-TFD", 1, 1, 1),
+                        condensing_unit(2, "OMZ-30-TFD", 1, 2, 1, 3), condensing_unit(3, "IDU-05-TWD", 2, 5, 3, 2)], 179)
 
 # header25.DWM: header index, IdType (C nonUniqueId / M elecInd / R mechInd), TechKind (E/M)
 write("header25.DWM", [bytes(4), rec("HBB", 1, ord("C"), ord("E")), rec("HBB", 2, ord("C"), ord("M")),
@@ -141,14 +143,15 @@ for key in range(1, 7):
 write("compTech5.DWM", [header_with_revision(43, 39)] + tech, 43)
 write("condTech5.DWM", [header_with_revision(43, 39),
                         rec("HH35sf", 1, 3, s("Net weight (kg)", 35), 55.0), rec("HH35sf", 2, 3, s("Net weight (kg)", 35), 68.0),
-                        rec("HH35sf", 1, 4, s("Fan power (W)", 35), 120.0), rec("HH35sf", 2, 4, s("Fan power (W)", 35), 180.0)], 43)
+                        rec("HH35sf", 1, 4, s("Fan power (W)", 35), 120.0), rec("HH35sf", 2, 4, s("Fan power (W)", 35), 180.0),
+                        rec("HH35sf", 3, 3, s("Net weight (kg)", 35), 95.0)], 43)
 
 # access5.DWM: key, header index, refrigerant, kind (R/U), i = included
 acc = []
 for key in range(1, 7):
     acc.append(rec("HHHBB", key, 3, 1, ord("R"), ord("i")))
     acc.append(rec("HHHBB", key, 3, 1, ord("R"), ord("o")))
-for key in (1, 2):
+for key in (1, 2, 3):
     acc.append(rec("HHHBB", key, 3, 1, ord("U"), ord("i")))
 write("access5.DWM", [bytes(8)] + acc, 8)
 

@@ -441,7 +441,7 @@ namespace SelectBusiness.Models
 
             double amb;
             Double.TryParse(Config.GetSetting("DefaultAmbient"), out amb);
-            Ambient = amb;
+            opCond.ambient = amb;
 
             int speed;
             // The setting must be an integer. A value such as "50.5" fails to parse and falls back
