@@ -26,7 +26,15 @@ namespace AerialMeasurement.Data
         Rectangle,
         Elipse,
         Path,
-        Pushpin
+        Pushpin,
+        /// <summary>
+        /// No figure.
+        /// </summary>
+        No,
+        /// <summary>
+        /// A text label on the map.
+        /// </summary>
+        Label
     }
     /// <summary>
     /// Unit of measurement for a figure.
@@ -37,7 +45,9 @@ namespace AerialMeasurement.Data
         /// Imperial is value zero, so it is the default UnitType.
         /// </summary>
         Imperial,
-        Metric
+        Metric,
+        Kilometer,
+        Meter
     }
 
     /// <summary>
@@ -56,6 +66,10 @@ namespace AerialMeasurement.Data
         Km,
         Meter,
         Feet,
-        Mile
+        Mile,
+        SquareCentimeter,
+        SquareMillimeter,
+        Centimeter,
+        Millimeter
     }
 }

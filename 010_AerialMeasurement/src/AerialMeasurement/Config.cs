@@ -12,7 +12,7 @@ namespace AerialMeasurement
     /// </summary>
     public static class Config
     {
-        public static FigureType LastDrawingFigureType = FigureType.LINE;
+        public static FigureType LastDrawingFigureType = FigureType.Line;
         public static int LineThickness = 3;
         public static int DotSize = 20;
         public static MapDotShapeKind DotKind = MapDotShapeKind.Circle;

@@ -54,7 +54,7 @@ namespace AerialMeasurement
 
                 // The cursor follows the mode: a cross for Draw, a hand for Delete and an arrow
                 // otherwise.
-                if (_currentActionTaken == ActionType.Draw)
+                if (_currentActionTaken == ActionType.DrawingShape)
                     Cursor = Cursors.Cross;
                 else if (_currentActionTaken == ActionType.Delete)
                     Cursor = Cursors.Hand;
@@ -71,7 +71,7 @@ namespace AerialMeasurement
             get
             {
                 // Figure is dimmed to half opacity while drawing or moving.
-                if (_currentActionTaken != ActionType.Draw && _currentActionTaken != ActionType.Move)
+                if (_currentActionTaken != ActionType.DrawingShape && _currentActionTaken != ActionType.Move)
                     return 1;
                 return 0.5;
             }
@@ -114,7 +114,7 @@ namespace AerialMeasurement
 
             AddEndDrawingLabel();
             // Drawing mode is resumed with the figure type saved at the last close.
-            BeginMode(ActionType.Draw, _currentFigureDrawn);
+            BeginMode(ActionType.DrawingShape, _currentFigureDrawn);
         }
 
         // store last figure drawn on the window close
@@ -145,9 +145,9 @@ namespace AerialMeasurement
         {
             // This only starts the timer in Draw mode; setting the property again re-applies the
             // cross cursor and menu opacity.
-            if (_currentActionTaken == ActionType.Draw)
+            if (_currentActionTaken == ActionType.DrawingShape)
             {
-                CurrentActionTaken = ActionType.Draw;
+                CurrentActionTaken = ActionType.DrawingShape;
 
                 mapMouseClickTimer.Reset();
                 mapMouseClickTimer.Start();
@@ -168,10 +168,10 @@ namespace AerialMeasurement
             if (_shapeBeingDrawn != null)
             {
                 UndoLastStep();
-                EndMode(ActionType.Draw);
+                EndMode(ActionType.DrawingShape);
 
                 //set the cursor to cross again (edit mode is lasted since it was on the menu but the draw mode is ended on the map left mouse up)
-                _currentActionTaken = ActionType.Draw;
+                _currentActionTaken = ActionType.DrawingShape;
                 Cursor = Cursors.Cross; 
             }
 
@@ -244,7 +244,7 @@ namespace AerialMeasurement
             // timer is started on the mouse down and checked here when mouse gets up to return whether it is a click or not (click is successful when under 200 milisecond, allowing small movements)
             // if the successful click happened after edit menu (_currentActionTaken has just changed to Draw) then don't draw the shape, just return control to user
      
-            else if (mapMouseClickTimer.IsRunning && _currentActionTaken == ActionType.Draw)
+            else if (mapMouseClickTimer.IsRunning && _currentActionTaken == ActionType.DrawingShape)
             { 
                 mapMouseClickTimer.Stop();
 
@@ -365,17 +365,17 @@ namespace AerialMeasurement
         // menu options of figures
         private void PolygonTileBarItem_Click(object sender, EventArgs e)
         {
-            BeginMode(ActionType.Draw, FigureType.Polygon);
+            BeginMode(ActionType.DrawingShape, FigureType.Polygon);
         }
 
         private void LineTileBarItem_Click(object sender, EventArgs e)
         {
-            BeginMode(ActionType.Draw, FigureType.Line);
+            BeginMode(ActionType.DrawingShape, FigureType.Line);
         }
 
         private void PolylineTileBarItem_Click(object sender, EventArgs e)
         {
-            BeginMode(ActionType.Draw, FigureType.Polyline);
+            BeginMode(ActionType.DrawingShape, FigureType.Polyline);
         }
 
         // clear all figures with confirmation popup
@@ -570,7 +570,7 @@ namespace AerialMeasurement
             mapDot.StrokeStyle = new StrokeStyle { Thickness = 2 };
             mapDot.Stroke = new SolidColorBrush(Colors.White);
 
-            (mapDot.Attributes as MapDependencyObjectCollectionBase<MapItemAttribute>).Add(GetMapShapeNameAttribute(FigureType.Point));
+            (mapDot.Attributes as MapDependencyObjectCollectionBase<MapItemAttribute>).Add(GetMapShapeNameAttribute(FigureType.Dot));
 
             mapDot.Location = geoPoint;
             mapDot.MouseLeftButtonDown += shape_MouseLeftButtonDown;         
@@ -823,14 +823,14 @@ namespace AerialMeasurement
 
         private void UpdateEndDrawingLabelLocation(GeoPoint point1, GeoPoint point2)
         {
-            if (_currentActionTaken == ActionType.Draw || _currentActionTaken == ActionType.Move)
+            if (_currentActionTaken == ActionType.DrawingShape || _currentActionTaken == ActionType.Move)
             {
                 // This is the midpoint of the first edge. For example, (10, 20) and (12, 24) give
                 // (11, 22).
                 lblEndDrawing.Location = new GeoPoint((point1.Latitude + point2.Latitude) / 2,
                                                   (point1.Longitude + point2.Longitude) / 2);
 
-                if(_currentActionTaken == ActionType.Draw)
+                if(_currentActionTaken == ActionType.DrawingShape)
                 {
                     lblEndDrawing.TitleOptions.Visible = true;
                     lblEndDrawing.Visible = true;
@@ -1078,7 +1078,7 @@ namespace AerialMeasurement
             FigureType figureType = FigureType.No;
 
             if (mapShape.GetType() == typeof(MapDot))
-                figureType = FigureType.Point;
+                figureType = FigureType.Dot;
             else if (mapShape.GetType() == typeof(MapLine))
                 figureType = FigureType.Line;
             else if (mapShape.GetType() == typeof(MapPolyline))
@@ -1092,7 +1092,7 @@ namespace AerialMeasurement
         
         // methods for begin and end mode 
 
-        private void BeginMode(ActionType actionTaken, FigureType figureType = FigureType.Point)
+        private void BeginMode(ActionType actionTaken, FigureType figureType = FigureType.Dot)
         {
             // The previous action and cursor are recorded here but are not read anywhere in this
             // class.
@@ -1103,7 +1103,7 @@ namespace AerialMeasurement
 
             _currentActionTaken = actionTaken;
 
-            if (actionTaken == ActionType.Draw)
+            if (actionTaken == ActionType.DrawingShape)
             {
                 _currentFigureDrawn = figureType;
                 Cursor = Cursors.Cross;
@@ -1131,7 +1131,7 @@ namespace AerialMeasurement
 
             // actionType == Draw forces the draw cleanup even when the current mode is something
             // else, as the double-click undo needs.
-            if (_currentActionTaken == ActionType.Draw || actionType == ActionType.Draw)
+            if (_currentActionTaken == ActionType.DrawingShape || actionType == ActionType.DrawingShape)
             {
                 // Clearing this makes the next click start a new shape instead of adding to the
                 // old one.
@@ -1145,12 +1145,12 @@ namespace AerialMeasurement
             {
                 // Delete and Move always fall back to Draw, so after Delete or Move the map is
                 // always back in Draw mode.
-                _currentActionTaken = ActionType.Draw;
+                _currentActionTaken = ActionType.DrawingShape;
                 Cursor = Cursors.Cross;
             }
             else if (_currentActionTaken == ActionType.Move)
             {
-                _currentActionTaken = ActionType.Draw;
+                _currentActionTaken = ActionType.DrawingShape;
                 Cursor = Cursors.Cross;
             }
         }
@@ -1269,7 +1269,7 @@ namespace AerialMeasurement
                 // The area unit and the length unit below depend on the zoom at the moment of
                 // calculation, so labels drawn at other zooms can be in different units.
                 double area = PolygonHelper.Area(mapPoints, GetAreaUnit());
-                specs = resourceManager.GetCultureStringValue("TEXT_AREA") + ": " + area;
+                specs = resourceManager.GetCultureStringValue("TEXT_AREA") + " " + area;
 
                 double perimoter = 0;
                 // Consecutive edges are summed in kilometres ('K'); the closing edge is added only
@@ -1284,7 +1284,7 @@ namespace AerialMeasurement
                     perimoter += LineHelper.Distance(polygon.Points[polygon.Points.Count - 1].Latitude, polygon.Points[polygon.Points.Count - 1].Longitude,
                                                         polygon.Points[0].Latitude, polygon.Points[0].Longitude, 'K');
          
-                specs += "\n" + resourceManager.GetCultureStringValue("TEXT_PERIMETER") + ": " + LineHelper.CorrectUnit(GetLengthUnit(), perimoter);
+                specs += "\n" + resourceManager.GetCultureStringValue("TEXT_PERIMETER") + " " + LineHelper.CorrectUnit(GetLengthUnit(), perimoter);
             }
 
             UpdateLabelText(polygon, specs);
@@ -1297,20 +1297,20 @@ namespace AerialMeasurement
                 // At zoom 16 or more a smaller unit is used: Kilometer shows square metres and
                 // Meter shows square millimetres.
                 if (mapControl.ZoomLevel >= 16)
-                    return MetricUnit.Squaremeter;
+                    return MetricUnit.SquareMeter;
 
-                return MetricUnit.Squarekilometer;
+                return MetricUnit.SquareKm;
             }
             else if (Config.UnitType == UnitType.Meter)
             {
                 if (mapControl.ZoomLevel >= 16)
-                    return MetricUnit.Squaremillimeter;
+                    return MetricUnit.SquareMillimeter;
 
-                return MetricUnit.Squarecentimeter;
+                return MetricUnit.SquareCentimeter;
             }
 
             // This fallback applies only to a UnitType value other than the two handled above.
-            return MetricUnit.Squaremillimeter;
+            return MetricUnit.SquareMillimeter;
         }
 
         private MetricUnit GetLengthUnit()
@@ -1320,7 +1320,7 @@ namespace AerialMeasurement
                 if (mapControl.ZoomLevel >= 16)
                     return MetricUnit.Meter;
 
-                return MetricUnit.Kilometer;
+                return MetricUnit.Km;
             }
             else if (Config.UnitType == UnitType.Meter)
             {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using System.Resources;
 using MapMeasurement.Utilities;
-using RestSharp.Extensions.MonoHttp;
+using System.Web;
 
 namespace MapMeasurement
 {

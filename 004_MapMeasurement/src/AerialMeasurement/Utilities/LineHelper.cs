@@ -69,6 +69,14 @@ namespace AerialMeasurement.Utilities
             {
                 convertedDistance = string.Format("{0} {1}", Math.Round((distance * 1000), 2), "Meter");
             }
+            else if (unit == MetricUnit.Centimeter)
+            {
+                convertedDistance = string.Format("{0} {1}", Math.Round((distance * 100000), 2), "Centimeter");
+            }
+            else if (unit == MetricUnit.Millimeter)
+            {
+                convertedDistance = string.Format("{0} {1}", Math.Round((distance * 1000000), 2), "Millimeter");
+            }
 
             return convertedDistance;
         }

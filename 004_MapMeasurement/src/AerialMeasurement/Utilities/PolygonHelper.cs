@@ -43,31 +43,39 @@ namespace AerialMeasurement.Utilities
 
         /// <summary>
         /// Mutates the caller's list by appending the first point to close the ring; an empty list
-        /// throws here.
+        /// throws here. The area is given in the unit, rounded to two decimals; a unit that is not
+        /// an area gives 0.
         /// </summary>
-        public static string Area(IList<MapPoint> points, MetricUnit unit)
+        public static double Area(IList<MapPoint> points, MetricUnit unit)
         {
             points.Add(points[0]);
             double calculatedArea = (CalculatePolygonArea(points));
-            string convertedArea = string.Empty;
+            double convertedArea = 0;
 
             if (unit == MetricUnit.SquareFeet)
             {
-                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea * 10.7639, 2), "Sq. Feet");
+                convertedArea = Math.Round(calculatedArea * 10.7639, 2);
             }
             else if (unit == MetricUnit.SquareKm)
             {
-                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea / 1000000, 2), "Sq. Km");
+                convertedArea = Math.Round(calculatedArea / 1000000, 2);
             }
             else if (unit == MetricUnit.Acre)
             {
-                // 4046.856422 square meters per acre, so 10000 square meters formats as "2.47
-                // Acre".
-                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea / 4046.856422, 2), "Acre");
+                // 4046.856422 square meters per acre, so 10000 square meters gives 2.47.
+                convertedArea = Math.Round(calculatedArea / 4046.856422, 2);
             }
             else if (unit == MetricUnit.SquareMeter)
             {
-                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea, 2), "Sq. Mt.");
+                convertedArea = Math.Round(calculatedArea, 2);
+            }
+            else if (unit == MetricUnit.SquareCentimeter)
+            {
+                convertedArea = Math.Round(calculatedArea * 10000, 2);
+            }
+            else if (unit == MetricUnit.SquareMillimeter)
+            {
+                convertedArea = Math.Round(calculatedArea * 1000000, 2);
             }
 
             return convertedArea;

@@ -56,19 +56,19 @@ namespace MapMeasurement.Utilities
         {
 			string resultDistance = string.Empty;
 
-			if (unit == Data.MetricUnit.LengthFeet)
+			if (unit == Data.MetricUnit.Feet)
 			{
                 resultDistance = string.Format("{0} {1}", Math.Round(distance * 3280.84, 2), resourceManager.GetCultureStringValue("TEXT_LENGTH_FEET"));
 			}
-			else if (unit == Data.MetricUnit.LengthKilometer)
+			else if (unit == Data.MetricUnit.Km)
 			{
                 resultDistance = string.Format("{0} {1}", Math.Round(distance, 2), resourceManager.GetCultureStringValue("TEXT_LENGTH_KILOMETER"));
 			}
-			else if (unit == Data.MetricUnit.LengthMile)
+			else if (unit == Data.MetricUnit.Mile)
 			{
                 resultDistance = string.Format("{0} {1}", Math.Round(distance * 0.621371, 2), resourceManager.GetCultureStringValue("TEXT_LENGTH_MILE"));
 			}
-			else if (unit == Data.MetricUnit.LengthMeter)
+			else if (unit == Data.MetricUnit.Meter)
 			{
                 resultDistance = string.Format("{0} {1}", Math.Round(distance * 1000, 2), resourceManager.GetCultureStringValue("TEXT_LENGTH_METER"));
             }

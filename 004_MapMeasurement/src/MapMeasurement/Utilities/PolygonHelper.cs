@@ -57,21 +57,21 @@ namespace MapMeasurement.Utilities
 			//3 = acre
 			string area = string.Empty;
 
-			if (unit == Data.MetricUnit.AreaSquareFeet)
+			if (unit == Data.MetricUnit.SquareFeet)
 			{
                 area = string.Format("{0} {1}", Math.Round(areaPolygon * 10.7639, 2), resourceManager.GetCultureStringValue("TEXT_AREA_SQUARE_FEET"));
 			}
-			else if (unit == Data.MetricUnit.AreaSquareKilometer)
+			else if (unit == Data.MetricUnit.SquareKm)
 			{
 				// 1 km² is 1,000,000 m², so 2,500,000 m² shows as 2.5.
 				var kmArea = (areaPolygon / 1000000);
                 area = string.Format("{0} {1}", Math.Round(kmArea, 2), resourceManager.GetCultureStringValue("TEXT_AREA_SQUARE_KILOMETER"));
 			}
-			else if (unit == Data.MetricUnit.AreaAcre)
+			else if (unit == Data.MetricUnit.Acre)
 			{
                 area = string.Format("{0} {1}", Math.Round((areaPolygon / 4046.856422), 2), resourceManager.GetCultureStringValue("TEXT_AREA_ACRE"));
 			}
-			else if (unit == Data.MetricUnit.AreaSquareMeter)
+			else if (unit == Data.MetricUnit.SquareMeter)
 			{
                 area = string.Format("{0} {1}", Math.Round(areaPolygon, 2), resourceManager.GetCultureStringValue("TEXT_AREA_SQUARE_METER"));
 			}

@@ -165,7 +165,7 @@ namespace AerialMeasurement.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unit.
+        ///   Looks up a localized string similar to Kilometer.
         /// </summary>
         public static string SETTINGS_UNIT {
             get {

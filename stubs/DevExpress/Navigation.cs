@@ -1,0 +1,46 @@
+// Stand-in for DevExpress.Xpf.Navigation: the tile bar on ItemsControl, its items on Button.
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace DevExpress.Xpf.Navigation
+{
+    public class TileBar : ItemsControl
+    {
+        public static readonly DependencyProperty ItemSpacingProperty = DependencyProperty.Register("ItemSpacing", typeof(double), typeof(TileBar));
+
+        public double ItemSpacing { get { return (double)GetValue(ItemSpacingProperty); } set { SetValue(ItemSpacingProperty, value); } }
+
+        /// <summary>Closes the flyout of every item of the bar.</summary>
+        public void CloseFlyout()
+        {
+            foreach (var item in Items)
+            {
+                var tile = item as TileBarItem;
+                if (tile != null)
+                    tile.IsFlyoutOpen = false;
+            }
+        }
+    }
+
+    public class TileBarItem : ContentControl
+    {
+        public static readonly DependencyProperty FlyoutContentTemplateProperty = DependencyProperty.Register("FlyoutContentTemplate", typeof(DataTemplate), typeof(TileBarItem));
+        public static readonly DependencyProperty TileGlyphProperty = DependencyProperty.Register("TileGlyph", typeof(ImageSource), typeof(TileBarItem));
+
+        public DataTemplate FlyoutContentTemplate { get { return (DataTemplate)GetValue(FlyoutContentTemplateProperty); } set { SetValue(FlyoutContentTemplateProperty, value); } }
+        public ImageSource TileGlyph { get { return (ImageSource)GetValue(TileGlyphProperty); } set { SetValue(TileGlyphProperty, value); } }
+        public bool IsFlyoutOpen { get; set; }
+
+        public event EventHandler Click;
+
+        protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            IsFlyoutOpen = FlyoutContentTemplate != null && !IsFlyoutOpen;
+            if (Click != null)
+                Click(this, EventArgs.Empty);
+        }
+    }
+}
