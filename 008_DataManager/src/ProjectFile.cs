@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using SelectBusiness.SelectObjects;
 
 namespace DataManager
@@ -63,6 +64,18 @@ namespace DataManager
         /// </summary>
         public bool UseSgr { get; set; }
         public bool UseLiq { get; set; }
+        [field: OptionalField]
+        public bool UseAll { get; set; }
+        [field: OptionalField]
+        public bool Advanced { get; set; }
+        [field: OptionalField]
+        public double? UsefulSuperheat { get; set; }
+        [field: OptionalField]
+        public double? SuctionLinePd { get; set; }
+        [field: OptionalField]
+        public double? DischargeLinePd { get; set; }
+        [field: OptionalField]
+        public double? EviLiquidLineTempRise { get; set; }
         public int PowerFrequency { get; set; }
 
         // EU Product Selection
@@ -76,7 +89,8 @@ namespace DataManager
         public bool ShowScrollCompetitors { get; set; }
         public bool ShowScrollOthers { get; set; }
         public bool ShowSemiHermeticStream { get; set; }
-        public bool ShowSemiHermeticCopeland { get; set; }
+        [field: OptionalField]
+        public bool ShowSemiHermeticValrerix { get; set; }
         public bool ShowSemiHermeticSC { get; set; }
         public bool ShowSemiHermeticPreviousGen { get; set; }
         public bool ShowSemiHermeticCompetitors { get; set; }

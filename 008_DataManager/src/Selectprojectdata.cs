@@ -133,6 +133,24 @@ namespace DataManager
         private bool _UseLiq;
         [Column(Storage="_UseLiq")]
         public bool UseLiq { get { return _UseLiq; } set { _UseLiq = value; } }
+        private bool _UseAll;
+        [Column(Storage="_UseAll")]
+        public bool UseAll { get { return _UseAll; } set { _UseAll = value; } }
+        private bool _Advanced;
+        [Column(Storage="_Advanced")]
+        public bool Advanced { get { return _Advanced; } set { _Advanced = value; } }
+        private double? _UsefulSuperheat;
+        [Column(Storage="_UsefulSuperheat")]
+        public double? UsefulSuperheat { get { return _UsefulSuperheat; } set { _UsefulSuperheat = value; } }
+        private double? _SuctionLinePd;
+        [Column(Storage="_SuctionLinePd")]
+        public double? SuctionLinePd { get { return _SuctionLinePd; } set { _SuctionLinePd = value; } }
+        private double? _DischargeLinePd;
+        [Column(Storage="_DischargeLinePd")]
+        public double? DischargeLinePd { get { return _DischargeLinePd; } set { _DischargeLinePd = value; } }
+        private double? _EviLiquidLineTempRise;
+        [Column(Storage="_EviLiquidLineTempRise")]
+        public double? EviLiquidLineTempRise { get { return _EviLiquidLineTempRise; } set { _EviLiquidLineTempRise = value; } }
         private int _PowerFrequency;
         [Column(Storage="_PowerFrequency")]
         public int PowerFrequency { get { return _PowerFrequency; } set { _PowerFrequency = value; } }
@@ -166,9 +184,9 @@ namespace DataManager
         private bool _ShowSemiHermeticStream;
         [Column(Storage="_ShowSemiHermeticStream")]
         public bool ShowSemiHermeticStream { get { return _ShowSemiHermeticStream; } set { _ShowSemiHermeticStream = value; } }
-        private bool _ShowSemiHermeticCopeland;
-        [Column(Storage="_ShowSemiHermeticCopeland")]
-        public bool ShowSemiHermeticCopeland { get { return _ShowSemiHermeticCopeland; } set { _ShowSemiHermeticCopeland = value; } }
+        private bool _ShowSemiHermeticValrerix;
+        [Column(Storage="_ShowSemiHermeticValrerix")]
+        public bool ShowSemiHermeticValrerix { get { return _ShowSemiHermeticValrerix; } set { _ShowSemiHermeticValrerix = value; } }
         private bool _ShowSemiHermeticSC;
         [Column(Storage="_ShowSemiHermeticSC")]
         public bool ShowSemiHermeticSC { get { return _ShowSemiHermeticSC; } set { _ShowSemiHermeticSC = value; } }

@@ -17,6 +17,7 @@ namespace Select.Tests
         public readonly ICustomDataRepository CustomDataRepository = new DataManager.Concrete.CustomDataFileRepository();
         public readonly ProjectManager ProjectManager;
         public readonly UserManager UserManager;
+        public readonly ILanguageProvider LanguageTranslator;
         public readonly ViewModelFactory ViewModelFactory;
         public readonly ProjectFileStoreManager ProjectFileStoreManager;
         public readonly EnvelopeBitmapGenerator EnvelopeBitmapGenerator;
@@ -30,6 +31,8 @@ namespace Select.Tests
             SelectDataManager = new SelectDataManager(SelectData);
             ProjectManager = new ProjectManager(ProjectRepository, SelectDataManager, CustomDataRepository);
             UserManager = new UserManager(UserRepository);
+            LanguageTranslator = LanguageProvider.GetInstance(LanguageDataProvider.Instance);
+            LanguageTranslator.ReloadLanguageData();
             ViewModelFactory = new ViewModelFactory(ProjectRepository, SelectDataManager, UserRepository, ProjectManager, CustomDataRepository, ".");
             ProjectFileStoreManager = new ProjectFileStoreManager(new DataManager.Concrete.ProjectFileStore(), ProjectRepository, ProjectManager);
             EnvelopeBitmapGenerator = new EnvelopeBitmapGenerator(ViewModelFactory);
