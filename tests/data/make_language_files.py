@@ -34,6 +34,8 @@ def words(key):
 
 
 def english(key):
+    if key.startswith("Country_"):
+        return COUNTRIES[key[len("Country_"):]]
     w = words(key)
     return " ".join([w[0]] + [x if x.isupper() else x.lower() for x in w[1:]])
 
@@ -59,11 +61,22 @@ specific:Spezifisches vapour:Dampf sat:Gesättigter with:mit required:Geforderte
 
 
 def german(key):
+    if key.startswith("Country_"):
+        return GERMAN[key.lower()]
     return " ".join(GERMAN.get(x.lower(), x) for x in words(key))
 
 
 def quoted(value):
     return '"%s"' % value if "," in value else value
+
+
+# the country list of the data set, named as in the old-country-names list
+COUNTRIES = dict(line.strip().split("|") for line in open("001_SelectBusiness/src/Resources/old-country-names.txt") if "|" in line)
+COUNTRIES_DE = dict(x.split(":") for x in """AT:Österreich BE:Belgien CH:Schweiz DE:Deutschland DK:Dänemark ES:Spanien FR:Frankreich
+GB:Vereinigtes_Königreich IT:Italien NL:Niederlande NO:Norwegen PL:Polen SE:Schweden US:Vereinigte_Staaten""".split())
+for code in (line.strip() for line in open("013_SelectDesktop/Data/CUSTOMER/countries.txt") if line.strip()):
+    GERMAN["country_" + code.lower()] = COUNTRIES_DE[code].replace("_", " ")
+    keys.add("Country_" + code)
 
 
 folder = "013_SelectDesktop/Languages/CUSTOMER"

@@ -301,7 +301,8 @@ namespace SelectBusiness.Concrete
         {
             var model = new CustomLoadsModel
             {
-                UserId = customLoads.UserId
+                UserId = customLoads.UserId,
+                Location = customLoads.Location
             };
 
             // Each interval adds one entry to both lists, so DayLoads and NightLoadPercentages
