@@ -29,6 +29,17 @@ namespace Aerial.Tests
             new MapPoint { Latitude = 0.001, Longitude = 0 },
         };
 
+        // the sum of the segments in kilometres, with the closing segment for a polygon
+        static double Kilometres(List<MapPoint> points, bool closed)
+        {
+            double kilometres = 0;
+            for (int i = 0; i < points.Count - 1; i++)
+                kilometres += LineHelper.Distance(points[i].Latitude, points[i].Longitude, points[i + 1].Latitude, points[i + 1].Longitude, 'K');
+            if (closed)
+                kilometres += LineHelper.Distance(points[points.Count - 1].Latitude, points[points.Count - 1].Longitude, points[0].Latitude, points[0].Longitude, 'K');
+            return kilometres;
+        }
+
         [Theory]
         [InlineData(MetricUnit.Km, "111.19 Km")]
         [InlineData(MetricUnit.Meter, "111189.58 Meter")]
@@ -44,12 +55,7 @@ namespace Aerial.Tests
         [Fact]
         public void PolylineLengthIsTheSumOfItsSegments()
         {
-            var points = Square();
-            double kilometres = 0;
-            for (int i = 0; i < points.Count - 1; i++)
-                kilometres += LineHelper.Distance(points[i].Latitude, points[i].Longitude, points[i + 1].Latitude, points[i + 1].Longitude, 'K');
-
-            Assert.Equal("333.57 Meter", LineHelper.CorrectUnit(MetricUnit.Meter, kilometres));
+            Assert.Equal("333.57 Meter", LineHelper.CorrectUnit(MetricUnit.Meter, Kilometres(Square(), false)));
         }
 
         [Theory]
@@ -65,13 +71,7 @@ namespace Aerial.Tests
         [Fact]
         public void PolygonPerimeterClosesTheRing()
         {
-            var points = Square();
-            double kilometres = 0;
-            for (int i = 0; i < points.Count - 1; i++)
-                kilometres += LineHelper.Distance(points[i].Latitude, points[i].Longitude, points[i + 1].Latitude, points[i + 1].Longitude, 'K');
-            kilometres += LineHelper.Distance(points[3].Latitude, points[3].Longitude, points[0].Latitude, points[0].Longitude, 'K');
-
-            Assert.Equal("444.76 Meter", LineHelper.CorrectUnit(MetricUnit.Meter, kilometres));
+            Assert.Equal("444.76 Meter", LineHelper.CorrectUnit(MetricUnit.Meter, Kilometres(Square(), true)));
         }
 
         [Fact]

@@ -26,6 +26,9 @@ namespace Select.Tests
         public readonly CustomDataManager CustomDataManager;
         public readonly Guid UserId;
 
+        /// <summary>A number as the view models show it (invariant, "." separator).</summary>
+        public static double Number(string text) => double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+
         public Chain()
         {
             SelectDataManager = new SelectDataManager(SelectData);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Globalization;
 using System.Linq;
 using SelectBusiness;
 using SelectBusiness.SelectObjects;
@@ -16,8 +15,6 @@ namespace Select.Tests
     public class JobTests
     {
         readonly Chain chain = new Chain();
-
-        static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
 
         static int ColouredPixels(Bitmap bitmap, Color background)
         {
@@ -119,11 +116,11 @@ namespace Select.Tests
             Assert.True(sepr.HasLt);
             string Lt(string item) => sepr.Items.First(i => i.Item == item).LtValue;
             Assert.Equal("-35", Lt("[key.EvaporatingTemperature]"));
-            Assert.True(Number(Lt("[key.SeasonalEnergyPerformanceRatio]")) > 0);
-            Assert.True(Number(Lt("[key.AnnualElectricityConsumption]")) > 0);
+            Assert.True(Chain.Number(Lt("[key.SeasonalEnergyPerformanceRatio]")) > 0);
+            Assert.True(Chain.Number(Lt("[key.AnnualElectricityConsumption]")) > 0);
             // at the lower ambient of point B the unit gives more capacity for less power
-            Assert.True(Number(Lt("[key.DeclaredCoolingCapacity]")) > Number(Lt("[key.RatedCoolingCapacity]")));
-            Assert.True(Number(Lt("[key.DeclaredPowerInput]")) < Number(Lt("[key.RatedPowerInput]")));
+            Assert.True(Chain.Number(Lt("[key.DeclaredCoolingCapacity]")) > Chain.Number(Lt("[key.RatedCoolingCapacity]")));
+            Assert.True(Chain.Number(Lt("[key.DeclaredPowerInput]")) < Chain.Number(Lt("[key.RatedPowerInput]")));
         }
 
         [Fact]

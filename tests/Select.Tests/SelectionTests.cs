@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using SelectBusiness.SelectObjects;
 using Xunit;
@@ -8,8 +7,6 @@ namespace Select.Tests
     public class SelectionTests
     {
         readonly Chain chain = new Chain();
-
-        static double Number(string text) => double.Parse(text, CultureInfo.InvariantCulture);
 
         [Fact]
         public void SelectionListHoldsTheFamilysModelsAndFlagsAPointOutsideTheEnvelope()
@@ -37,13 +34,13 @@ namespace Select.Tests
             string Value(string name) => performance.PerformanceData.Single(p => p.Name.StartsWith(name)).Value;
             Assert.Equal("ZS30K4E-TFD", Value("[key.Compressor]"));
             // -10/45 C with the data set's polynomials for this model (capacity scaled 1.4, power and current 1.3)
-            Assert.Equal(1.4 * (16000 - 5200 - 5850 + 600 + 900) / 1000, Number(Value("[key.Capacity]")), 2);
-            Assert.Equal(1.3 * (400 + 120 + 2475 - 135 + 405) / 1000, Number(Value("[key.Power]")), 2);
-            Assert.Equal(1.3 * (2.5 + 0.2 + 4.05), Number(Value("[key.CurrentAt]")), 0.01);
+            Assert.Equal(1.4 * (16000 - 5200 - 5850 + 600 + 900) / 1000, Chain.Number(Value("[key.Capacity]")), 2);
+            Assert.Equal(1.3 * (400 + 120 + 2475 - 135 + 405) / 1000, Chain.Number(Value("[key.Power]")), 2);
+            Assert.Equal(1.3 * (2.5 + 0.2 + 4.05), Chain.Number(Value("[key.CurrentAt]")), 0.01);
             // mass flow = capacity / enthalpy difference (gas at -10 C + 10 K superheat, liquid at 45 C)
             var refrigerant = chain.SelectData.GetRefrigerantByDisplayName("R404A");
             double dh = refrigerant.p1_h_V(0, refrigerant.p1_p_D(-10)) - refrigerant.p1_h_L(45, refrigerant.p1_p_B(45));
-            Assert.Equal(1.4 * 6.45 / dh * 1000, Number(Value("[key.MassFlow]")), 0.5);
+            Assert.Equal(1.4 * 6.45 / dh * 1000, Chain.Number(Value("[key.MassFlow]")), 0.5);
         }
     }
 }
