@@ -5,26 +5,31 @@ using SelectBusiness.ViewModels;
 namespace DataManager.Concrete
 {
     /// <summary>
-    /// The desktop has one local user, whatever the id asked for, kept in a file of its own. The
-    /// first call creates it.
+    /// The desktop has one local user, whatever the id asked for, kept in a file of its own and
+    /// held in memory once read. The first call creates it.
     /// </summary>
     public class DesktopUserRepository : IUserRepository
     {
         private const string FileName = "user.dat";
 
+        private UserDetailsViewModel _user;
+
         public UserDetailsViewModel GetUserDetails(Guid userId)
         {
-            UserDetailsViewModel user = DesktopDataFile.Read<UserDetailsViewModel>(FileName, null);
-            if (user == null)
+            if (_user == null)
             {
-                user = new UserDetailsViewModel();
-                DesktopDataFile.Write(FileName, user);
+                _user = DesktopDataFile.Read<UserDetailsViewModel>(FileName, null);
+                if (_user == null)
+                {
+                    SaveUserDetails(new UserDetailsViewModel(), userId);
+                }
             }
-            return user;
+            return _user;
         }
 
         public void SaveUserDetails(UserDetailsViewModel userDetails, Guid userId)
         {
+            _user = userDetails;
             DesktopDataFile.Write(FileName, userDetails);
         }
 
