@@ -1,6 +1,5 @@
 using System.Windows;
 using DataManager;
-using DataManager.ServiceUtils;
 using SelectDesktop.Windows;
 
 namespace SelectDesktop

@@ -1,5 +1,6 @@
-// Stand-in for DevExpress.Xpf.Core: windows and message boxes on their WPF counterparts.
+// Stand-in for DevExpress.Xpf.Core: windows, tabs and message boxes on their WPF counterparts.
 using System.Windows;
+using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Core
 {
@@ -12,6 +13,30 @@ namespace DevExpress.Xpf.Core
     }
 
     public class DXWindow : Window
+    {
+    }
+
+    public class TabControlSelectionChangedEventArgs : RoutedEventArgs
+    {
+    }
+
+    public delegate void TabControlSelectionChangedEventHandler(object sender, TabControlSelectionChangedEventArgs e);
+
+    public class DXTabControl : TabControl
+    {
+        public DXTabItem SelectedTabItem { get { return SelectedItem as DXTabItem; } set { SelectedItem = value; } }
+
+        public new event TabControlSelectionChangedEventHandler SelectionChanged;
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectionChanged != null && e.OriginalSource == this)
+                SelectionChanged(this, new TabControlSelectionChangedEventArgs());
+        }
+    }
+
+    public class DXTabItem : TabItem
     {
     }
 

@@ -9,8 +9,29 @@ namespace DevExpress.Xpf.Editors
     {
     }
 
-    public class SpinEdit : TextBox
+    public class SpinEdit : TextEdit
     {
+        /// <summary>Raised on the up and down keys, before the value changes by one; a handler may set Handled.</summary>
+        public event SpinEventHandler Spin;
+
+        protected virtual EditStrategyBase CreateEditStrategy()
+        {
+            return new SpinEditStrategy(this);
+        }
+
+        protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
+        {
+            base.OnPreviewKeyDown(e);
+            if (e.Key != System.Windows.Input.Key.Up && e.Key != System.Windows.Input.Key.Down)
+                return;
+            var args = new SpinEventArgs { IsSpinUp = e.Key == System.Windows.Input.Key.Up };
+            if (Spin != null)
+                Spin(this, args);
+            if (!args.Handled)
+                Value += args.IsSpinUp ? 1 : -1;
+            e.Handled = true;
+        }
+
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(decimal), typeof(SpinEdit),
             new FrameworkPropertyMetadata(0m, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((SpinEdit)d).Text = e.NewValue.ToString()));
         public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register("MinValue", typeof(decimal?), typeof(SpinEdit));
@@ -31,11 +52,57 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
+    public class ComboBoxEdit : ComboBox
+    {
+    }
+
+    public class SpinEventArgs : RoutedEventArgs
+    {
+        public bool IsSpinUp { get; set; }
+    }
+
+    public delegate void SpinEventHandler(object sender, SpinEventArgs e);
+
+    public class EditStrategyBase
+    {
+        public EditStrategyBase(TextEdit editor)
+        {
+            Editor = editor;
+        }
+
+        protected TextEdit Editor { get; private set; }
+    }
+
+    public class SpinEditStrategy : EditStrategyBase
+    {
+        public SpinEditStrategy(TextEdit editor) : base(editor)
+        {
+        }
+
+        protected virtual Services.RangeEditorService CreateRangeEditService()
+        {
+            return new Services.RangeEditorService(Editor);
+        }
+    }
+
     public class PopupColorEdit : ComboBox
     {
         public static readonly DependencyProperty ColorProperty = DependencyProperty.Register("Color", typeof(Color), typeof(PopupColorEdit),
             new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public Color Color { get { return (Color)GetValue(ColorProperty); } set { SetValue(ColorProperty, value); } }
+    }
+}
+
+namespace DevExpress.Xpf.Editors.Services
+{
+    public class RangeEditorService
+    {
+        public RangeEditorService(TextEdit editor)
+        {
+            Editor = editor;
+        }
+
+        public TextEdit Editor { get; private set; }
     }
 }

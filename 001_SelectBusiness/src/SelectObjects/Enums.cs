@@ -257,7 +257,8 @@ namespace SelectBusiness.SelectObjects
         /// <summary>
         /// No data
         /// </summary>
-        NoData = 27
+        NoData = 27,
+        NotValidHvPressureRatio = 28
     }
 
     /// <summary>
@@ -660,7 +661,8 @@ namespace SelectBusiness.SelectObjects
         /// <summary>
         /// Components
         /// </summary>
-        Components = 3
+        Components = 3,
+        CompareMode = 4
     }
 
     /// <summary>

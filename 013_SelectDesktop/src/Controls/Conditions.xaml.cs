@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Editors;
-using SelectBusiness.Enums;
 using SelectDesktop.ViewModels;
 using SelectDesktop.Windows;
 using SelectConfiguration;

@@ -1,12 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using SelectDesktop.ViewModels;
-using SelectDesktop.Controls.Diagrams;
 using SelectBusiness.Concrete;
 using System.Windows.Markup;
 using System.Windows.Media.Effects;
-using SelectDesktop.Diagrams;
-using SelectBusiness.UnitConversions;
 using SelectDesktop.Tools;
 using SelectDesktop.Extensions;
 

@@ -5,7 +5,6 @@ using DevExpress.Mvvm;
 using SelectBusiness.ViewModels;
 using SelectBusiness.Abstract;
 using SelectBusiness.SelectObjects;
-using SelectDesktop.Views;
 
 namespace SelectDesktop.ViewModels
 {

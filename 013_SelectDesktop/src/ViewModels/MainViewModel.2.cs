@@ -9,16 +9,11 @@ using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using SelectConfiguration;
 using SelectBusiness;
-using SelectDesktop.Helpers;
 using DevExpress.Mvvm;
 using SelectDesktop;
 using SelectBusiness.ViewModels;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.Data;
 using SelectBusiness.Abstract;
-using SelectBusiness.SelectProtocol;
-using SelectDesktop.Converters;
-using SelectDesktop.Models;
 using DevExpress.Xpf.PdfViewer;
 using System.Windows.Resources;
 using System.Windows.Media.Imaging;
@@ -369,7 +364,7 @@ namespace SelectDesktop.ViewModels
         {
             get
             {
-                return (SelectedBaseModel != null && SelectedBaseModel.BaseModel.Refrigerant.IsCO2 && View == ViewMode.Compressor &&
+                return (SelectedBaseModel != null && SelectedBaseModel.BaseModel.Refrigerant.IsCO2 && View == ViewMode.Compressors &&
                             ((CondIsTemp && (double)CondensingTemperature >= SelectedBaseModel.BaseModel.Refrigerant.CritTemp) || 
                               (!CondIsTemp && (double)CondensingPressure >= SelectedBaseModel.BaseModel.Refrigerant.CritPress)));
             }
@@ -489,7 +484,7 @@ namespace SelectDesktop.ViewModels
 
         public ObservableCollection<PowerSupplyViewModel> PowerSupplies { get; set; }
 
-        private PowerFrequency _selectedPowerFrequency = PowerFrequency.Hz50;
+        private PowerFrequency _selectedPowerFrequency = PowerFrequency.fiftyHz;
         public PowerFrequency SelectedPowerFrequency
         {
             get { return _selectedPowerFrequency; }
@@ -703,10 +698,10 @@ namespace SelectDesktop.ViewModels
             {
                 switch (View)
                 {
-                    case ViewMode.CondensingUnit:
+                    case ViewMode.CondensingUnits:
                         return SelectedCondensingUnit;
 
-                    case ViewMode.Compressor:
+                    case ViewMode.Compressors:
                         return SelectedCompressor;
 
                     default:
@@ -1092,7 +1087,7 @@ namespace SelectDesktop.ViewModels
             {
                 // SelectionListRows must be initialised before this is read, because a null
                 // collection throws. Compare mode and None always hide results.
-                return SelectionListRows.Count > 0 && View != ViewMode.CompareMode && View != ViewMode.None;
+                return SelectionListRows.Count > 0 && View != ViewMode.CompareMode && View != ViewMode.NotSet;
             }
         }
 
@@ -1120,7 +1115,6 @@ namespace SelectDesktop.ViewModels
                 StatusUpdated();
             }
         }
-        private decimal _maxSpeed;
         public decimal MaxSpeed
         {
             get { return _maxSpeed; }

@@ -1084,7 +1084,7 @@ namespace SelectDesktop.ViewModels
             StatusUpdated();
             // The view mode is chosen from IsCondensingUnitView, which SetupConditionsAndFamilies
             // sets just above.
-            View = IsCondensingUnitView ? ViewMode.CoolingTower : ViewMode.Outdoor;
+            View = IsCondensingUnitView ? ViewMode.CondensingUnits : ViewMode.Compressors;
             // This is cleared last, so the property changes made during setup do not mark the
             // project as modified.
             ModelUpdated = false;
@@ -1108,7 +1108,7 @@ namespace SelectDesktop.ViewModels
             SetupPanelTitles();
 
             StatusUpdated();
-            View = IsCondensingUnitView ? ViewMode.CoolingTower : ViewMode.Outdoor;
+            View = IsCondensingUnitView ? ViewMode.CondensingUnits : ViewMode.Compressors;
             ModelUpdated = false;
         }
 

@@ -15,7 +15,6 @@ using SelectBusiness;
 using SelectBusiness.Abstract;
 using SelectBusiness.SelectObjects;
 using SelectBusiness.ViewModels;
-using SelectBusiness.Tools;
 using SelectConfiguration;
 using SelectDesktop.Properties;
 using SelectDesktop.Tools;
@@ -96,7 +95,7 @@ namespace SelectDesktop.ViewModels
             if (this.SelectionListSortColumn == -1)
             {
                 // default sorting is by Selection Model. Find the index of this column in the displasy columns
-                DisplayColumnsViewModel vm = ViewModelFactory.GetSelectionListColumnsForCurrentProject(UserDetails.UserId, 6);
+                SelectionListColumnsViewModel vm = ViewModelFactory.GetSelectionListColumnsForCurrentProject(UserDetails.UserId, 6);
                 // The scan runs from the end, so if the SelectionModel name appears twice the
                 // later column is used. If it is absent, the sort column stays at -1.
                 for (int i = vm.SelectedColumns.Count - 1; i >= 0; i--)
@@ -799,29 +798,8 @@ namespace SelectDesktop.ViewModels
                 (Bitmap)null, 
                 true,
                 VisibleEnvelopes);
-            if (bmp != null)
-            {
-                using (MemoryStream stream = new MemoryStream())
-                {
-                    bmp.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
-                    // The stream is rewound after Save, or BitmapImage would read from the end.
-                    stream.Position = 0;
-                    BitmapImage bi = new BitmapImage();
-                    bi.BeginInit();
-                    bi.StreamSource = stream;
-                    // OnLoad decodes the image during EndInit, so the stream can be disposed when
-                    // the using block ends.
-                    bi.CacheOption = BitmapCacheOption.OnLoad;
-                    bi.EndInit();
-                    this.EnvelopeImage = bi;
-                }
-                
-            }
-            else
-            {
-                // With no bitmap, the old image is cleared rather than left showing.
-                this.EnvelopeImage = null;
-            }
+            // With no bitmap, the old image is cleared rather than left showing.
+            this.EnvelopeImage = ToBitmapImage(bmp);
         }
 
         #endregion

@@ -16,11 +16,9 @@ using DevExpress.Xpf.PdfViewer;
 using SelectBusiness;
 using SelectBusiness.Abstract;
 using SelectBusiness.SelectObjects;
-using SelectBusiness.SelectObjects.Soap;
 using SelectBusiness.ViewModels;
 
 using DataManager;
-using DataManager.Repository;
 
 using FileReader;
 

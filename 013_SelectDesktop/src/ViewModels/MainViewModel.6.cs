@@ -13,11 +13,12 @@ using SelectBusiness.Concrete;
 using SelectBusiness.HelperClasses;
 using SelectBusiness.ViewModels;
 using SelectDesktop.Tools;
-using SelectDesktop.UserControls;
 using System.IO;
 using System.Diagnostics;
 using SelectBusiness.SelectObjects;
 using SelectConfiguration;
+using System.Configuration;
+using System.Text;
 
 namespace SelectDesktop.ViewModels
 {
@@ -31,24 +32,24 @@ namespace SelectDesktop.ViewModels
             // compressor rules. After that, CO2 is checked before the AHRI region.
             if (IsCondensingUnitView && !SelectedCondensingUnit.BaseModel.IsHLR)
             {
-                //Use LTcondU
-                SetToPreset(DefaultOperatingConditions.LTcondU);
+                //Use CuLowTemp
+                SetToPreset(DefaultOperatingConditions.CuLowTemp);
             }
             else if (SelectedBaseModel.BaseModel.Refrigerant.IsCO2)
             {
-                //Use CO2LT
-                SetToPreset(DefaultOperatingConditions.CO2LT);
+                //Use R744LowTemp
+                SetToPreset(DefaultOperatingConditions.R744LowTemp);
             }
             else
             {
-                //Use AHRL or LTL
+                //Use AriLowTemp or EnLowTemp
                 if (RegionIsAhri)
                 {
-                    SetToPreset(DefaultOperatingConditions.AHRL);
+                    SetToPreset(DefaultOperatingConditions.AriLowTemp);
                 }
                 else
                 {
-                    SetToPreset(DefaultOperatingConditions.LTL);
+                    SetToPreset(DefaultOperatingConditions.EnLowTemp);
                 }
             }
         }
@@ -57,24 +58,24 @@ namespace SelectDesktop.ViewModels
         {
             if (IsCondensingUnitView && !SelectedCondensingUnit.BaseModel.IsHLR)
             {
-                //Use MTCondU
-                SetToPreset(DefaultOperatingConditions.MTCondU);
+                //Use CuMediumTemp
+                SetToPreset(DefaultOperatingConditions.CuMediumTemp);
             }
             else if (SelectedBaseModel.BaseModel.Refrigerant.IsCO2)
             {
-                //Use CO2MT
-                SetToPreset(DefaultOperatingConditions.CO2MT);
+                //Use R744MedTemp
+                SetToPreset(DefaultOperatingConditions.R744MedTemp);
             }
             else
             {
 
                 if (RegionIsAhri)
                 {
-                    SetToPreset(DefaultOperatingConditions.AHRM);
+                    SetToPreset(DefaultOperatingConditions.AriMediumTemp);
                 }
                 else
                 {
-                    SetToPreset(DefaultOperatingConditions.MTL);
+                    SetToPreset(DefaultOperatingConditions.EnMediumTemp);
                 }
 
             }
@@ -84,29 +85,29 @@ namespace SelectDesktop.ViewModels
         {
             if (IsCondensingUnitView && !SelectedCondensingUnit.BaseModel.IsHLR)
             {
-                //Use HTCondU
-                SetToPreset(DefaultOperatingConditions.HTCondU);
+                //Use CuHighTemp
+                SetToPreset(DefaultOperatingConditions.CuHighTemp);
             }
             else if (SelectedBaseModel.BaseModel.Refrigerant.IsCO2)
             {
-                //Use CO2HT
-                SetToPreset(DefaultOperatingConditions.CO2HT);
+                //Use R744HighTemp
+                SetToPreset(DefaultOperatingConditions.R744HighTemp);
             }
             else
             {
                 if (RegionIsAhri)
                 {
-                    SetToPreset(DefaultOperatingConditions.AHRH);
+                    SetToPreset(DefaultOperatingConditions.AriHighTemp);
                 }
                 else
                 {
-                    SetToPreset(DefaultOperatingConditions.HTL);
+                    SetToPreset(DefaultOperatingConditions.EnHighTemp);
                 }
             }
         }
 
         /// <summary>
-        /// Asercom presets exist only for condensing units, MP collective, centrifugal and CO2
+        /// Asercom presets exist only for condensing units, refrigeration, air-conditioning and CO2
         /// models. Any other case, including no selection, marks the preset unavailable instead of
         /// applying it.
         /// </summary>
@@ -116,30 +117,30 @@ namespace SelectDesktop.ViewModels
             {
                 if (IsCondensingUnitView)
                 {
-                    //Use AsEnergieSave
-                    SetToPreset(DefaultOperatingConditions.AsEnergieSave);
+                    //Use AsercomCU
+                    SetToPreset(DefaultOperatingConditions.AsercomCU);
                 }
-                else if (SelectedBaseModel.BaseModelFamilyType == CategoryType.MPCollective)
+                else if (SelectedBaseModel.BaseModelFamilyType == CategoryType.Refrigeration)
                 {
-                    //Use AsMeatCold
-                    SetToPreset(DefaultOperatingConditions.AsMeatCold);
+                    //Use AsercomRef
+                    SetToPreset(DefaultOperatingConditions.AsercomRef);
                 }
-                else if (SelectedBaseModel.BaseModelFamilyType == CategoryType.Centrifugal)
+                else if (SelectedBaseModel.BaseModelFamilyType == CategoryType.AirCon)
                 {
-                    //Use AsCentrifugal
-                    SetToPreset(DefaultOperatingConditions.AsCentrifugal);
+                    //Use AsercomAirCon
+                    SetToPreset(DefaultOperatingConditions.AsercomAirCon);
                 }
                 else if (SelectedBaseModel.BaseModel.Refrigerant.IsCO2)
                 {
                     if (IsTranscritical)
                     {
                         //Transcritical
-                        SetToPreset(DefaultOperatingConditions.AsCO2Trans);
+                        SetToPreset(DefaultOperatingConditions.AsercomR744Transcritical);
                     }
                     else
                     {
                         //CO2 Standard
-                        SetToPreset(DefaultOperatingConditions.AsCO2Standard);
+                        SetToPreset(DefaultOperatingConditions.AsercomR744Subcritical);
                     }
                 }
                 else
@@ -1048,5 +1049,263 @@ namespace SelectDesktop.ViewModels
             StatusUpdated();
             _customLoadEditingInProgress = false;
         }
+
+        #region System losses
+
+        /// <summary>
+        /// Resets the system losses; closeView also leaves the system view (the flag is set
+        /// directly, as its setter calls this method).
+        /// </summary>
+        public void ClearSystemView(bool closeView)
+        {
+            _useUsefulSuperheat = false;
+            _usefulSuperheat = 0;
+            _dischargeLinePd = 0;
+            _suctionLinePd = 0;
+            _liquidLineTempRise = 0;
+            if (closeView)
+            {
+                _systemView = false;
+            }
+            RaisePropertiesChanged("UseUsefulSuperheat", "UsefulSuperheat", "DischargeLinePd", "SuctionLinePd", "LiquidLineTempRise", "SystemView");
+            StatusUpdated();
+        }
+
+        /// <summary>
+        /// Takes the values confirmed in the system diagram and shows the system view.
+        /// </summary>
+        public void UpdateSystemView(SystemDiagramViewModel system)
+        {
+            _loadingInProgress = true;
+            DischargeLinePd = system.DischargeLinePd;
+            SuctionLinePd = system.SuctionLinePd;
+            UsefulSuperheat = system.UsefulSuperheat;
+            LiquidTemperature = system.LiquidTemperature;
+            SuctionGasReturn = system.SuctionGasReturn;
+            LiquidLineTempRise = system.EviLiquidLineTempRise;
+            SystemView = true;
+            _loadingInProgress = false;
+            StatusUpdated();
+        }
+
+        #endregion
+
+        #region Custom loads and running cost diagrams
+
+        /// <summary>
+        /// An edit of an interval goes to the custom data (saved on SaveCustomLoads); the load
+        /// diagrams are drawn again either way.
+        /// </summary>
+        protected void UpdateCustomLoads()
+        {
+            if (UseCustomLoads && _customLoadEditingInProgress)
+            {
+                var customLoads = new CustomLoadsViewModel { UserId = UserDetails.UserId, Location = Location };
+                foreach (var interval in CustomLoadIntervals)
+                {
+                    customLoads.Intervals.Add(new CustomLoadIntervalViewModel
+                    {
+                        Ambient = interval.Ambient,
+                        DayHours = interval.DayHours,
+                        NightHours = interval.NightHours,
+                        DayLoad = interval.DayLoad,
+                        NightLoadPercentage = interval.NightLoadPercentage
+                    });
+                }
+                CustomDataManager.UpdateCustomLoads(customLoads);
+            }
+            SetupCustomLoadsDiagrams();
+        }
+
+        public void SaveCustomLoads()
+        {
+            _customLoadEditingInProgress = true;
+            UpdateCustomLoads();
+            _customLoadEditingInProgress = false;
+            CustomDataManager.SaveCustomLoadsData();
+        }
+
+        /// <summary>
+        /// The location's stored loads are dropped, so its intervals take the default loads again.
+        /// </summary>
+        public void ResetCustomLoads()
+        {
+            CustomDataManager.DeleteCustomLoadsForLocation(UserDetails.UserId, Location);
+            CustomDataManager.SaveCustomLoadsData();
+            SetupCustomLoads();
+            StatusUpdated();
+        }
+
+        protected void SetupDayNightGraphs()
+        {
+            if (!ShowAnnualRunningCost)
+                return;
+            var showComparison = ShowComparison && UseMinCondComparison;
+            DaytimeTemperaturesGraph = ToBitmapImage(AnnualRunningCostBitampGenerator.GenerateDayNightTemperatureDiagram(UserDetails.UserId,
+                RunningCostDiagramWidth, RunningCostDiagramHeight, System.Drawing.Color.White, RunningCostDiagramFont,
+                (double)CondAboveAmbient, (double)MinCond, (double)ComparisonMinCond, RunningCostPeriod.Day, showComparison));
+            NighttimeTemperaturesGraph = ToBitmapImage(AnnualRunningCostBitampGenerator.GenerateDayNightTemperatureDiagram(UserDetails.UserId,
+                RunningCostDiagramWidth, RunningCostDiagramHeight, System.Drawing.Color.White, RunningCostDiagramFont,
+                (double)CondAboveAmbient, (double)MinCond, (double)ComparisonMinCond, RunningCostPeriod.Night, showComparison));
+        }
+
+        protected void SetupCustomLoadsDiagrams()
+        {
+            if (!ShowAnnualRunningCost || !UseCustomLoads)
+                return;
+            DaytimeLoadsDiagram = ToBitmapImage(AnnualRunningCostBitampGenerator.GenerateCustomLoadsDiagram(UserDetails.UserId,
+                RunningCostDiagramWidth, RunningCostDiagramHeight, System.Drawing.Color.White, RunningCostDiagramFont,
+                (double)DayLoad, (double)NightLoad, RunningCostPeriod.Day));
+            NighttimeLoadsDiagram = ToBitmapImage(AnnualRunningCostBitampGenerator.GenerateCustomLoadsDiagram(UserDetails.UserId,
+                RunningCostDiagramWidth, RunningCostDiagramHeight, System.Drawing.Color.White, RunningCostDiagramFont,
+                (double)DayLoad, (double)NightLoad, RunningCostPeriod.Night));
+        }
+
+        private const int RunningCostDiagramWidth = 300;
+        private const int RunningCostDiagramHeight = 200;
+        private static readonly System.Drawing.Font RunningCostDiagramFont = new System.Drawing.Font("Arial", 12f, System.Drawing.GraphicsUnit.Pixel);
+
+        /// <summary>
+        /// The image of a bitmap, decoded at once so that nothing holds the bitmap afterwards.
+        /// </summary>
+        protected static System.Windows.Media.Imaging.BitmapImage ToBitmapImage(System.Drawing.Bitmap bmp)
+        {
+            if (bmp == null)
+                return null;
+            using (bmp)
+            using (var stream = new MemoryStream())
+            {
+                bmp.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
+                stream.Position = 0;
+                var image = new System.Windows.Media.Imaging.BitmapImage();
+                image.BeginInit();
+                image.StreamSource = stream;
+                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                image.EndInit();
+                return image;
+            }
+        }
+
+        #endregion
+
+        #region Exports, links and texts
+
+        public void ExportAnnualRunningCost(string exportPath)
+        {
+            var csvText = new SpreadsheetGenerator(SelectDesktop.Properties.Settings.Default.Language).GenerateAnnualRunningCostReportCsv(
+                AnnualRunningCost, ShowComparison ? AnnualRunningCostComparison : null,
+                ViewModelFactory.GetConditionsSettingsForCurrentProject(UserDetails.UserId),
+                VersionManager.GetDatabaseRevisionVersion(), Assembly.GetExecutingAssembly().GetName().Version.ToString(), UserDetails.Units);
+            WriteExport(exportPath, Encoding.UTF8.GetBytes(TranslateText(csvText)));
+        }
+
+        public void ExportSeprReport(string exportPath)
+        {
+            var generator = new ReportHtmlGenerator(ViewModelFactory, VersionManager, UserManager,
+                Assembly.GetExecutingAssembly().GetName().Version.ToString(), SelectDesktop.Properties.Settings.Default.Language);
+            var pageHeader = TranslateText(generator.GenerateSeprReportPageHeader());
+            var pageFooter = TranslateText(generator.GenerateReportPageFooter());
+            var html = TranslateText(generator.GenerateSeprReportHtml(UserDetails.UserId));
+            WriteExport(exportPath, new Reporting().PdfReport(html, 80, pageHeader, 80, pageFooter, null, null));
+        }
+
+        /// <summary>
+        /// Writes the file and opens it; a failure is shown, not thrown.
+        /// </summary>
+        protected void WriteExport(string exportPath, byte[] content)
+        {
+            try
+            {
+                File.WriteAllBytes(exportPath, content);
+                Process.Start(exportPath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The selection list, as tab-separated text in the sort order shown.
+        /// </summary>
+        public void CopySelectionListToClipboard()
+        {
+            var selectionList = ViewModelFactory.GetSelectionListForCurrentProject(UserDetails.UserId, SelectionListSortColumn, true);
+            var text = new SpreadsheetGenerator(SelectDesktop.Properties.Settings.Default.Language)
+                .GenerateSelectionListTsvForClipboard(selectionList, SelectionListSortColumn);
+            Clipboard.SetText(TranslateText(text));
+        }
+
+        /// <summary>
+        /// Opens the 3D drawing of the selection from the Drawing3dLink setting ({NAME}: the drawing's name).
+        /// </summary>
+        public void Open3dDrawingWebLink()
+        {
+            if (Drawing3dAvailable)
+            {
+                Process.Start(ConfigurationManager.AppSettings["Drawing3dLink"].Replace("{NAME}", Uri.EscapeDataString(Drawing3dName)));
+            }
+        }
+
+        public ObservableCollection<CountryViewModel> GetCountryList()
+        {
+            var countries = ViewModelFactory.GetListOfCountries();
+            foreach (var country in countries)
+            {
+                country.DisplayName = TranslateText(country.DisplayName);
+            }
+            return new ObservableCollection<CountryViewModel>(countries.OrderBy(c => c.DisplayName));
+        }
+
+        public VersionInfoViewModel GetVersionInfo()
+        {
+            return VersionManager.GetFullVersionInfo();
+        }
+
+        public string TranslateText(string text)
+        {
+            return LanguageTranslator.GetTranslatedText(SelectDesktop.Properties.Settings.Default.Language, text);
+        }
+
+        public InfoViewModel GetContentForInfoWindow()
+        {
+            var version = GetVersionInfo();
+            var html = string.Format("<h2>[key.Info]</h2><p>[key.SoftwareVersion]: {0}<br />[key.DataVersion]: {1}.{2}</p>[key.InfoText]",
+                version.SoftwareVersion, version.DataVersion, version.DataRevision);
+            return new InfoViewModel
+            {
+                Title = LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, "Info"),
+                Document = XamlFactory.GetInfoDocumentFromHtmlString(TranslateText(html))
+            };
+        }
+
+        /// <summary>
+        /// The notes of the software, of the data, or of both; shown after an update, the window
+        /// says what is new.
+        /// </summary>
+        public InfoViewModel GetContentForReleaseNotesWindow(bool softwareNotes, bool dataNotes, bool afterUpdate)
+        {
+            var html = (softwareNotes ? "<h2>[key.SoftwareVersion]</h2>[key.SoftwareReleaseNotes]" : string.Empty)
+                + (dataNotes ? "<h2>[key.DataVersion]</h2>[key.DataReleaseNotes]" : string.Empty);
+            return new InfoViewModel
+            {
+                Title = LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, afterUpdate ? "WhatsNew" : "ReleaseNotes"),
+                Document = XamlFactory.GetReleaseNotesDocumentFromHtmlString(TranslateText(html))
+            };
+        }
+
+        /// <summary>
+        /// The description of the component tool, shown in the component view only.
+        /// </summary>
+        protected void SetObbemexToolDescription()
+        {
+            if (IsComponentView)
+            {
+                ObbemexToolDescription = XamlFactory.GetInfoDocumentFromHtmlString(
+                    LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, "ObbemexToolDescription"));
+            }
+        }
+
+        #endregion
     }
 }

@@ -19,7 +19,6 @@ namespace SelectDesktop.ViewModels
     using SelectBusiness.SelectObjects;
     using SelectBusiness.ViewModels;
 
-    using SelectDesktop.Logging;
     using SelectDesktop.Tools;
 
     public partial class MainViewModel : BindableBase, IDesktopProjectSettings
@@ -74,122 +73,45 @@ namespace SelectDesktop.ViewModels
 
         private bool _useMidPoint;
 
-        private bool _showErpFilter;
-        private int _erpFilterIndex;
 
-        private bool _useRequirement;
-        private decimal _requirement;
 
-        private double _dischargePressure;
-        private double _suctionPressure;
 
-        private bool _evapIsTemp;
-        private decimal _evapTemp;
-        private decimal _evapPressure;
 
-        private bool _useSgr;
-        private decimal _suctionGasReturn;
-        private decimal _suctionSuperheat;
 
-        private bool _condIsTemp;
-        private decimal _condTemp;
-        private decimal _condPressure;
 
-        private bool _useSubcooling;
-        private decimal _subcooling;
-        private decimal _liquidTemp;
-        private decimal _coolGasTemp;
-        private decimal _ambient;
-        private decimal _evaporatorSuperheat;
 
-        private bool _isCo2Unit;
 
-        private PowerFrequency _selectedPowerFrequency;
-        private PowerSupplyViewModel _selectedPowerSupply;
 
-        private int _modelsFilterSelection;
 
-        private bool _isLowTempPreset;
-        private bool _isMediumTempPreset;
-        private bool _isHighTempPreset;
-        private bool _isAsercomPreset;
-        private bool _isAsercomPresetAvailable;
 
-        private bool _opCondsInAsercomEnvelope;
 
-        private string _lowTempPresetToolTip;
-        private string _midTempPresetToolTip;
-        private string _highTempPresetToolTip;
 
-        private bool _regionIsAhri;
 
-        private PerformanceViewModel _performance;
 
-        private SelectionListRowViewModel _selectedCompressor;
-        private SelectionListRowViewModel _selectedCondensingUnit;
 
-        private bool _isErpCompliant;
 
-        private bool _sortSelectionListByRef;
-        private bool _sortSelectionListByCU;
-        private bool _sortSelectionListByComp;
 
-        private SelectionListHeaderCellViewModel _columnHeader1;
-        private SelectionListHeaderCellViewModel _columnHeader2;
-        private SelectionListHeaderCellViewModel _columnHeader3;
-        private SelectionListHeaderCellViewModel _columnHeader4;
-        private SelectionListHeaderCellViewModel _columnHeader5;
-        private SelectionListHeaderCellViewModel _columnHeader6;
 
-        private BitmapImage _envelopeImage;
-        private EnvelopeKeyViewModel _envelopeKey;
         private Dictionary<int, bool> _visibleEnvelopes;
 
-        private BitmapImage _daytimeTemperaturesGraph;
-        private BitmapImage _nighttimeTemperaturesGraph;
 
-        private AccessoriesViewModel _accessories;
-        private TechnicalDataViewModel _techData;
 
-        private BitmapImage _overviewPicture;
-        private string _overviewText;
-        private FlowDocument _overviewTextXaml;
-        private bool _showOverviewText;
 
-        private Stream _drawingPdf;
-        private bool _drawingLoaded;
         private string _drawing3dName;
 
-        private TableNameViewModel _selectedTable;
         private StackPanel _tableXaml;
-        private bool _hasTranscriticalTable;
 
-        private decimal _speed;
-        private decimal _percentLoaded;
-        private int _speedTypeIndex;
-        private string _speedUnit;
-        private bool _showSpeed;
-        private bool _canEditSpeed;
-        private bool _showPercentLoaded;
 
-        private string _softwareVersionInfo;
-        private string _dataVersionInfo;
 
-        private bool _showSeprReport;
 
-        private bool _showAnnualRunningCost;
 
         private List<int> _multipleRefrigerantSelection;
 
         private SelectionListRowViewModel _nonPackSeelctedModel;
 
-        private bool _showPack;
 
-        private string _noPackResultsMessage;
 
-        private RefrigerantViewModel _singleRefrigerantSelection;
 
-        private decimal _requiredCapacity;
         private decimal _minimumCapacity;
         private decimal _requiredCapacityMax;
         private decimal _minimumCapacityMax;
@@ -470,7 +392,7 @@ namespace SelectDesktop.ViewModels
         public bool OtherFamiliesAvailable => false;
 
         /// <summary>
-        /// ViewMode.None is never returned. On the first read the mode is taken from
+        /// ViewMode.NotSet is never returned. On the first read the mode is taken from
         /// IsCondensingUnitView and cached, so a project loaded with the condensing unit flag opens
         /// in that view.
         /// </summary>
@@ -478,9 +400,9 @@ namespace SelectDesktop.ViewModels
         {
             get
             {
-                if (_view == ViewMode.None)
+                if (_view == ViewMode.NotSet)
                 {
-                    _view = IsCondensingUnitView ? ViewMode.CondensingUnit : ViewMode.Compressor;
+                    _view = IsCondensingUnitView ? ViewMode.CondensingUnits : ViewMode.Compressors;
                 }
 
                 return _view;
@@ -496,10 +418,10 @@ namespace SelectDesktop.ViewModels
 
                 switch (value)
                 {
-                    case ViewMode.CondensingUnit:
+                    case ViewMode.CondensingUnits:
                         IsCondensingUnitView = true;
                         break;
-                    case ViewMode.Compressor:
+                    case ViewMode.Compressors:
                         IsCondensingUnitView = false;
                         break;
                 }
@@ -518,7 +440,7 @@ namespace SelectDesktop.ViewModels
 
         public bool IsComponentView
         {
-            get { return View == ViewMode.Component; }
+            get { return View == ViewMode.Components; }
         }
 
         public bool IsCondensingUnitView

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.POCO;
-using DevExpress.Xpf.Ribbon.Customization;
 using SelectDesktop.Properties;
 using SelectDesktop.Tools;
 using SelectBusiness.Concrete;

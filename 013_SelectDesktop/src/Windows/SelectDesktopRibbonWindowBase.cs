@@ -4,7 +4,6 @@ using System.Windows;
 
 using SelectDesktop.ViewModels;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.Docking.Base;
 using DevExpress.Xpf.Core;
 
 using System.Windows.Controls.Primitives;
