@@ -38,6 +38,7 @@ namespace DevExpress.Xpf.Core
 
     public class DXTabItem : TabItem
     {
+        public object Icon { get; set; }
     }
 
     public static class DXMessageBox

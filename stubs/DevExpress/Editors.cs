@@ -1,12 +1,71 @@
 // Stand-in for DevExpress.Xpf.Editors: editors on the nearest WPF controls.
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace DevExpress.Xpf.Editors
 {
+    public class EditValueChangedEventArgs : RoutedEventArgs
+    {
+        public EditValueChangedEventArgs(object oldValue, object newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public object OldValue { get; private set; }
+        public object NewValue { get; private set; }
+    }
+
+    public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
+
+    public enum MaskType
+    {
+        None,
+        Numeric,
+        DateTime
+    }
+
     public class TextEdit : TextBox
     {
+        public string Mask { get; set; }
+        public MaskType MaskType { get; set; }
+        public string NullText { get; set; }
+        public bool MaskUseAsDisplayFormat { get; set; }
+
+        public object EditValue { get { return Text; } set { Text = value == null ? null : value.ToString(); } }
+
+        public event EditValueChangedEventHandler EditValueChanged;
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (EditValueChanged != null)
+                EditValueChanged(this, new EditValueChangedEventArgs(null, Text));
+        }
+    }
+
+    public class DateEdit : TextEdit
+    {
+        /// <summary>The date typed, or DateTime.MinValue when the text is no date.</summary>
+        public DateTime DateTime
+        {
+            get { DateTime value; return DateTime.TryParse(Text, out value) ? value : DateTime.MinValue; }
+            set { Text = value.ToShortDateString(); }
+        }
+    }
+
+    public class CheckEdit : CheckBox
+    {
+    }
+
+    public class ImageEdit : Image
+    {
+        public void Clear()
+        {
+            Source = null;
+        }
     }
 
     public class SpinEdit : TextEdit
@@ -54,6 +113,38 @@ namespace DevExpress.Xpf.Editors
 
     public class ComboBoxEdit : ComboBox
     {
+        public ComboBoxEdit()
+        {
+            base.SelectionChanged += (s, e) =>
+            {
+                if (SelectedIndexChanged != null)
+                    SelectedIndexChanged(this, new RoutedEventArgs());
+                if (EditValueChanged != null)
+                    EditValueChanged(this, new EditValueChangedEventArgs(null, EditValue));
+            };
+        }
+
+        /// <summary>A list, or a DataTable (shown through its default view).</summary>
+        public new object ItemsSource
+        {
+            get { return base.ItemsSource; }
+            set { base.ItemsSource = value is System.Data.DataTable ? ((System.Data.DataTable)value).DefaultView : value as System.Collections.IEnumerable; }
+        }
+
+        public string DisplayMember { get { return DisplayMemberPath; } set { DisplayMemberPath = value; } }
+        public string ValueMember { get { return SelectedValuePath; } set { SelectedValuePath = value; } }
+        public bool AutoComplete { get; set; }
+        public bool IsTextEditable { get { return IsEditable; } set { IsEditable = value; } }
+
+        /// <summary>The selected item's value member, or the text typed.</summary>
+        public object EditValue
+        {
+            get { return SelectedValue ?? (IsEditable ? Text : null); }
+            set { SelectedValue = value; }
+        }
+
+        public event EditValueChangedEventHandler EditValueChanged;
+        public event RoutedEventHandler SelectedIndexChanged;
     }
 
     public class SpinEventArgs : RoutedEventArgs

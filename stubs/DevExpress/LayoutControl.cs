@@ -48,5 +48,21 @@ namespace DevExpress.Xpf.LayoutControl
 
     public class LayoutControl : LayoutGroup
     {
+        public Thickness Padding { get { return Margin; } set { Margin = value; } }
+    }
+
+    public class GroupBox : HeaderedContentControl
+    {
+    }
+}
+
+namespace DevExpress.Xpf.LayoutControl
+{
+    public interface ITile
+    {
+    }
+
+    public interface ITileLayoutControl
+    {
     }
 }

@@ -3,8 +3,6 @@ using AccountingProject.Entity;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using System.Data;
-using DevExpress.Data;
-using DevExpress.Data.Helpers;
 using DevExpress.Xpf.Grid;
 using System.Drawing;
 using System.IO;

@@ -8,8 +8,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.XtraEditors;
 using DevExpress.Xpf.Editors;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 
 namespace AccountingProject.Facade
 {

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.OleDb;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.LayoutControl;
-using DevExpress.Xpf.Printing;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using System.Xml.Serialization;

@@ -3,10 +3,7 @@ using AccountingProject.DataAccess;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
 using AccountingProject.Properties;
-using DevExpress.Data.Filtering.Helpers;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Editors.Popups;
-using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using System;
 using System.Collections.Generic;
@@ -16,11 +13,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Core;
-using DevExpress.Data.Async.Helpers;
-using DevExpress.XtraPrinting.Native;
 using DevExpress.Xpf.WindowsUI;
 using System.IO;
-using DevExpress.Xpf.Printing;
 
 namespace AccountingProject.View
 {

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using AccountingProject.Facade;
-using AccountingProject.Telerik;
 using System.Data;
 
 namespace AccountingProject.View

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using AccountingProject.Facade;
-using AccountingProject.Telerik;
 using System.Data;
 
 namespace AccountingProject.View

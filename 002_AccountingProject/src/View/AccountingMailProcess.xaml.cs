@@ -1,13 +1,9 @@
-using AccountingProject.BusinessLogicLayer;
 using AccountingProject.DataAccess;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
-using AccountingProject.Security;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.WindowsUI;
-using DevExpress.XtraPrinting;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Printing;
 using System;
 using System.Linq;
 using System.Windows;

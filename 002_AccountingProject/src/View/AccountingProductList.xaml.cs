@@ -1,7 +1,6 @@
 using AccountingProject.DataAccess;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.WindowsUI;
 using System;
 using System.Data;

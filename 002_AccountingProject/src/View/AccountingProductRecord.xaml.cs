@@ -20,7 +20,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Filtering;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.WindowsUI;
 

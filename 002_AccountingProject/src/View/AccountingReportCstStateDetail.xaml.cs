@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.XtraReports.UI;
-using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core;
 
 namespace AccountingProject.View

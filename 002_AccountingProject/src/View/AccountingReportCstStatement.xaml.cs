@@ -7,7 +7,6 @@ using System.Windows.Media;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.WindowsUI;
 using System.Data;
-using DevExpress.Xpf.Controls;
 using System.IO;
 using System.Windows.Forms;
 

@@ -8,10 +8,8 @@ using System.Windows.Input;
 using System.Data;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
-using AccountingProject.Report;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using AccountingProject.Entity.Dto;
 using DevExpress.Xpf.WindowsUI;
 
 namespace AccountingProject.View

@@ -2,8 +2,6 @@ using AccountingProject.Controls;
 using AccountingProject.DataAccess;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
-using AccountingProject.Helper;
-using AccountingProject.Printing;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.WindowsUI;
 using ExtendedButton;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using AccountingProject.Dal;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
 using System.Windows;

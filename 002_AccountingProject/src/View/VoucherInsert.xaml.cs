@@ -1,13 +1,10 @@
 using AccountingProject.DataAccess;
 using AccountingProject.Entity;
 using AccountingProject.Facade;
-using AccountingProject.Reports;
-using AccountingProject.Reports.TR;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.WindowsUI;
 using ExtendedButton;
 using Microsoft.Win32;

@@ -1,8 +1,6 @@
 namespace DevExpress.RealtorWorld.Xpf.Helpers {
     using System.Windows;  using DevExpress.Mvvm;
-	using DevExpress.Mvvm.POCO;
 	using DevExpress.Xpf.LayoutControl;
-	using DevExpress.Xpf.LayoutControl.Serialization;
 	using DevExpress.Xpf.Editors;
 	using DevExpress.Xpf.Core;
 
