@@ -49,7 +49,7 @@ namespace AccountingProject.View
             NavigationFrame proFrame = LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (proFrame != null)
             {
-                proFrame.BackNavigationMode = BackNavigationMode.Backward;
+                proFrame.BackNavigationMode = BackNavigationMode.PreviousScreen;
                 proFrame.GoBack();
             }
         }

@@ -37,7 +37,7 @@ namespace AccountingProject.View
             var navFrame = DevExpress.Xpf.Core.Native.LayoutHelper.FindParentObject<DevExpress.Xpf.WindowsUI.NavigationFrame>(this);
             if (navFrame != null)
             {
-                navFrame.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.Animated;
+                navFrame.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.PreviousScreen;
                 navFrame.GoBack();
             }
         }

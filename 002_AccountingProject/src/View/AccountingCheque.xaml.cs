@@ -70,7 +70,7 @@ namespace AccountingProject.View
             NavigationFrame navFrame = LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (navFrame != null)
             {
-                navFrame.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.GoBack;
+                navFrame.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.PreviousScreen;
                 navFrame.GoBack();
             }
         }

@@ -52,7 +52,7 @@ namespace AccountingProject.View
             NavigationFrame frame = LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (frame != null)
             {
-                frame.BackNavigationMode = BackNavigationMode.Back;
+                frame.BackNavigationMode = BackNavigationMode.PreviousScreen;
                 frame.GoBack();
             }
         }

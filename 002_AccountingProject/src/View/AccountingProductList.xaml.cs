@@ -40,7 +40,7 @@ namespace AccountingProject.View
             NavigationFrame owner = DevExpress.Xpf.Core.Native.LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (owner != null)
             {
-                owner.BackNavigationMode = BackNavigationMode.ItemPageContent;
+                owner.BackNavigationMode = BackNavigationMode.PreviousScreen;
                 owner.GoBack();
             }
         }

@@ -64,7 +64,7 @@ namespace AccountingProject.View
             NavigationFrame windflm = LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (windflm != null)
             {
-                windflm.BackNavigationMode = BackNavigationMode.BackWithCustomConfiguration;
+                windflm.BackNavigationMode = BackNavigationMode.PreviousScreen;
                 windflm.GoBack();
             }
         }

@@ -59,7 +59,7 @@ namespace AccountingProject.View
             NavigationFrame frame = LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (frame != null)
             {
-                frame.BackNavigationMode = BackNavigationMode.GoBack;
+                frame.BackNavigationMode = BackNavigationMode.PreviousScreen;
                 frame.GoBack();
             }
         }

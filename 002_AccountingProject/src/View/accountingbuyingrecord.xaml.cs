@@ -152,7 +152,7 @@ namespace AccountingProject.View
             var navigationFrame = LayoutHelper.FindParentObject<NavigationFrame>(this);
             if (navigationFrame != null)
             {
-                navigationFrame.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.GoBack;
+                navigationFrame.BackNavigationMode = DevExpress.Xpf.WindowsUI.BackNavigationMode.PreviousScreen;
                 navigationFrame.GoBack();
             }
         }
