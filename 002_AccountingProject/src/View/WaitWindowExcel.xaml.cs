@@ -177,6 +177,63 @@ namespace AccountingProject.View
         }
 
         /// <summary>
+        /// Fills ReportExInc.xlsx with the expense types, then the income types, one row each
+        /// (kind, name, detail), following the same copy, fill, save and ask steps as the sales
+        /// export. The report page hands in no table, so the types are read here. Returns false
+        /// when the dialog is cancelled.
+        /// </summary>
+        private bool CreateExcelExInc(DataTable dt)
+        {
+            bool result = false;
+            string pathSrc = Path.Combine(System.Windows.Forms.Application.StartupPath, "Excel\\ReportExInc.xlsx");
+            string pathDest = Path.Combine(System.Windows.Forms.Application.StartupPath, "Excel\\Copy\\ReportExInc.xlsx");
+            if (File.Exists(pathDest))
+            {
+                File.Delete(pathDest);
+            }
+            File.Copy(pathSrc, pathDest);
+
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Microsoft.Office.Interop.Excel.Application excelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            excelApp.Visible = false;
+            Microsoft.Office.Interop.Excel.Workbook excelWB = excelApp.Workbooks.Open(pathDest, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+            Microsoft.Office.Interop.Excel.Worksheet MySheet = (Microsoft.Office.Interop.Excel.Worksheet)excelApp.ActiveWorkbook.ActiveSheet;
+            int rowIndex = 2;
+            foreach (DataRow myRow in (dt ?? C1ExpenseType_Provider.GetAllC1ExpenseType()).Rows)
+            {
+                MySheet.Cells[rowIndex, 1] = "Gider";
+                MySheet.Cells[rowIndex, 2] = myRow["ExName"];
+                MySheet.Cells[rowIndex, 3] = myRow["ExDetail"];
+                rowIndex++;
+            }
+            if (dt == null)
+            {
+                foreach (DataRow myRow in C1IncomeType_Provider.GetAllC1IncomeType().Rows)
+                {
+                    MySheet.Cells[rowIndex, 1] = "Gelir";
+                    MySheet.Cells[rowIndex, 2] = myRow["IncName"];
+                    MySheet.Cells[rowIndex, 3] = myRow["IncDetail"];
+                    rowIndex++;
+                }
+            }
+            excelWB.Close(true);
+            excelApp.Quit();
+
+            Microsoft.Win32.SaveFileDialog sfdFile = new Microsoft.Win32.SaveFileDialog();
+            sfdFile.Filter = "Excel Dosyası|*.xlsx";
+            if (sfdFile.ShowDialog() == true)
+            {
+                if (File.Exists(sfdFile.FileName))
+                {
+                    File.Delete(sfdFile.FileName);
+                }
+                File.Copy(pathDest, sfdFile.FileName);
+                result = true;
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Fills ReportCashiering.xlsx with one row per cash record in seven columns, following the
         /// same copy, fill, save and ask steps as the sales export. Returns false when the dialog
         /// is cancelled.
