@@ -128,7 +128,7 @@ namespace DevExpress.Xpf.Editors
         public new object ItemsSource
         {
             get { return base.ItemsSource; }
-            set { base.ItemsSource = value is System.Data.DataTable ? ((System.Data.DataTable)value).DefaultView : value as System.Collections.IEnumerable; }
+            set { base.ItemsSource = DevExpress.Xpf.Grid.GridControl.AsItems(value); }
         }
 
         public string DisplayMember { get { return DisplayMemberPath; } set { DisplayMemberPath = value; } }

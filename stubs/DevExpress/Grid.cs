@@ -55,7 +55,13 @@ namespace DevExpress.Xpf.Grid
         public new object ItemsSource
         {
             get { return base.ItemsSource; }
-            set { base.ItemsSource = value is System.Data.DataTable ? ((System.Data.DataTable)value).DefaultView : value as System.Collections.IEnumerable; }
+            set { base.ItemsSource = DevExpress.Xpf.Grid.GridControl.AsItems(value); }
+        }
+
+        /// <summary>The rows of a DataTable (its default view), or the list itself.</summary>
+        public static System.Collections.IEnumerable AsItems(object value)
+        {
+            return value is DataTable ? ((DataTable)value).DefaultView : value as System.Collections.IEnumerable;
         }
 
         public new AutoGenerateColumnsMode AutoGenerateColumns

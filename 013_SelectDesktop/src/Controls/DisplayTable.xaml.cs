@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using DevExpress.Xpf.Core.Native;
 using SelectDesktop.Extensions;
 using SelectDesktop.ViewModels;
 
@@ -32,10 +33,7 @@ namespace SelectDesktop.Controls
         /// </summary>
         private void Table_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            var element = e.OriginalSource as DependencyObject;
-            while (element != null && !(element is DisplayTableCell))
-                element = System.Windows.Media.VisualTreeHelper.GetParent(element);
-            var cell = element as DisplayTableCell;
+            var cell = LayoutHelper.FindParentObject<DisplayTableCell>(e.OriginalSource as DependencyObject);
             if (ViewModel != null && cell != null && cell.CellData != null)
                 ViewModel.SetOperatingConditionsFromTable(cell.CellData.ColumnIndex, cell.CellData.RowIndex, cell.CellData.IsTranscrit);
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using DevExpress.Mvvm;
 using SelectBusiness.Abstract;
 using SelectBusiness.ViewModels;
+using SelectDesktop.Tools;
 
 namespace SelectDesktop.ViewModels
 {
@@ -77,14 +78,14 @@ namespace SelectDesktop.ViewModels
 
         public void PopulateAvailableRefrigerants()
         {
-            Fill(AvailableRefrigerants, ViewModelFactory.GetAvailableRefrigerants());
+            Refill(AvailableRefrigerants, ViewModelFactory.GetAvailableRefrigerants());
             _selectedRefrigerant = AvailableRefrigerants.FirstOrDefault();
             RaisePropertyChanged(() => SelectedRefrigerant);
         }
 
         public void PopulateAvailablePowerSupplies()
         {
-            Fill(AvailablePowerSupplies, ViewModelFactory.GetAvailablePowerSupplies());
+            Refill(AvailablePowerSupplies, ViewModelFactory.GetAvailablePowerSupplies());
             _selectedPowerSupply = AvailablePowerSupplies.FirstOrDefault();
             RaisePropertyChanged(() => SelectedPowerSupply);
         }
@@ -95,7 +96,7 @@ namespace SelectDesktop.ViewModels
         public void PopulateCustomFamilies(Guid userId)
         {
             var selectedId = SelectedFamily != null ? SelectedFamily.ID : Guid.Empty;
-            Fill(CustomFamilies, ViewModelFactory.GetCustomFamiliesForUser(userId));
+            Refill(CustomFamilies, ViewModelFactory.GetCustomFamiliesForUser(userId));
             SelectedFamily = CustomFamilies.FirstOrDefault(f => f.ID == selectedId) ?? CustomFamilies.FirstOrDefault();
         }
 
@@ -107,12 +108,12 @@ namespace SelectDesktop.ViewModels
             if (SelectedRefrigerant == null || SelectedPowerSupply == null)
                 AvailableModels.Clear();
             else
-                Fill(AvailableModels, ViewModelFactory.GetAvailableBaseModels(SelectedRefrigerant.Index, SelectedPowerSupply.Index, false));
+                Refill(AvailableModels, ViewModelFactory.GetAvailableBaseModels(SelectedRefrigerant.Index, SelectedPowerSupply.Index, false));
         }
 
         public void PopulateFamilyModels()
         {
-            Fill(FamilyModels, SelectedFamily != null ? SelectedFamily.AllModels : Enumerable.Empty<BaseModelViewModel>());
+            Refill(FamilyModels, SelectedFamily != null ? SelectedFamily.AllModels : Enumerable.Empty<BaseModelViewModel>());
         }
 
         public bool CustomFamilyNameExists(string name)
@@ -150,11 +151,10 @@ namespace SelectDesktop.ViewModels
             PopulateCustomFamilies(userId);
         }
 
-        private static void Fill<T>(ObservableCollection<T> collection, IEnumerable<T> items)
+        private static void Refill<T>(ObservableCollection<T> collection, IEnumerable<T> items)
         {
             collection.Clear();
-            foreach (var item in items)
-                collection.Add(item);
+            collection.AddRange(items);
         }
     }
 }

@@ -651,22 +651,9 @@ namespace SelectDesktop.ViewModels
                 html = LanguageTranslator.GetTranslatedText(SelectDesktop.Properties.Settings.Default.Language, 
                     generator.GenerateReportHtml(UserDetails.UserId, includeProjectDetails));
             }
-            try
-            {
-                var pdfGenerator = new Reporting();
-                // 120 and 80 are the header and footer sizes passed to the PDF generator. The
-                // drawing PDF and cover are added only to this report.
-                var file = pdfGenerator.PdfReport(html, 120, pageHeader, 80, pageFooter, DrawingPdf, reportCover);
-                System.IO.File.WriteAllBytes(exportPath, file);
-                if (System.IO.File.Exists(exportPath))
-                {
-                    Process.Start(exportPath);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+            // 120 and 80 are the header and footer sizes passed to the PDF generator. The drawing
+            // PDF and cover are added only to this report.
+            WriteExport(exportPath, () => new Reporting().PdfReport(html, 120, pageHeader, 80, pageFooter, DrawingPdf, reportCover));
         }
 
         #endregion
@@ -909,23 +896,10 @@ namespace SelectDesktop.ViewModels
                 generator.GenerateDataSheetHtml(UserDetails.UserId, isAhri));
 
             var reportCover = generator.GetReportCover();
-            
-            try
-            {
-                var pdfGenerator = new Reporting();
-                // Data sheets use an 80 header and no drawing or cover. The cover built above is
-                // not passed.
-                var file = pdfGenerator.PdfReport(html, 80, pageHeader, 80, pageFooter, null, null);
-                File.WriteAllBytes(exportPath, file);
-                if (System.IO.File.Exists(exportPath))
-                {
-                    Process.Start(exportPath);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message);
-            }
+
+            // Data sheets use an 80 header and no drawing or cover. The cover built above is not
+            // passed.
+            WriteExport(exportPath, () => new Reporting().PdfReport(html, 80, pageHeader, 80, pageFooter, null, null));
         }
 
         /// <summary>
@@ -1098,7 +1072,22 @@ namespace SelectDesktop.ViewModels
         /// </summary>
         protected void UpdateCustomLoads()
         {
-            if (UseCustomLoads && _customLoadEditingInProgress)
+            if (_customLoadEditingInProgress)
+            {
+                StoreCustomLoads();
+            }
+            SetupCustomLoadsDiagrams();
+        }
+
+        public void SaveCustomLoads()
+        {
+            StoreCustomLoads();
+            CustomDataManager.SaveCustomLoadsData();
+        }
+
+        private void StoreCustomLoads()
+        {
+            if (UseCustomLoads)
             {
                 var customLoads = new CustomLoadsViewModel { UserId = UserDetails.UserId, Location = Location };
                 foreach (var interval in CustomLoadIntervals)
@@ -1114,15 +1103,6 @@ namespace SelectDesktop.ViewModels
                 }
                 CustomDataManager.UpdateCustomLoads(customLoads);
             }
-            SetupCustomLoadsDiagrams();
-        }
-
-        public void SaveCustomLoads()
-        {
-            _customLoadEditingInProgress = true;
-            UpdateCustomLoads();
-            _customLoadEditingInProgress = false;
-            CustomDataManager.SaveCustomLoadsData();
         }
 
         /// <summary>
@@ -1196,7 +1176,7 @@ namespace SelectDesktop.ViewModels
                 AnnualRunningCost, ShowComparison ? AnnualRunningCostComparison : null,
                 ViewModelFactory.GetConditionsSettingsForCurrentProject(UserDetails.UserId),
                 VersionManager.GetDatabaseRevisionVersion(), Assembly.GetExecutingAssembly().GetName().Version.ToString(), UserDetails.Units);
-            WriteExport(exportPath, Encoding.UTF8.GetBytes(TranslateText(csvText)));
+            WriteExport(exportPath, () => Encoding.UTF8.GetBytes(TranslateText(csvText)));
         }
 
         public void ExportSeprReport(string exportPath)
@@ -1206,18 +1186,21 @@ namespace SelectDesktop.ViewModels
             var pageHeader = TranslateText(generator.GenerateSeprReportPageHeader());
             var pageFooter = TranslateText(generator.GenerateReportPageFooter());
             var html = TranslateText(generator.GenerateSeprReportHtml(UserDetails.UserId));
-            WriteExport(exportPath, new Reporting().PdfReport(html, 80, pageHeader, 80, pageFooter, null, null));
+            WriteExport(exportPath, () => new Reporting().PdfReport(html, 80, pageHeader, 80, pageFooter, null, null));
         }
 
         /// <summary>
-        /// Writes the file and opens it; a failure is shown, not thrown.
+        /// Makes the file's content, writes it and opens it; a failure is shown, not thrown.
         /// </summary>
-        protected void WriteExport(string exportPath, byte[] content)
+        protected void WriteExport(string exportPath, Func<byte[]> content)
         {
             try
             {
-                File.WriteAllBytes(exportPath, content);
-                Process.Start(exportPath);
+                File.WriteAllBytes(exportPath, content());
+                if (File.Exists(exportPath))
+                {
+                    Process.Start(exportPath);
+                }
             }
             catch (Exception ex)
             {
