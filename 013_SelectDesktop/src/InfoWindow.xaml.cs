@@ -23,7 +23,14 @@ namespace SelectDesktop
         /// </summary>
         public bool IsClosed { get; set; }
 
-        public InfoViewModel ViewModel { get; set; }
+        private InfoViewModel _viewModel;
+
+        /// <summary>Set after the window is made, so the bindings read it again.</summary>
+        public InfoViewModel ViewModel
+        {
+            get { return _viewModel; }
+            set { _viewModel = value; DataContext = null; DataContext = this; }
+        }
 
         public InfoWindow()
         {

@@ -1102,6 +1102,11 @@ namespace SelectDesktop
             updatePreferencesDialog.ShowDialog();
         }
 
+        private void btnComponents_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            ViewModel.View = SelectBusiness.SelectObjects.ViewMode.Components;
+        }
+
         private void btnLtSoundReport_ItemClick(object sender, ItemClickEventArgs e)
         {
         }

@@ -26,11 +26,13 @@ namespace DevExpress.Xpf.Bars
     public class BarManager : ContentControl
     {
         private static readonly List<BarManager> Managers = new List<BarManager>();
-        private readonly List<BarItem> _items = new List<BarItem>();
+        private readonly System.Collections.ObjectModel.ObservableCollection<BarItem> _items = new System.Collections.ObjectModel.ObservableCollection<BarItem>();
 
+        /// <summary>The items are logical children, so their bindings see the window's data context.</summary>
         public BarManager()
         {
             Managers.Add(this);
+            _items.CollectionChanged += (s, e) => { foreach (BarItem item in e.NewItems ?? new BarItem[0]) AddLogicalChild(item); };
         }
 
         public IList Items { get { return _items; } }
@@ -86,7 +88,19 @@ namespace DevExpress.Xpf.Bars
 
     public class BarSplitButtonItem : BarItem
     {
-        public IPopupControl PopupControl { get; set; }
+        private IPopupControl _popupControl;
+
+        /// <summary>Held in a popup that is the item's logical child.</summary>
+        public IPopupControl PopupControl
+        {
+            get { return _popupControl; }
+            set
+            {
+                _popupControl = value;
+                if (value is UIElement)
+                    AddLogicalChild(new Popup { Child = (UIElement)value, StaysOpen = false });
+            }
+        }
     }
 
     public class PopupControlContainer : ContentControl, IPopupControl

@@ -29,6 +29,7 @@ namespace DevExpress.Xpf.Ribbon
             _menuButton.Click += (s, e) => _menuPopup.IsOpen = _menuButton.IsChecked == true;
             _menuPopup.Closed += (s, e) => _menuButton.IsChecked = false;
             Items.Add(new TabItem { Header = _menuButton, Focusable = false });
+            AddLogicalChild(_menuPopup);
         }
 
         public ObservableCollection<RibbonDefaultPageCategory> Categories { get; private set; }

@@ -33,6 +33,25 @@ namespace Select.Tests
         }
 
         [Fact]
+        public void UpdatePreferencesStartAtPromptAndOkStoresTheChoice()
+        {
+            var settings = SelectDesktop.Properties.Settings.Default;
+            settings.UpdateOption = (int)UpdatePreference.NotSet;
+
+            var firstRun = new SelectDesktop.ViewModels.UpdatePreferencesViewModel();
+            Assert.True(firstRun.PromptToDownloadPromptToInstall);
+            Assert.False(firstRun.AllowCancel);
+
+            firstRun.NoUpdates = false;
+            Assert.True(firstRun.NoUpdates);
+            Assert.False(firstRun.PromptToDownloadPromptToInstall);
+            firstRun.SavePreferences();
+
+            Assert.Equal((int)UpdatePreference.NoUpdates, settings.UpdateOption);
+            Assert.True(new SelectDesktop.ViewModels.UpdatePreferencesViewModel().AllowCancel);
+        }
+
+        [Fact]
         public void PdfReportHoldsTheCoverTheReportAndTheDrawingInThatOrder()
         {
             var chain = new Chain();

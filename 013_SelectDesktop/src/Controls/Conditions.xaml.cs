@@ -305,5 +305,12 @@ namespace SelectDesktop.Controls
         {
             this.ViewModel.SystemView = false;
         }
+
+        private void btnFrequency_Click(object sender, RoutedEventArgs e)
+        {
+            this.ViewModel.SelectedPowerFrequency = sender == btn60Hz ? SelectBusiness.SelectObjects.PowerFrequency.sixtyHz : SelectBusiness.SelectObjects.PowerFrequency.fiftyHz;
+            btn50Hz.IsChecked = sender == btn50Hz;
+            btn60Hz.IsChecked = sender == btn60Hz;
+        }
     }
 }

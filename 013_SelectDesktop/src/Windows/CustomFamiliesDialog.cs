@@ -22,7 +22,6 @@ namespace SelectDesktop.Windows
         {
             InitializeComponent();
             _languageTranslator = LanguageProvider.GetInstance(LanguageDataProvider.Instance);
-            DataContext = this;
             ViewModel = viewModel;
             SelectionViewModel = ViewModel.GetCustomFamilySelectionViewModel();
             SelectionViewModel.PopulateAvailableRefrigerants();
@@ -33,6 +32,7 @@ namespace SelectDesktop.Windows
             // Must run after SelectionViewModel is assigned, because it writes into it. Before the
             // first layout ActualWidth is 0, so the width starts at the floor of 10.
             SetCustomFamiliesWidth();
+            DataContext = this;
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

@@ -70,6 +70,9 @@ namespace SelectDesktop.Windows
                 // code unchanged.
                 SelectedCountry = Countries.FirstOrDefault(c => c.ISOTwoLetterCode == ProjectDetails.Country);
             }
+            // The bindings read the details again.
+            DataContext = null;
+            DataContext = this;
         }
         #endregion
 

@@ -32,6 +32,9 @@ namespace SelectDesktop.Windows
             {
                 SelectedCountry = Countries.FirstOrDefault(c => c.ISOTwoLetterCode == UserDetails.Country);
             }
+            // The bindings read the details again.
+            DataContext = null;
+            DataContext = this;
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
