@@ -1,6 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.ServiceModel;
+using System.ServiceModel.Configuration;
+using System.Text.RegularExpressions;
 using PdfSharp.Pdf.IO;
 using SelectBusiness.Concrete;
 using SelectBusiness.HelperClasses;
@@ -12,7 +20,7 @@ namespace Select.Tests
 {
     /// <summary>
     /// The desktop program's jobs that run without WPF: the recent-files setting, the PDF report's
-    /// assembly, and a downloaded data update waiting to be installed.
+    /// assembly, the update preferences, and data and software updates from the update services.
     /// </summary>
     public class DesktopTests
     {
@@ -65,33 +73,140 @@ namespace Select.Tests
             Assert.Equal(1, PdfReader.Open(new MemoryStream(reportOnly), PdfDocumentOpenMode.Import).PageCount);
         }
 
-        [Fact]
-        public void DownloadedDataUpdateInstallsIntoTheDataAndLanguageFolders()
+        private static string Folder(Environment.SpecialFolder root, string setting) =>
+            Environment.GetFolderPath(root) + Config.GetSetting(setting) + Config.BuildConfiguration + "\\";
+
+        private static readonly string Download = Folder(Environment.SpecialFolder.ApplicationData, "AppDataPath") + "Download\\";
+
+        /// <summary>
+        /// Mono's WCF finds a configured contract by scanning the types of every loaded assembly,
+        /// which fails here on the program's WPF types; the contract name is answered through
+        /// TypeResolve instead, with an interface of that name deriving from the program's contract.
+        /// </summary>
+        /// <summary>A free port on this machine, where the client endpoints of the test's configuration point.</summary>
+        private static readonly int Port;
+
+        static DesktopTests()
         {
-            string Folder(Environment.SpecialFolder root, string setting) =>
-                Environment.GetFolderPath(root) + Config.GetSetting(setting) + Config.BuildConfiguration + "\\";
-            var files = Folder(Environment.SpecialFolder.ApplicationData, "AppDataPath") + "Download\\Files\\";
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            foreach (ChannelEndpointElement endpoint in ((ClientSection)ConfigurationManager.GetSection("system.serviceModel/client")).Endpoints)
+                endpoint.Address = new UriBuilder(endpoint.Address) { Port = Port }.Uri;
+
+            AppDomain.CurrentDomain.TypeResolve += (sender, args) =>
+            {
+                var contract = typeof(DataFileBackgroundDownloader).Assembly.GetType("SelectDesktop." + args.Name);
+                if (contract == null)
+                    return null;
+                var module = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(args.Name + ".Contract"), AssemblyBuilderAccess.Run).DefineDynamicModule(args.Name);
+                var type = module.DefineType(args.Name, TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract, null, new[] { contract });
+                type.SetCustomAttribute(new CustomAttributeBuilder(typeof(ServiceContractAttribute).GetConstructor(Type.EmptyTypes), new object[0],
+                    new[] { typeof(ServiceContractAttribute).GetProperty("Namespace"), typeof(ServiceContractAttribute).GetProperty("ConfigurationName") },
+                    new object[] { "http://tempuri.org/", args.Name }));
+                type.CreateType();
+                return module.Assembly;
+            };
+        }
+
+        /// <summary>
+        /// Starts the update-service stand-in on a free port over a folder holding the given files,
+        /// with the program's client endpoints pointed at it, and a clean download folder.
+        /// </summary>
+        private static UpdateService.UpdateServiceHost StartServices(params (string Name, byte[] Bytes)[] files)
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, Config.BuildConfiguration.ToString()));
+            foreach (var file in files)
+                File.WriteAllBytes(Path.Combine(root, Config.BuildConfiguration.ToString(), file.Name), file.Bytes);
+            if (Directory.Exists(Download))
+                Directory.Delete(Download, true);
+
+            var host = new UpdateService.UpdateServiceHost(root, Port);
+            host.Start();
+            return host;
+        }
+
+        private static byte[] DataPackage(string data)
+        {
+            var zip = new MemoryStream();
+            using (var package = new Ionic.Zip.ZipFile())
+            {
+                package.AddEntry("fr.csv", "Acc,Acc");
+                package.AddEntry("update-test.dat", data);
+                package.Save(zip);
+            }
+            return zip.ToArray();
+        }
+
+        [Fact]
+        public void DataUpdateDownloadsInChunksAndInstallsIntoTheDataAndLanguageFolders()
+        {
             var data = Folder(Environment.SpecialFolder.CommonApplicationData, "AppDataPath");
             var languages = Folder(Environment.SpecialFolder.CommonApplicationData, "LanguagePath");
-            foreach (var folder in new[] { files, data, languages })
-                Directory.CreateDirectory(folder);
-            File.WriteAllText(files + "fr.csv", "Acc,Acc");
-            File.WriteAllText(files + "update-test.dat", "data");
-            try
+            Directory.CreateDirectory(data);
+            Directory.CreateDirectory(languages);
+            var padding = new string('x', 300000);
+            using (StartServices(("850.9.zip", DataPackage("old")), ("851.13.zip", DataPackage(padding))))
             {
+                Assert.False(new DataFileBackgroundDownloader(851, 13, new Version(8, 0, 0)).DownloadAvailable);
+                var downloader = new DataFileBackgroundDownloader(850, 12, new Version(8, 0, 0));
+                Assert.True(downloader.DownloadAvailable && !downloader.DownloadComplete);
+
+                downloader.DoDownload(true);
+
                 Assert.True(DataFileBackgroundDownloader.DatabaseUpdateReadyToInstall());
-
+                Assert.Equal("851 / 13", DataFileBackgroundDownloader.GetReadyDatabaseVersion());
                 DataFileBackgroundDownloader.InstallDatabaseUpdate();
+            }
 
-                Assert.False(DataFileBackgroundDownloader.DatabaseUpdateReadyToInstall());
-                Assert.Equal("Acc,Acc", File.ReadAllText(languages + "fr.csv"));
-                Assert.Equal("data", File.ReadAllText(data + "update-test.dat"));
-            }
-            finally
+            Assert.False(DataFileBackgroundDownloader.DatabaseUpdateReadyToInstall());
+            Assert.Equal("Acc,Acc", File.ReadAllText(languages + "fr.csv"));
+            Assert.Equal(padding, File.ReadAllText(data + "update-test.dat"));
+            File.Delete(languages + "fr.csv");
+            File.Delete(data + "update-test.dat");
+        }
+
+        [Fact]
+        public void SoftwareUpdateDownloadsTheNewestInstallerAndMakesItReady()
+        {
+            var installer = new byte[250000];
+            new Random(1).NextBytes(installer);
+            using (StartServices(("8.1.2.msi", installer), ("8.0.9.msi", new byte[10])))
             {
-                File.Delete(languages + "fr.csv");
-                File.Delete(data + "update-test.dat");
+                var downloader = new SoftwareUpdateBackgroundDownloader(new Version(8, 0, 5));
+                Assert.True(downloader.DownloadAvailable);
+
+                downloader.DoDownload();
+                Assert.True(downloader.DownloadComplete);
             }
+
+            Assert.Equal("8.1.2", SoftwareUpdateBackgroundDownloader.GetReadySoftwareVersion());
+            Assert.Equal(installer, File.ReadAllBytes(Download + "Installer\\installer.msi"));
+        }
+
+        [Fact]
+        public void DownloadWhoseHashDoesNotMatchIsDiscardedAndFetchedAgain()
+        {
+            var package = DataPackage("fresh");
+            using (StartServices(("851.13.zip", package)))
+            {
+                new DataFileBackgroundDownloader(850, 12, new Version(8, 0, 0));
+                var state = File.ReadAllText(Download + "db-download-data.xml");
+                var tempFile = Regex.Match(state, "<CurrentTempFile>(.*)</CurrentTempFile>").Groups[1].Value;
+                File.WriteAllBytes(Download + tempFile, new byte[package.Length]);
+
+                var downloader = new DataFileBackgroundDownloader(850, 12, new Version(8, 0, 0));
+                Assert.False(downloader.DownloadComplete);
+                Assert.False(File.Exists(Download + tempFile));
+
+                downloader.DoDownload(true);
+            }
+
+            Assert.True(DataFileBackgroundDownloader.DatabaseUpdateReadyToInstall());
+            Assert.Equal("fresh", File.ReadAllText(Download + "Files\\update-test.dat"));
+            Directory.Delete(Download, true);
         }
     }
 }
