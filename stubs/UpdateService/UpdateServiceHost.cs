@@ -10,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using System.Xml.Linq;
 
 namespace UpdateService
@@ -42,22 +41,30 @@ namespace UpdateService
         public void Start()
         {
             _listener.Start();
-            new Thread(() =>
+            _listener.BeginGetContext(OnRequest, null);
+        }
+
+        private void OnRequest(IAsyncResult request)
+        {
+            HttpListenerContext context;
+            try
             {
-                while (_listener.IsListening)
-                {
-                    try
-                    {
-                        Answer(_listener.GetContext());
-                    }
-                    catch (HttpListenerException)
-                    {
-                    }
-                    catch (ObjectDisposedException)
-                    {
-                    }
-                }
-            }) { IsBackground = true }.Start();
+                context = _listener.EndGetContext(request);
+            }
+            catch (Exception)
+            {
+                return; // stopped
+            }
+            _listener.BeginGetContext(OnRequest, null);
+            try
+            {
+                Answer(context);
+            }
+            catch (Exception ex)
+            {
+                // A request that fails is answered no further; the server goes on.
+                Console.Error.WriteLine(ex.Message);
+            }
         }
 
         public void Dispose()
