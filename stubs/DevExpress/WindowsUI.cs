@@ -20,14 +20,22 @@ namespace DevExpress.Xpf.WindowsUI
             NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
         }
 
+        private object _root;
+
         public BackNavigationMode BackNavigationMode { get; set; }
+
+        protected override void OnContentChanged(object oldContent, object newContent)
+        {
+            base.OnContentChanged(oldContent, newContent);
+            if (_root == null)
+                _root = newContent;
+        }
 
         /// <summary>Back one page, or to the first page in the Root mode.</summary>
         public new void GoBack()
         {
-            if (BackNavigationMode == BackNavigationMode.Root)
-                while (CanGoBack)
-                    base.GoBack();
+            if (BackNavigationMode == BackNavigationMode.Root && _root != null)
+                Navigate(_root);
             else if (CanGoBack)
                 base.GoBack();
         }
