@@ -88,18 +88,32 @@ namespace UpdateService
                     : new Version(int.Parse(arg("dataVersion")), int.Parse(arg("dataRevision"))));
             else
             {
-                var file = Directory.GetFiles(_folder, "*", SearchOption.AllDirectories).FirstOrDefault(f => IdOf(f) == new Guid(arg("downloadId")));
+                var id = new Guid(arg("downloadId"));
+                var file = Directory.GetFiles(_folder, "*", SearchOption.AllDirectories).FirstOrDefault(f => IdOf(f) == id);
                 if (file == null)
                     result = name == "GetDownloadSize" ? (object)0L : null;
                 else if (name == "GetDownloadSize")
                     result = new FileInfo(file).Length;
                 else if (name == "GetDownloadInfo")
-                    result = software ? VersionOf(file).ToString() : VersionOf(file).Major + " / " + VersionOf(file).Minor;
+                {
+                    var version = VersionOf(file);
+                    result = software ? version.ToString() : version.Major + " / " + version.Minor;
+                }
                 else if (name == "GetDownloadHash")
                     using (var sha1 = SHA1.Create())
-                        result = BitConverter.ToString(sha1.ComputeHash(File.ReadAllBytes(file))).Replace("-", string.Empty);
+                    using (var stream = File.OpenRead(file))
+                        result = BitConverter.ToString(sha1.ComputeHash(stream)).Replace("-", string.Empty);
                 else
-                    result = Convert.ToBase64String(File.ReadAllBytes(file).Skip((int)long.Parse(arg("startIndex"))).Take(int.Parse(arg("length"))).ToArray());
+                    using (var stream = File.OpenRead(file))
+                    {
+                        // Only the bytes asked for are read, from the start index on.
+                        stream.Seek(long.Parse(arg("startIndex")), SeekOrigin.Begin);
+                        var chunk = new byte[Math.Max(0, Math.Min(int.Parse(arg("length")), stream.Length - stream.Position))];
+                        int read = 0;
+                        while (read < chunk.Length)
+                            read += stream.Read(chunk, read, chunk.Length - read);
+                        result = Convert.ToBase64String(chunk);
+                    }
             }
 
             var response = new XElement(Tempuri + (name + "Response"));
