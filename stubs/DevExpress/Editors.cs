@@ -92,7 +92,8 @@ namespace DevExpress.Xpf.Editors
         }
 
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(decimal), typeof(SpinEdit),
-            new FrameworkPropertyMetadata(0m, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((SpinEdit)d).Text = e.NewValue.ToString()));
+            new FrameworkPropertyMetadata(0m, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((SpinEdit)d).Text = e.NewValue.ToString(),
+                (d, value) => ((SpinEdit)d).Limit((decimal)value)));
         public static readonly DependencyProperty MinValueProperty = DependencyProperty.Register("MinValue", typeof(decimal?), typeof(SpinEdit));
         public static readonly DependencyProperty MaxValueProperty = DependencyProperty.Register("MaxValue", typeof(decimal?), typeof(SpinEdit));
         public static readonly DependencyProperty IsFloatValueProperty = DependencyProperty.Register("IsFloatValue", typeof(bool), typeof(SpinEdit));
@@ -108,6 +109,14 @@ namespace DevExpress.Xpf.Editors
             decimal value;
             if (decimal.TryParse(Text, out value) && value != Value)
                 Value = value;
+            if (decimal.TryParse(Text, out value) && value != Value)
+                Text = Value.ToString();
+        }
+
+        // The value held within MinValue and MaxValue, where they are set.
+        private decimal Limit(decimal value)
+        {
+            return Math.Min(MaxValue ?? value, Math.Max(MinValue ?? value, value));
         }
     }
 
@@ -176,12 +185,38 @@ namespace DevExpress.Xpf.Editors
         }
     }
 
+    /// <summary>A colour chosen from a few named ones or typed as #AARRGGBB.</summary>
     public class PopupColorEdit : ComboBox
     {
         public static readonly DependencyProperty ColorProperty = DependencyProperty.Register("Color", typeof(Color), typeof(PopupColorEdit),
-            new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(Colors.Black, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((PopupColorEdit)d).ShowColor()));
+
+        public PopupColorEdit()
+        {
+            IsEditable = true;
+            ItemsSource = new[] { "Black", "White", "Red", "Orange", "Yellow", "Green", "Blue", "Purple" };
+            AddHandler(System.Windows.Controls.Primitives.TextBoxBase.TextChangedEvent, new TextChangedEventHandler((s, e) =>
+            {
+                Color? color = TextColor();
+                if (color.HasValue)
+                    Color = color.Value;
+            }));
+            ShowColor();
+        }
 
         public Color Color { get { return (Color)GetValue(ColorProperty); } set { SetValue(ColorProperty, value); } }
+
+        private Color? TextColor()
+        {
+            try { return (Color)ColorConverter.ConvertFromString(Text); }
+            catch (FormatException) { return null; }
+        }
+
+        private void ShowColor()
+        {
+            if (TextColor() != Color)
+                Text = Color.ToString();
+        }
     }
 }
 

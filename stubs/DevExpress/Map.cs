@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.Xpf.Map: the map control, its layers, providers and vector items, with no
-// tiles or drawing. Layers convert between screen and geographic points with the Web Mercator
-// projection of their map's centre and zoom level.
+// tiles. Layers convert between screen and geographic points with the Web Mercator projection of
+// their map's centre and zoom level; the map draws the vector layers' visible items as plain shapes
+// at those points and raises an item's mouse events when the pointer is on it (CalcHitInfo).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -33,8 +34,12 @@ namespace DevExpress.Xpf.Map
     [ContentProperty("Layers")]
     public class MapControl : Control
     {
-        public static readonly DependencyProperty CenterPointProperty = DependencyProperty.Register("CenterPoint", typeof(GeoPoint), typeof(MapControl));
-        public static readonly DependencyProperty ZoomLevelProperty = DependencyProperty.Register("ZoomLevel", typeof(double), typeof(MapControl), new PropertyMetadata(1.0));
+        public static readonly DependencyProperty CenterPointProperty = DependencyProperty.Register("CenterPoint", typeof(GeoPoint), typeof(MapControl),
+            new FrameworkPropertyMetadata(new GeoPoint(), FrameworkPropertyMetadataOptions.AffectsRender));
+        public static readonly DependencyProperty ZoomLevelProperty = DependencyProperty.Register("ZoomLevel", typeof(double), typeof(MapControl),
+            new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
+
+        private MapItem _itemUnderMouse;
 
         public MapControl()
         {
@@ -49,15 +54,100 @@ namespace DevExpress.Xpf.Map
         public MapHitInfo CalcHitInfo(Point point)
         {
             var hit = new MapHitInfo();
-            foreach (var layer in Layers.OfType<VectorLayer>())
+            foreach (var layer in Layers.OfType<VectorLayer>().Reverse())
             {
                 foreach (var item in layer.Items.OfType<MapShape>().Reverse())
                 {
-                    if (layer.Contains(item, point))
+                    if (item.Visible && layer.Contains(item, point))
                         hit.Add(item);
                 }
             }
             return hit;
+        }
+
+        /// <summary>The background takes the mouse; each vector layer's visible items are drawn in order.</summary>
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            drawingContext.DrawRectangle(Background ?? Brushes.Transparent, null, new Rect(RenderSize));
+            foreach (var layer in Layers.OfType<VectorLayer>())
+            {
+                foreach (var item in layer.Items.OfType<MapShape>().Where(i => i.Visible))
+                {
+                    var points = item.GeoPoints().Select(layer.GeoToScreenPoint).ToList();
+                    var pen = item.Stroke == null ? null : new Pen(item.Stroke, item.StrokeStyle != null ? item.StrokeStyle.Thickness : 1);
+                    var dot = item as MapDot;
+                    if (dot != null && dot.ShapeKind == MapDotShapeKind.Rectangle)
+                        drawingContext.DrawRectangle(dot.Fill, pen, new Rect(points[0].X - dot.Size / 2, points[0].Y - dot.Size / 2, dot.Size, dot.Size));
+                    else if (dot != null)
+                        drawingContext.DrawEllipse(dot.Fill, pen, points[0], dot.Size / 2, dot.Size / 2);
+                    else if (item is MapRectangle)
+                    {
+                        var rectangle = (MapRectangle)item;
+                        drawingContext.DrawRoundedRectangle(item.Fill, pen, new Rect(points[0], points[1]), rectangle.RadiusX, rectangle.RadiusY);
+                        var text = item.Attributes["Text"];
+                        if (text != null && item.TitleOptions.Visible)
+                            drawingContext.DrawText(new FormattedText(Convert.ToString(text.Value), System.Globalization.CultureInfo.CurrentUICulture, FlowDirection,
+                                new Typeface(FontFamily, FontStyle, FontWeight, FontStretch), FontSize, Foreground ?? Brushes.Black), points[0]);
+                    }
+                    else if (points.Count > 0)
+                    {
+                        var geometry = new StreamGeometry();
+                        using (var context = geometry.Open())
+                        {
+                            context.BeginFigure(points[0], item is MapPolygon, item is MapPolygon);
+                            context.PolyLineTo(points.Skip(1).ToList(), true, false);
+                        }
+                        drawingContext.DrawGeometry(item is MapPolygon ? item.Fill : null, pen, geometry);
+                    }
+                }
+            }
+        }
+
+        // The item on top at the point, a dot before the shape it lies on, as CalcHitInfo finds them.
+        private MapItem ItemAt(Point point)
+        {
+            var hit = CalcHitInfo(point);
+            return (MapItem)hit.MapDot ?? hit.Item;
+        }
+
+        // An item's events come before the map's own handlers, which do not run when an item's handler sets Handled.
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            var item = ItemAt(e.GetPosition(this));
+            if (item != null)
+                item.RaiseMouseEvent(MouseLeftButtonDownEvent, e);
+            InvalidateVisual();
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            var item = ItemAt(e.GetPosition(this));
+            if (item != null)
+                item.RaiseMouseEvent(MouseLeftButtonUpEvent, e);
+            InvalidateVisual();
+        }
+
+        protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
+        {
+            var item = ItemAt(e.GetPosition(this));
+            if (item != null)
+                item.RaiseMouseEvent(MouseRightButtonUpEvent, e);
+            InvalidateVisual();
+        }
+
+        /// <summary>Raises MouseLeave on the item the pointer left and MouseEnter on the one it came onto.</summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            var item = ItemAt(e.GetPosition(this));
+            if (item != _itemUnderMouse)
+            {
+                if (_itemUnderMouse != null)
+                    _itemUnderMouse.RaiseMouseEvent(MouseLeaveEvent, e);
+                _itemUnderMouse = item;
+                if (item != null)
+                    item.RaiseMouseEvent(MouseEnterEvent, e);
+            }
+            InvalidateVisual();
         }
     }
 
@@ -76,6 +166,8 @@ namespace DevExpress.Xpf.Map
 
     public abstract class LayerBase : FrameworkElement
     {
+        internal const double KilometresPerDegree = 6378.137 * Math.PI / 180;
+
         public MapControl Map { get; internal set; }
 
         private const double TileSize = 256;
@@ -108,8 +200,7 @@ namespace DevExpress.Xpf.Map
         /// <summary>The size in kilometres of a span of degrees at the point.</summary>
         public Size GeoToKilometersSize(GeoPoint anchorPoint, Size size)
         {
-            const double kilometresPerDegree = 6378.137 * Math.PI / 180;
-            return new Size(size.Width * kilometresPerDegree * Math.Cos(anchorPoint.Latitude * Math.PI / 180), size.Height * kilometresPerDegree);
+            return new Size(size.Width * KilometresPerDegree * Math.Cos(anchorPoint.Latitude * Math.PI / 180), size.Height * KilometresPerDegree);
         }
     }
 
@@ -141,6 +232,7 @@ namespace DevExpress.Xpf.Map
         public VectorLayer()
         {
             Items = new MapItemCollection();
+            Items.CollectionChanged += (s, e) => { if (Map != null) Map.InvalidateVisual(); };
         }
 
         public MapItemCollection Items { get; private set; }
@@ -218,12 +310,15 @@ namespace DevExpress.Xpf.Map
     {
         internal void Add(MapShape item)
         {
+            if (Item == null) Item = item;
             if (item is MapDot && MapDot == null) MapDot = (MapDot)item;
             else if (item is MapLine && MapLine == null) MapLine = (MapLine)item;
             else if (item is MapPolyline && MapPolyline == null) MapPolyline = (MapPolyline)item;
             else if (item is MapPolygon && MapPolygon == null) MapPolygon = (MapPolygon)item;
         }
 
+        /// <summary>The first item found: the one on top.</summary>
+        internal MapShape Item { get; private set; }
         public MapDot MapDot { get; private set; }
         public MapLine MapLine { get; private set; }
         public MapPolyline MapPolyline { get; private set; }
@@ -270,6 +365,17 @@ namespace DevExpress.Xpf.Map
         public event MouseButtonEventHandler MouseRightButtonUp;
         public event MouseEventHandler MouseEnter;
         public event MouseEventHandler MouseLeave;
+
+        internal void RaiseMouseEvent(RoutedEvent kind, MouseEventArgs e)
+        {
+            MouseEventHandler handler = kind == UIElement.MouseEnterEvent ? MouseEnter : kind == UIElement.MouseLeaveEvent ? MouseLeave : null;
+            MouseButtonEventHandler buttonHandler = kind == UIElement.MouseLeftButtonDownEvent ? MouseLeftButtonDown
+                : kind == UIElement.MouseLeftButtonUpEvent ? MouseLeftButtonUp : kind == UIElement.MouseRightButtonUpEvent ? MouseRightButtonUp : null;
+            if (handler != null)
+                handler(this, e);
+            if (buttonHandler != null)
+                buttonHandler(this, (MouseButtonEventArgs)e);
+        }
     }
 
     public class StrokeStyle : DependencyObject
@@ -380,6 +486,12 @@ namespace DevExpress.Xpf.Map
         /// <summary>In kilometres.</summary>
         public double Height { get; set; }
 
-        internal override IEnumerable<GeoPoint> GeoPoints() { yield return Location; }
+        /// <summary>The top-left corner and the opposite one, its kilometres turned back into degrees.</summary>
+        internal override IEnumerable<GeoPoint> GeoPoints()
+        {
+            yield return Location;
+            yield return new GeoPoint(Location.Latitude - Height / LayerBase.KilometresPerDegree,
+                Location.Longitude + Width / (LayerBase.KilometresPerDegree * Math.Cos(Location.Latitude * Math.PI / 180)));
+        }
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for DevExpress.Xpf.Navigation: the tile bar on ItemsControl, its items on Button.
+// Stand-in for DevExpress.Xpf.Navigation: the tile bar on ItemsControl, its items on ContentControl;
+// an item's flyout shows its FlyoutContentTemplate in a popup under the tile.
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
 namespace DevExpress.Xpf.Navigation
@@ -31,7 +33,23 @@ namespace DevExpress.Xpf.Navigation
 
         public DataTemplate FlyoutContentTemplate { get { return (DataTemplate)GetValue(FlyoutContentTemplateProperty); } set { SetValue(FlyoutContentTemplateProperty, value); } }
         public ImageSource TileGlyph { get { return (ImageSource)GetValue(TileGlyphProperty); } set { SetValue(TileGlyphProperty, value); } }
-        public bool IsFlyoutOpen { get; set; }
+        private Popup _flyout;
+
+        /// <summary>Opens or closes the popup under the tile, held as the item's logical child.</summary>
+        public bool IsFlyoutOpen
+        {
+            get { return _flyout != null && _flyout.IsOpen; }
+            set
+            {
+                if (value && _flyout == null)
+                {
+                    _flyout = new Popup { Child = new ContentPresenter { ContentTemplate = FlyoutContentTemplate }, PlacementTarget = this, Placement = PlacementMode.Bottom, StaysOpen = false };
+                    AddLogicalChild(_flyout);
+                }
+                if (_flyout != null)
+                    _flyout.IsOpen = value;
+            }
+        }
 
         public event EventHandler Click;
 

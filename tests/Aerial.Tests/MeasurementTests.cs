@@ -59,13 +59,20 @@ namespace Aerial.Tests
         }
 
         [Theory]
-        [InlineData(MetricUnit.SquareKm, 0.01)]
-        [InlineData(MetricUnit.SquareMeter, 12392.03)]
-        [InlineData(MetricUnit.SquareCentimeter, 123920290.3)]
-        [InlineData(MetricUnit.SquareMillimeter, 12392029030.03)]
-        public void PolygonAreaInEachUnitMainWindowPicks(MetricUnit unit, double area)
+        [InlineData(MetricUnit.SquareKm, "0.01 Sq. Km")]
+        [InlineData(MetricUnit.SquareMeter, "12392.03 Sq. Mt.")]
+        [InlineData(MetricUnit.SquareCentimeter, "123920290.3 Sq. Cm.")]
+        [InlineData(MetricUnit.SquareMillimeter, "12392029030.03 Sq. Mm.")]
+        public void PolygonAreaInEachUnitMainWindowPicks(MetricUnit unit, string text)
         {
-            Assert.Equal(area, PolygonHelper.Area(Square(), unit), 2);
+            Assert.Equal(text, PolygonHelper.Area(Square(), unit));
+        }
+
+        [Fact]
+        public void TwoClicksOnOneSpotMeasureNothing()
+        {
+            // at 12 degrees the cosine's rounding lands just above 1
+            Assert.Equal("0 Km", LineHelper.CorrectUnit(MetricUnit.Km, LineHelper.Distance(12, 5, 12, 5, 'K')));
         }
 
         [Fact]
@@ -88,7 +95,7 @@ namespace Aerial.Tests
         public void UnitsOfTheOtherKindGiveNoValue()
         {
             Assert.Equal(string.Empty, LineHelper.CorrectUnit(MetricUnit.SquareMeter, 1));
-            Assert.Equal(0, PolygonHelper.Area(Square(), MetricUnit.Meter));
+            Assert.Equal(string.Empty, PolygonHelper.Area(Square(), MetricUnit.Meter));
         }
 
         [Fact]

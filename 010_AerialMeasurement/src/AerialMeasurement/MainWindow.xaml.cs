@@ -205,6 +205,7 @@ namespace AerialMeasurement
                         // This keeps the shape's dot list in step with the layer, so that a later
                         // DeleteShape does not try to remove a dot that is already gone.
                         MapDetail.ShapeDotMappings[shapeName].Remove(_lastMapDot.Name());
+                        CalculateShapeSpecs(polygon);
                     }
                     else
                         DeleteShape(shapeName);
@@ -218,6 +219,7 @@ namespace AerialMeasurement
                         polyline.Points.Remove(polyline.Points[polyline.Points.Count - 1]);
                         (vectorLayer.Items as MapItemCollection).Remove(_lastMapDot);
                         MapDetail.ShapeDotMappings[shapeName].Remove(_lastMapDot.Name());
+                        CalculateShapeSpecs(polyline);
                     }
                     else
                         DeleteShape(shapeName);
@@ -1268,7 +1270,7 @@ namespace AerialMeasurement
 
                 // The area unit and the length unit below depend on the zoom at the moment of
                 // calculation, so labels drawn at other zooms can be in different units.
-                double area = PolygonHelper.Area(mapPoints, GetAreaUnit());
+                string area = PolygonHelper.Area(mapPoints, GetAreaUnit());
                 specs = resourceManager.GetCultureStringValue("TEXT_AREA") + " " + area;
 
                 double perimoter = 0;

@@ -13,9 +13,9 @@ namespace AerialMeasurement.Utilities
         {
             var theta = lon1 - lon2;
             // Spherical law of cosines; rounding can push this slightly above 1 for identical
-            // points, making Acos return NaN.
+            // points, so it is held at 1 (a distance of 0) before Acos.
             var distance = Math.Sin(deg2rad(lat1)) * Math.Sin(deg2rad(lat2)) + Math.Cos(deg2rad(lat1)) * Math.Cos(deg2rad(lat2)) * Math.Cos(deg2rad(theta));
-            distance = Math.Acos(distance);
+            distance = Math.Acos(Math.Min(1d, distance));
 
             distance = rad2deg(distance);
             // Degrees of arc times 60 nautical miles per degree times 1.1515 gives statute miles,

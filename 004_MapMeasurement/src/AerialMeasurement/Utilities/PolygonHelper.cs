@@ -43,39 +43,39 @@ namespace AerialMeasurement.Utilities
 
         /// <summary>
         /// Mutates the caller's list by appending the first point to close the ring; an empty list
-        /// throws here. The area is given in the unit, rounded to two decimals; a unit that is not
-        /// an area gives 0.
+        /// throws here. A unit that is not an area gives an empty string.
         /// </summary>
-        public static double Area(IList<MapPoint> points, MetricUnit unit)
+        public static string Area(IList<MapPoint> points, MetricUnit unit)
         {
             points.Add(points[0]);
             double calculatedArea = (CalculatePolygonArea(points));
-            double convertedArea = 0;
+            string convertedArea = string.Empty;
 
             if (unit == MetricUnit.SquareFeet)
             {
-                convertedArea = Math.Round(calculatedArea * 10.7639, 2);
+                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea * 10.7639, 2), "Sq. Feet");
             }
             else if (unit == MetricUnit.SquareKm)
             {
-                convertedArea = Math.Round(calculatedArea / 1000000, 2);
+                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea / 1000000, 2), "Sq. Km");
             }
             else if (unit == MetricUnit.Acre)
             {
-                // 4046.856422 square meters per acre, so 10000 square meters gives 2.47.
-                convertedArea = Math.Round(calculatedArea / 4046.856422, 2);
+                // 4046.856422 square meters per acre, so 10000 square meters formats as "2.47
+                // Acre".
+                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea / 4046.856422, 2), "Acre");
             }
             else if (unit == MetricUnit.SquareMeter)
             {
-                convertedArea = Math.Round(calculatedArea, 2);
+                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea, 2), "Sq. Mt.");
             }
             else if (unit == MetricUnit.SquareCentimeter)
             {
-                convertedArea = Math.Round(calculatedArea * 10000, 2);
+                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea * 10000, 2), "Sq. Cm.");
             }
             else if (unit == MetricUnit.SquareMillimeter)
             {
-                convertedArea = Math.Round(calculatedArea * 1000000, 2);
+                convertedArea = string.Format("{0} {1}", Math.Round(calculatedArea * 1000000, 2), "Sq. Mm.");
             }
 
             return convertedArea;
