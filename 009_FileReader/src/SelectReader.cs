@@ -92,12 +92,6 @@ namespace FileReader
 
 						bytesUsed = record_length;
 
-						// check data version in file
-						if (versionInfo != REQUIRED_DATA_VERSION && versionInfo != -REQUIRED_DATA_VERSION)
-						{
-							data.VersionInfo.DataFileStatus["header5.DWM"] = "InvalidVersion";
-						}
-
 						string DataInternalDataTag = String.Empty;
 						if (versionInfo < 0)
 						{
@@ -113,6 +107,11 @@ namespace FileReader
 						{
 							data.VersionInfo.IsInvalidKey = true;
 							data.VersionInfo.DataFileStatus["header5.DWM"] = "InvalidKey";
+						}
+						// check data version in file
+						else if (versionInfo != REQUIRED_DATA_VERSION && versionInfo != -REQUIRED_DATA_VERSION)
+						{
+							data.VersionInfo.DataFileStatus["header5.DWM"] = "InvalidVersion";
 						}
 						else
 						{

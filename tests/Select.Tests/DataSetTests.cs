@@ -30,8 +30,8 @@ namespace Select.Tests
             Assert.False(store.VersionInfo.IsInvalidKey);
         }
 
-        [Fact]
-        public void InternalDataWithoutKeyFileIsFlagged()
+        // the shipped data set, loaded from a copy whose header names another data version
+        static DataStore LoadWithHeaderVersion(short version)
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
@@ -40,21 +40,34 @@ namespace Select.Tests
                 foreach (string file in Directory.GetFiles(DataPath))
                     File.Copy(file, folder + Path.GetFileName(file));
                 byte[] header = File.ReadAllBytes(folder + "header5.DWM");
-                BitConverter.GetBytes((short)-850).CopyTo(header, 0);
+                BitConverter.GetBytes(version).CopyTo(header, 0);
                 File.WriteAllBytes(folder + "header5.DWM", header);
                 var store = new DataStore();
 
                 Assert.True(new SelectReader(folder).LoadData(store));
-
-                Assert.True(store.VersionInfo.DataFilesRequireKey);
-                Assert.True(store.VersionInfo.IsInvalidKey);
-                Assert.Equal("NoKeyFile", Assert.Single(store.VersionInfo.DataFileStatus, s => s.Key == "SelectOEM.key").Value);
-                Assert.EndsWith("[INTERNAL]", store.VersionInfo.DataFullVersionInfo);
+                return store;
             }
             finally
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void InternalDataWithoutKeyFileIsFlagged()
+        {
+            var store = LoadWithHeaderVersion(-850);
+
+            Assert.True(store.VersionInfo.DataFilesRequireKey);
+            Assert.True(store.VersionInfo.IsInvalidKey);
+            Assert.Equal("NoKeyFile", Assert.Single(store.VersionInfo.DataFileStatus, s => s.Key == "SelectOEM.key").Value);
+            Assert.EndsWith("[INTERNAL]", store.VersionInfo.DataFullVersionInfo);
+        }
+
+        [Fact]
+        public void DataOfAnotherVersionIsFlagged()
+        {
+            Assert.Equal("InvalidVersion", LoadWithHeaderVersion(851).VersionInfo.DataFileStatus["header5.DWM"]);
         }
     }
 }

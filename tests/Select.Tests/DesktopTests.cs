@@ -148,16 +148,16 @@ namespace Select.Tests
             Directory.CreateDirectory(data);
             Directory.CreateDirectory(languages);
             var padding = new string('x', 300000);
-            using (StartServices(("850.9.zip", DataPackage("old")), ("851.13.zip", DataPackage(padding))))
+            using (StartServices(("850.9.zip", DataPackage("old")), ("850.13.zip", DataPackage(padding))))
             {
-                Assert.False(new DataFileBackgroundDownloader(851, 13, new Version(8, 0, 0)).DownloadAvailable);
+                Assert.False(new DataFileBackgroundDownloader(850, 13, new Version(8, 0, 0)).DownloadAvailable);
                 var downloader = new DataFileBackgroundDownloader(850, 12, new Version(8, 0, 0));
                 Assert.True(downloader.DownloadAvailable && !downloader.DownloadComplete);
 
                 downloader.DoDownload(true);
 
                 Assert.True(DataFileBackgroundDownloader.DatabaseUpdateReadyToInstall());
-                Assert.Equal("851 / 13", DataFileBackgroundDownloader.GetReadyDatabaseVersion());
+                Assert.Equal("850 / 13", DataFileBackgroundDownloader.GetReadyDatabaseVersion());
                 DataFileBackgroundDownloader.InstallDatabaseUpdate();
             }
 
@@ -175,7 +175,8 @@ namespace Select.Tests
             new Random(1).NextBytes(installer);
             using (StartServices(("8.1.2.msi", installer), ("8.0.9.msi", new byte[10])))
             {
-                var downloader = new SoftwareUpdateBackgroundDownloader(new Version(8, 0, 5));
+                // the version info the program hands on, with this build's software version
+                var downloader = new SoftwareUpdateBackgroundDownloader(new Chain().VersionManager.GetFullVersionInfo().SoftwareVersion);
                 Assert.True(downloader.DownloadAvailable);
 
                 downloader.DoDownload();
@@ -190,7 +191,7 @@ namespace Select.Tests
         public void DownloadWhoseHashDoesNotMatchIsDiscardedAndFetchedAgain()
         {
             var package = DataPackage("fresh");
-            using (StartServices(("851.13.zip", package)))
+            using (StartServices(("850.13.zip", package)))
             {
                 new DataFileBackgroundDownloader(850, 12, new Version(8, 0, 0));
                 var state = File.ReadAllText(Download + "db-download-data.xml");

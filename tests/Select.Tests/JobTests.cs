@@ -113,11 +113,15 @@ namespace Select.Tests
 
             var sepr = chain.ViewModelFactory.GetSeprResultsForCurrentProject(chain.UserId);
 
-            Assert.True(sepr.HasLt);
+            Assert.True(sepr.HasLt && sepr.HasMt);
             string Lt(string item) => sepr.Items.First(i => i.Item == item).LtValue;
+            string Mt(string item) => sepr.Items.First(i => i.Item == item).MtValue;
             Assert.Equal("-35", Lt("[key.EvaporatingTemperature]"));
-            Assert.True(Chain.Number(Lt("[key.SeasonalEnergyPerformanceRatio]")) > 0);
-            Assert.True(Chain.Number(Lt("[key.AnnualElectricityConsumption]")) > 0);
+            foreach (var side in new System.Func<string, string>[] { Lt, Mt })
+            {
+                Assert.True(Chain.Number(side("[key.SeasonalEnergyPerformanceRatio]")) > 0);
+                Assert.True(Chain.Number(side("[key.AnnualElectricityConsumption]")) > 0);
+            }
             // at the lower ambient of point B the unit gives more capacity for less power
             Assert.True(Chain.Number(Lt("[key.DeclaredCoolingCapacity]")) > Chain.Number(Lt("[key.RatedCoolingCapacity]")));
             Assert.True(Chain.Number(Lt("[key.DeclaredPowerInput]")) < Chain.Number(Lt("[key.RatedPowerInput]")));

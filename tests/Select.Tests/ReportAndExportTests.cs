@@ -113,5 +113,24 @@ namespace Select.Tests
             Assert.Contains("ZS21K4E-TFD\t", clipboard);
             Assert.Contains(Math.Round(cost.TotalColumn.DayInputKWH).ToString(), running);
         }
+
+        [Fact]
+        public void RunningCostCsvInGermanKeepsEachCellInItsColumn()
+        {
+            var conditions = chain.ViewModelFactory.GetConditionsSettingsForCurrentProject(chain.UserId);
+            var cost = chain.ViewModelFactory.GetAnnualRunningCostDetailsForCurrentProject(chain.UserId, 10, 25, 5, 50);
+            string csv = new SpreadsheetGenerator("de").GenerateAnnualRunningCostReportCsv(cost, null, conditions, "12", "8.0", MeasurementUnits.SI);
+
+            var lines = csv.Split(new[] { Environment.NewLine }, StringSplitOptions.None).ToList();
+            var table = lines.Skip(lines.FindIndex(l => l.StartsWith("[key.DefaultCase]")))
+                .TakeWhile(l => !l.StartsWith("[key.AnnualRunningCost]")).Where(l => l.Contains(";")).ToList();
+            var rowsWithTotal = table.Where(l => l.Split(';').Length == 14).ToList();
+            // the title row and the hours, capacity-hours, input and heat-rejection rows of day and night
+            Assert.Equal(9, rowsWithTotal.Count);
+            Assert.All(table.Except(rowsWithTotal), l => Assert.Equal(13, l.Split(';').Length));
+            var capacityHours = rowsWithTotal.Where(l => l.StartsWith("[key.CapacityHours]")).Select(l => l.Split(';').Last());
+            Assert.Equal(new[] { cost.TotalColumn.DayCapacityHours, cost.TotalColumn.NightCapacityHours }.Select(h => Math.Round(h).ToString()), capacityHours);
+            Assert.EndsWith("\"", rowsWithTotal.Last());
+        }
     }
 }

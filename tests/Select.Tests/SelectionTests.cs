@@ -15,6 +15,9 @@ namespace Select.Tests
 
             Assert.Equal(new[] { "ZS21K4E-TFD", "ZS30K4E-TFD" }, list.ValidCompressors.Select(c => c.BaseModelName));
             Assert.Empty(list.ErrorCompressors);
+            // displacement in m3/h: the data set's 14 m3/h scaled 1 and 1.4
+            int displacement = list.DataColumnHeaders.FindIndex(h => h.Contains("Displacement"));
+            Assert.Equal(new[] { 14.0, 19.6 }, list.ValidCompressors.Select(c => Chain.Number(c.RowData[displacement])));
 
             chain.ProjectManager.SetEvapTempAndCondTemp(chain.UserId, -10, 80, MeasurementUnits.SI);
             list = chain.ViewModelFactory.GetSelectionListForCurrentProject(chain.UserId, 0, false);

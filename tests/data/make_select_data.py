@@ -87,12 +87,12 @@ write("comp5.DWM", [
 
 
 def performance(index, scale, power_scale, env=(2, 0, 0, 0, 0, 0), compressor_type=2, speed=0):
-    # EN 12900 polynomials in degC: capacity W, power W, current A, mass flow g/s
+    # EN 12900 polynomials in degC: capacity W, power W, current A, mass flow g/s; displacement in m3/s
     cap = [16000 * scale, 520 * scale, -130 * scale, 6 * scale, -2 * scale, 0, 0, 0, 0, 0]
     pel = [400 * power_scale, -12 * power_scale, 55 * power_scale, 0, 0.3 * power_scale, 0.2 * power_scale, 0, 0, 0, 0]
     cur = [2.5 * power_scale, -0.02 * power_scale, 0.09 * power_scale, 0, 0, 0, 0, 0, 0, 0]
     mf = [110 * scale, 3.4 * scale, -0.4 * scale, 0, 0, 0, 0, 0, 0, 0]
-    r = rec("Hh9d", index, 0, 14.0 * scale, 14.0 * scale, 15.0 * scale, 135.0, 0.0, 0.0, 0.0, 0.0, 0.0)
+    r = rec("Hh9d", index, 0, 14.0 / 3600 * scale, 14.0 / 3600 * scale, 15.0 * scale, 135.0, 0.0, 0.0, 0.0, 0.0, 0.0)
     r += rec("BhfB", compressor_type, 0, 1.0, 2)
     r += rec("40d", *(cap + pel + cur + mf))
     r += rec("4hHhffhh", 2, 2, 0, 2, speed, 1, 10.0, 0.0, 50, 0)

@@ -692,7 +692,7 @@ namespace SelectBusiness.Concrete
             }
             output.AppendLine();
 
-            output.Append("[key.CapacityHours] kWh,");
+            output.AppendFormat("[key.CapacityHours] kWh{0}", CsvDelimiter);
             foreach (var column in annualRunningCost.Details)
             {
                 if (!column.IsError)
@@ -703,9 +703,9 @@ namespace SelectBusiness.Concrete
                 }
                 output.Append(CsvDelimiter);
             }
-            output.AppendLine(annualRunningCost.TotalColumn.DayInputKWH.ToRoundedString(0));
+            output.AppendLine(annualRunningCost.TotalColumn.DayCapacityHours.ToRoundedString(0));
 
-            output.Append("[key.Input] kWh,");
+            output.AppendFormat("[key.Input] kWh{0}", CsvDelimiter);
             foreach (var column in annualRunningCost.Details)
             {
                 if (!column.IsError)
@@ -718,7 +718,7 @@ namespace SelectBusiness.Concrete
             }
             output.AppendLine(annualRunningCost.TotalColumn.DayInputKWH.ToRoundedString(0));
 
-            output.Append("[key.HeatRejection] kWh,");
+            output.AppendFormat("[key.HeatRejection] kWh{0}", CsvDelimiter);
             foreach (var column in annualRunningCost.Details)
             {
                 if (!column.IsError)
@@ -732,7 +732,7 @@ namespace SelectBusiness.Concrete
             output.AppendLine(annualRunningCost.TotalColumn.DayHeatRejectionKWH.ToRoundedString(0));
 
             output.AppendLine("[key.Nighttime]");
-            output.Append("[key.Hours],");
+            output.AppendFormat("[key.Hours]{0}", CsvDelimiter);
             foreach (var column in annualRunningCost.Details)
             {
                 if (!column.IsError)
@@ -782,9 +782,9 @@ namespace SelectBusiness.Concrete
                 }
                 output.Append(CsvDelimiter);
             }
-            output.AppendLine(annualRunningCost.TotalColumn.NightInputKWH.ToRoundedString(0));
+            output.AppendLine(annualRunningCost.TotalColumn.NightCapacityHours.ToRoundedString(0));
 
-            output.Append("[key.Input] kWh,");
+            output.AppendFormat("[key.Input] kWh{0}", CsvDelimiter);
             foreach (var column in annualRunningCost.Details)
             {
                 if (!column.IsError)
@@ -809,7 +809,7 @@ namespace SelectBusiness.Concrete
                 output.Append(CsvDelimiter);
             }
             output.Append("\"");
-            output.AppendLine(annualRunningCost.TotalColumn.NightHeatRejectionKWH.ToRoundedString(0));
+            output.Append(annualRunningCost.TotalColumn.NightHeatRejectionKWH.ToRoundedString(0));
             output.Append("\"");
             output.AppendLine();
 

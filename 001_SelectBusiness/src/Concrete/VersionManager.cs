@@ -58,14 +58,16 @@ namespace SelectBusiness.Concrete
         }
 
         /// <summary>
-        /// Reads only the select data, even when a database version manager was supplied.
+        /// Reads only the select data, even when a database version manager was supplied, and the
+        /// software version.
         /// </summary>
         public VersionInfoViewModel GetFullVersionInfo()
         {
             return new VersionInfoViewModel
             {
                 DataVersion = SelectData.VersionInfo.DataVersion,
-                DataRevision = SelectData.VersionInfo.DataRevision
+                DataRevision = SelectData.VersionInfo.DataRevision,
+                SoftwareVersion = Config.AssemblyVersion()
             };
         }
     }
