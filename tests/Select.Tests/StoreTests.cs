@@ -115,6 +115,9 @@ namespace Select.Tests
             Assert.Equal("Verdampfungs Temperatur", chain.LanguageTranslator.GetTranslatedText("de-DE", "[key.EvaporatingTemperature]"));
             // a language without a file falls back to English
             Assert.Equal("Evaporating temperature", chain.LanguageTranslator.GetTranslatedText("fr", "[key.EvaporatingTemperature]"));
+            // each currency offered has its name, and the Website button's word is an address
+            Assert.All(chain.ViewModelFactory.GetAvailableCurrencies(), c => Assert.DoesNotContain("Currency_", chain.LanguageTranslator.GetTranslatedText("de", c.DisplayName)));
+            Assert.True(Uri.IsWellFormedUriString(chain.LanguageTranslator.GetTranslatedWord("de", "VelledexLogoLink"), UriKind.Absolute));
         }
 
         [Fact]

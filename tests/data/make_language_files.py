@@ -26,6 +26,10 @@ keys.update(members("Params") + errors + members("ErpFilterOptions") + members("
 keys.update("Error_%s_popup" % e for e in errors)
 keys.update(p + q for p in ("", "Declared") for q in ("CoolingCapacity", "PowerInput", "COP"))
 keys.update(["OK", "InvalidVersion", "InvalidKey", "NoKeyFile", "KeyExpired"])
+# CurrencyViewModel names each currency of the list by its key
+keys.update("Currency_" + line.split("|")[0] for line in open("001_SelectBusiness/src/Resources/Currencies.txt") if "|" in line)
+# the Website button opens this word as an address
+LINKS = {"VelledexLogoLink": "http://velledex.example/"}
 
 
 def words(key):
@@ -34,6 +38,8 @@ def words(key):
 
 
 def english(key):
+    if key in LINKS:
+        return LINKS[key]
     if key.startswith("Country_"):
         return COUNTRIES[key[len("Country_"):]]
     w = words(key)
@@ -61,6 +67,8 @@ specific:Spezifisches vapour:Dampf sat:Gesättigter with:mit required:Geforderte
 
 
 def german(key):
+    if key in LINKS:
+        return LINKS[key]
     if key.startswith("Country_"):
         return GERMAN[key.lower()]
     return " ".join(GERMAN.get(x.lower(), x) for x in words(key))
