@@ -61,10 +61,12 @@ namespace SelectDesktop
             InfoPopup = new InfoWindow();
             ReleaseNotesPopup = new InfoWindow();
 
-            // The custom data folder under the user's roaming AppData is created up front, so
-            // later reads and writes there can assume it exists.
+            // The custom data, layout and auto-save folders under the user's roaming AppData are
+            // created up front, so later reads and writes there can assume they exist.
             if (!Directory.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Config.GetSetting("CustomDataPath")))
                 Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Config.GetSetting("CustomDataPath"));
+            foreach (var setting in new[] { "LayoutPath", "AutoSavePath" })
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Config.GetSetting(setting));
 
             ViewModel = viewModel;
             ViewModel.LoadUserDetails();

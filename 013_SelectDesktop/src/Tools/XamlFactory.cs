@@ -416,7 +416,8 @@ namespace SelectDesktop.Tools {
 
             html = this.ConvertTableHtmlToXaml(html);
 
-            html = string.Format(@"<FlowDocument xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" xmlns:local=""clr-namespace:MARS"">{0}</FlowDocument>", html);
+            // The notes are the text of one paragraph, which each heading closes and opens again.
+            html = string.Format(@"<FlowDocument xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" xmlns:local=""clr-namespace:MARS""><Paragraph>{0}</Paragraph></FlowDocument>", html);
             html = html.Replace("<Paragraph></Paragraph>", string.Empty);
             while (html.Contains("<LineBreak /></Paragraph>")) {
                 html = html.Replace("<LineBreak /></Paragraph>", "</Paragraph>");

@@ -1253,7 +1253,8 @@ namespace SelectDesktop.ViewModels
         public InfoViewModel GetContentForInfoWindow()
         {
             var version = GetVersionInfo();
-            var html = string.Format("<h2>[key.Info]</h2><p>[key.SoftwareVersion]: {0}<br />[key.DataVersion]: {1}.{2}</p>[key.InfoText]",
+            // the transform reads one paragraph, with headings and line breaks in it
+            var html = string.Format("<p><h2>[key.Info]</h2>[key.SoftwareVersion]: {0}<br />[key.DataVersion]: {1}.{2}<br /><br />[key.InfoText]</p>",
                 version.SoftwareVersion, version.DataVersion, version.DataRevision);
             return new InfoViewModel
             {
@@ -1284,8 +1285,8 @@ namespace SelectDesktop.ViewModels
         {
             if (IsComponentView)
             {
-                ObbemexToolDescription = XamlFactory.GetInfoDocumentFromHtmlString(
-                    LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, "ObbemexToolDescription"));
+                ObbemexToolDescription = XamlFactory.GetInfoDocumentFromHtmlString("<p>" +
+                    LanguageTranslator.GetTranslatedWord(SelectDesktop.Properties.Settings.Default.Language, "ObbemexToolDescription") + "</p>");
             }
         }
 
