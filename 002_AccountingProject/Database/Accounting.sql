@@ -479,6 +479,12 @@ SET DATEFORMAT dmy;
 Select ID,CVType,CVNo,CVAmount,CVVadeTarih,CVVerilisTarih from C1Cheque where CVIsPayed='0' and ChqIsOk='1';
 GO
 
+CREATE PROCEDURE dbo.sp_C1VoucherTracing
+AS
+SET DATEFORMAT dmy;
+Select ID,CVType,CVNo,CVAmount,CVVadeTarih,CVVerilisTarih from C1Voucher where CVIsPayed='0' and VchIsOk='1';
+GO
+
 CREATE PROCEDURE dbo.sp_C1ControlCstGroupName
     @cstgpname nvarchar(max)
 AS
@@ -691,6 +697,12 @@ CREATE PROCEDURE dbo.sp_GetAllC1Cheque
 AS
 SET DATEFORMAT dmy;
 Select ID,CVType,CVNo,CVAmount,CVVadeTarih,CVVerilisTarih,CVIsPayed from C1Cheque where ChqIsOk='1' order by CVVadeTarih desc;
+GO
+
+CREATE PROCEDURE dbo.sp_GetAllC1Voucher
+AS
+SET DATEFORMAT dmy;
+Select ID,CVType,CVNo,CVAmount,CVVadeTarih,CVVerilisTarih,CVIsPayed from C1Voucher where VchIsOk='1' order by CVVadeTarih desc;
 GO
 
 CREATE PROCEDURE dbo.sp_GetAllC1CompanyBank
@@ -1381,6 +1393,12 @@ SET DATEFORMAT dmy;
 Select Top 1 ID from C1Cheque where ChqIsOk='0' order by ID desc;
 GO
 
+CREATE PROCEDURE dbo.sp_GetLastC1VoucherID
+AS
+SET DATEFORMAT dmy;
+Select max(ID) from C1Voucher;
+GO
+
 CREATE PROCEDURE dbo.sp_GetLastC1CustomersCustCode
 AS
 SET DATEFORMAT dmy;
@@ -1766,4 +1784,12 @@ INSERT INTO dbo.C1UserData (EditRow, SearchWord) VALUES (0, N'');
 INSERT INTO dbo.C1Settings (ProductImgPath, CustomerImgPath, DefaultDiscount, SystemVersion, SystemVersionSirasi, FtpProductImgPath, FtpCustomerImgPath) VALUES (N'', N'', N'1', N'1.0', 1, N'', N'');
 INSERT INTO dbo.C1PrintSerial (PrintNo) VALUES (0);
 INSERT INTO dbo.C1Users (UserName, Pwd, NameSurname, RecordDate, IsActiveUser, IsInsert, IsEdit, IsDelete, IsAdmin) VALUES (N'admin', N'admin', N'Yönetici', GETDATE(), 1, 1, 1, 1, 1);
+
+-- The payment methods of sales (Satış) and purchases (Alış): cash, and the names whose words the
+-- sales and purchase pages look for (Açık Hesap, Vadeli Hesap, Çek, Senet).
+INSERT INTO dbo.C1SalesPayment (SlsPayRecDate, SlsPayName, SlsPayDetail, MenuType) VALUES
+    (GETDATE(), N'Nakit', N'', N'Satış'), (GETDATE(), N'Açık Hesap', N'', N'Satış'), (GETDATE(), N'Vadeli Hesap', N'', N'Satış'),
+    (GETDATE(), N'Çek', N'', N'Satış'), (GETDATE(), N'Senet', N'', N'Satış'),
+    (GETDATE(), N'Nakit', N'', N'Alış'), (GETDATE(), N'Açık Hesap', N'', N'Alış'), (GETDATE(), N'Vadeli Hesap', N'', N'Alış'),
+    (GETDATE(), N'Çek', N'', N'Alış'), (GETDATE(), N'Senet', N'', N'Alış');
 GO

@@ -124,6 +124,8 @@ namespace DevExpress.Xpf.Editors
     {
         public ComboBoxEdit()
         {
+            // DevExpress's editor takes typed text unless IsTextEditable is set false.
+            IsEditable = true;
             base.SelectionChanged += (s, e) =>
             {
                 if (SelectedIndexChanged != null)
@@ -133,11 +135,13 @@ namespace DevExpress.Xpf.Editors
             };
         }
 
-        /// <summary>A list, or a DataTable (shown through its default view).</summary>
+        private object _itemsSource;
+
+        /// <summary>A list, or a DataTable (shown through its default view); gives back what was set.</summary>
         public new object ItemsSource
         {
-            get { return base.ItemsSource; }
-            set { base.ItemsSource = DevExpress.Xpf.Grid.GridControl.AsItems(value); }
+            get { return _itemsSource ?? base.ItemsSource; }
+            set { _itemsSource = value; base.ItemsSource = DevExpress.Xpf.Grid.GridControl.AsItems(value); }
         }
 
         public string DisplayMember { get { return DisplayMemberPath; } set { DisplayMemberPath = value; } }

@@ -51,11 +51,13 @@ namespace DevExpress.Xpf.Grid
             SelectionChanged += (s, e) => { if (View != null) View.RaiseFocusedRowChanged(); };
         }
 
-        /// <summary>A list, or a DataTable (shown through its default view).</summary>
+        private object _itemsSource;
+
+        /// <summary>A list, or a DataTable (shown through its default view); gives back what was set.</summary>
         public new object ItemsSource
         {
-            get { return base.ItemsSource; }
-            set { base.ItemsSource = DevExpress.Xpf.Grid.GridControl.AsItems(value); }
+            get { return _itemsSource ?? base.ItemsSource; }
+            set { _itemsSource = value; base.ItemsSource = DevExpress.Xpf.Grid.GridControl.AsItems(value); }
         }
 
         /// <summary>The rows of a DataTable (its default view), or the list itself.</summary>

@@ -1,8 +1,11 @@
-// Stand-in for DevExpress.Xpf.WindowsUI: the navigation frame on WPF's Frame, navigation buttons
-// that show a new page of the given type in the frame that holds them, and the page adorner.
+// Stand-in for DevExpress.Xpf.WindowsUI: the navigation frame on WPF's Frame (back on the
+// browse-back command: Backspace, Alt+Left), navigation buttons that show a new page of the given
+// type in the frame that holds them, and the page adorner: its header beside a back button.
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 using DevExpress.Xpf.Core.Native;
 
 namespace DevExpress.Xpf.WindowsUI
@@ -18,6 +21,7 @@ namespace DevExpress.Xpf.WindowsUI
         public NavigationFrame()
         {
             NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
+            CommandBindings.Add(new CommandBinding(NavigationCommands.BrowseBack, (s, e) => GoBack()));
         }
 
         private object _root;
@@ -56,6 +60,29 @@ namespace DevExpress.Xpf.WindowsUI
 
     public class PageAdornerControl : HeaderedContentControl
     {
+        public PageAdornerControl()
+        {
+            var back = new FrameworkElementFactory(typeof(Button));
+            back.SetValue(ContentProperty, "\u2190");
+            back.SetValue(MarginProperty, new Thickness(0, 0, 10, 0));
+            back.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) =>
+            {
+                var frame = LayoutHelper.FindParentObject<NavigationFrame>(this);
+                if (frame != null)
+                    frame.GoBack();
+            }));
+            var header = new FrameworkElementFactory(typeof(ContentPresenter));
+            header.SetValue(ContentPresenter.ContentSourceProperty, "Header");
+            var top = new FrameworkElementFactory(typeof(StackPanel));
+            top.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            top.SetValue(DockPanel.DockProperty, Dock.Top);
+            top.AppendChild(back);
+            top.AppendChild(header);
+            var page = new FrameworkElementFactory(typeof(DockPanel));
+            page.AppendChild(top);
+            page.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            Template = new ControlTemplate(typeof(PageAdornerControl)) { VisualTree = page };
+        }
     }
 }
 

@@ -1,83 +1,47 @@
 // Stand-in for Excel's interop types, which the export calls. Excel is a host program and is not
-// rebuilt: a workbook opened here holds the cells written to its sheet in memory, and saves nothing.
-using System.Collections.Generic;
+// rebuilt: these are its dispatch interfaces, members called by name, so the code drives the Excel
+// installed on the machine as with the real interop assembly. Without Excel, creating it throws.
+using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class Application
+    [ComImport, Guid("000208D5-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Application
     {
-        public Application()
-        {
-            Workbooks = new Workbooks(this);
-        }
+        bool Visible { get; set; }
 
-        public bool Visible { get; set; }
+        Workbooks Workbooks { get; }
 
-        public Workbooks Workbooks { get; private set; }
+        Workbook ActiveWorkbook { get; }
 
-        public Workbook ActiveWorkbook { get; internal set; }
-
-        public void Quit()
-        {
-            ActiveWorkbook = null;
-        }
+        void Quit();
     }
 
-    public class Workbooks
+    [ComImport, Guid("000208DB-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Workbooks
     {
-        private readonly Application _application;
-
-        internal Workbooks(Application application)
-        {
-            _application = application;
-        }
-
-        public Workbook Open(string filename, object updateLinks, object readOnly, object format, object password, object writeResPassword,
+        Workbook Open(string filename, object updateLinks, object readOnly, object format, object password, object writeResPassword,
             object ignoreReadOnlyRecommended, object origin, object delimiter, object editable, object notify, object converter,
-            object addToMru, object local, object corruptLoad)
-        {
-            return _application.ActiveWorkbook = new Workbook { FullName = filename };
-        }
+            object addToMru, object local, object corruptLoad);
     }
 
-    public class Workbook
+    [ComImport, Guid("000208DA-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Workbook
     {
-        public Workbook()
-        {
-            ActiveSheet = new Worksheet();
-        }
+        object ActiveSheet { get; }
 
-        public string FullName { get; internal set; }
-
-        public object ActiveSheet { get; private set; }
-
-        public void Close(object saveChanges)
-        {
-        }
+        void Close(object saveChanges);
     }
 
-    public class Worksheet
+    [ComImport, Guid("000208D8-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Worksheet
     {
-        public Worksheet()
-        {
-            Cells = new Range();
-        }
-
-        public Range Cells { get; private set; }
+        Range Cells { get; }
     }
 
-    public class Range
+    [ComImport, Guid("00020846-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface Range
     {
-        private readonly Dictionary<KeyValuePair<object, object>, object> _values = new Dictionary<KeyValuePair<object, object>, object>();
-
-        public object this[object rowIndex, object columnIndex]
-        {
-            get
-            {
-                object value;
-                return _values.TryGetValue(new KeyValuePair<object, object>(rowIndex, columnIndex), out value) ? value : null;
-            }
-            set { _values[new KeyValuePair<object, object>(rowIndex, columnIndex)] = value; }
-        }
+        object this[object rowIndex, object columnIndex] { get; set; }
     }
 }

@@ -44,6 +44,8 @@ namespace Accounting.Tests
             Assert.DoesNotContain("123", encrypted);
             Assert.Equal("şifre 123!", EncDec.DecryptString(encrypted));
             Assert.Equal("", EncDec.DecryptString(EncDec.EncryptString("")));
+            // a mail account's password before one is saved
+            Assert.Equal("", EncDec.DecryptString(""));
         }
     }
 }

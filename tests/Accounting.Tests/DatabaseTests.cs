@@ -51,12 +51,21 @@ namespace Accounting.Tests
             }
         }
 
-        private static Names Parse(string sql, Names names)
+        private static TSqlFragment Parse(string sql)
         {
             var fragment = new TSql150Parser(false).Parse(new StringReader(sql), out IList<ParseError> errors);
             Assert.True(errors.Count == 0, string.Join("\n", errors.Select(e => e.Message + ": " + sql)));
-            fragment.Accept(names);
-            return names;
+            return fragment;
+        }
+
+        /// <summary>Each table a statement names exists, and each column it names is in one of those tables or is an alias it gives.</summary>
+        private static void AssertColumnsOfItsOwnTables(TSqlFragment statement, Dictionary<string, HashSet<string>> tables)
+        {
+            var named = new Names();
+            statement.Accept(named);
+            Assert.Equal(new string[0], named.TablesNamed.Where(t => !tables.ContainsKey(t)).ToArray());
+            var columns = new HashSet<string>(named.TablesNamed.SelectMany(t => tables[t]).Concat(named.Aliases), StringComparer.OrdinalIgnoreCase);
+            Assert.True(named.ColumnsNamed.All(columns.Contains), string.Join(", ", named.ColumnsNamed.Where(c => !columns.Contains(c))) + " in " + statement.ScriptTokenStream.Skip(statement.FirstTokenIndex).Take(40).Aggregate("", (text, token) => text + token.Text));
         }
 
         /// <summary>
@@ -104,14 +113,19 @@ namespace Accounting.Tests
         [Fact]
         public void ScriptHoldsEveryProcedureParameterTableAndColumnTheProvidersName()
         {
-            var script = Parse(File.ReadAllText(Path.Combine(Root, "Database/Accounting.sql")), new Names());
-            var columns = new HashSet<string>(script.Tables.Values.SelectMany(c => c).Concat(new[] { "ID", "DTID" }), StringComparer.OrdinalIgnoreCase);
+            var fragment = (TSqlScript)Parse(File.ReadAllText(Path.Combine(Root, "Database/Accounting.sql")));
+            var script = new Names();
+            fragment.Accept(script);
+            foreach (var statement in fragment.Batches.SelectMany(b => b.Statements))
+                AssertColumnsOfItsOwnTables(statement, script.Tables);
 
-            var named = new Names();
             int calls = 0;
             foreach (var file in Directory.GetFiles(Path.Combine(Root, "src/Facade"), "*.cs"))
             {
                 var source = File.ReadAllText(file);
+                // every procedure a provider names, through GiveCommand, a command of its own or a helper
+                foreach (Match procedure in Regex.Matches(source, @"""(sp_\w+)"""))
+                    Assert.True(script.Procedures.ContainsKey(procedure.Groups[1].Value), procedure.Groups[1].Value + " in " + Path.GetFileName(file));
                 foreach (Match call in Regex.Matches(source, @"GiveCommand(?:Sql)?\(\s*\w+\s*,\s*""(\w+)""\s*\)((?:\s*(?://[^\n]*)?\s*\w+\.Parameters\.Add(?:WithValue)?\(\s*""@\w+""[^;]*;)*)"))
                 {
                     calls++;
@@ -120,12 +134,10 @@ namespace Accounting.Tests
                         Assert.Contains(parameter.Groups[1].Value, script.Procedures[call.Groups[1].Value]);
                 }
                 foreach (var statement in ProviderStatements(source))
-                    Parse(statement, named);
+                    AssertColumnsOfItsOwnTables(Parse(statement), script.Tables);
             }
 
-            Assert.True(calls >= 167 && script.Procedures.Count >= 167);
-            Assert.Equal(new string[0], named.TablesNamed.Concat(script.TablesNamed).Where(t => !script.Tables.ContainsKey(t)).ToArray());
-            Assert.Equal(new string[0], named.ColumnsNamed.Concat(script.ColumnsNamed).Where(c => !columns.Contains(c) && !named.Aliases.Contains(c) && !script.Aliases.Contains(c)).ToArray());
+            Assert.True(calls >= 167 && script.Procedures.Count >= 170);
         }
     }
 }

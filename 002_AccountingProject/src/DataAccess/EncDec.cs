@@ -29,8 +29,13 @@ namespace AccountingProject.DataAccess
             }
         }
 
+        /// <summary>
+        /// An empty text, as a mail account holds before a password is saved, is an empty text.
+        /// </summary>
         public static string DecryptString(string encrypted)
         {
+            if (string.IsNullOrEmpty(encrypted))
+                return string.Empty;
             var data = Convert.FromBase64String(encrypted);
             using (var aes = Aes.Create())
             {

@@ -130,7 +130,8 @@ namespace AccountingProject.Facade
         }
 
         /// <summary>
-        /// The statement on the connection in use; SQL Server takes @p0, @p1, ... for the markers.
+        /// The statement on the connection in use; SQL Server takes @p0, @p1, ... for the markers,
+        /// Access its dates typed as Date.
         /// </summary>
         private static DbCommand Command(string sql, object[] values)
         {
@@ -152,6 +153,9 @@ namespace AccountingProject.Facade
                 var parameter = command.CreateParameter();
                 parameter.ParameterName = "@p" + i;
                 parameter.Value = values[i] ?? DBNull.Value;
+                // Access takes a date only typed as one, as the cheque provider types it.
+                if (values[i] is DateTime && parameter is OleDbParameter)
+                    ((OleDbParameter)parameter).OleDbType = OleDbType.Date;
                 command.Parameters.Add(parameter);
             }
             return command;

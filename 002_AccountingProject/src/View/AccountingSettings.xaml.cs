@@ -227,7 +227,7 @@ namespace AccountingProject.View
 
         private int ControlUserName()
         {
-            string usrname = DataAccess.EncDec.EncryptString(txtUserName.Text.Trim());
+            string usrname = txtUserName.Text.Trim();
             int id = Facade.C1Users_Provider.C1ControlUserName(usrname);
 
             return id;
