@@ -111,27 +111,17 @@ namespace DevExpress.Xpf.Map
         }
 
         // An item's events come before the map's own handlers, which do not run when an item's handler sets Handled.
-        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
-        {
-            var item = ItemAt(e.GetPosition(this));
-            if (item != null)
-                item.RaiseMouseEvent(MouseLeftButtonDownEvent, e);
-            InvalidateVisual();
-        }
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e) { RaiseOnItemAt(MouseLeftButtonDownEvent, e); }
 
-        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
-        {
-            var item = ItemAt(e.GetPosition(this));
-            if (item != null)
-                item.RaiseMouseEvent(MouseLeftButtonUpEvent, e);
-            InvalidateVisual();
-        }
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e) { RaiseOnItemAt(MouseLeftButtonUpEvent, e); }
 
-        protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
+        protected override void OnMouseRightButtonUp(MouseButtonEventArgs e) { RaiseOnItemAt(MouseRightButtonUpEvent, e); }
+
+        private void RaiseOnItemAt(RoutedEvent kind, MouseButtonEventArgs e)
         {
             var item = ItemAt(e.GetPosition(this));
             if (item != null)
-                item.RaiseMouseEvent(MouseRightButtonUpEvent, e);
+                item.RaiseMouseEvent(kind, e);
             InvalidateVisual();
         }
 
