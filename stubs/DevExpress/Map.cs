@@ -236,11 +236,24 @@ namespace DevExpress.Xpf.Map
                 return (centre - point).Length <= dot.Size / 2;
             }
             var points = item.GeoPoints().Select(GeoToScreenPoint).ToList();
-            if (points.Count == 0)
-                return false;
-            var bounds = new Rect(points[0], points[0]);
-            points.ForEach(p => bounds.Union(p));
-            return bounds.Contains(point);
+            if (item is MapRectangle)
+                return new Rect(points[0], points[1]).Contains(point);
+            if (item is MapPolygon && points.Count > 0)
+                points.Add(points[0]);
+            // within a few pixels of a segment; a polygon anywhere inside its ring too
+            double reach = Math.Max(3, item.StrokeStyle != null ? item.StrokeStyle.Thickness / 2 : 0);
+            bool inside = false;
+            for (int i = 1; i < points.Count; i++)
+            {
+                Point a = points[i - 1], b = points[i];
+                Vector ab = b - a;
+                double along = ab.LengthSquared > 0 ? Math.Max(0, Math.Min(1, Vector.Multiply(point - a, ab) / ab.LengthSquared)) : 0;
+                if ((a + along * ab - point).Length <= reach)
+                    return true;
+                if ((a.Y > point.Y) != (b.Y > point.Y) && point.X < a.X + (point.Y - a.Y) * ab.X / ab.Y)
+                    inside = !inside;
+            }
+            return inside && item is MapPolygon;
         }
     }
 
