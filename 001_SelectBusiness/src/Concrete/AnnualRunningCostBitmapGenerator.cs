@@ -91,10 +91,9 @@ namespace SelectBusiness.Concrete
 
             // Work out Y start
             _yStart = 0;
-            // Steps in 5s from zero until _yStart is a multiple of 5 less than 5 away from the
-            // truncated minimum. The cast truncates toward zero, so MinTemp -17.4 becomes -17 and
-            // gives -15.
-            while (_yStart >= (int)dayNightData.MinTemp + 5)
+            // Steps down in 5s from zero until _yStart is a multiple of 5 at or below the minimum,
+            // so MinTemp -17.4 gives -20.
+            while (_yStart > dayNightData.MinTemp)
             {
                 _yStart = _yStart - 5;
             }
@@ -105,8 +104,8 @@ namespace SelectBusiness.Concrete
             }
 
             _yEnd = _yStart;
-            // With _yStart -15 and MaxTemp 32.6, this stops at 30.
-            while (_yEnd <= (int)dayNightData.MaxTemp - 5)
+            // With _yStart -20 and MaxTemp 32.6, this stops at 35.
+            while (_yEnd < dayNightData.MaxTemp || _yEnd == _yStart)
             {
                 _yEnd = _yEnd + 5;
             }
@@ -331,7 +330,7 @@ namespace SelectBusiness.Concrete
             }
 
             _yEnd = _yStart;
-            while (_yEnd <= (int)customLoads.GetMaxCapacity(timePeriod) - 5)
+            while (_yEnd < customLoads.GetMaxCapacity(timePeriod) || _yEnd == _yStart)
             {
                 _yEnd = _yEnd + 5;
             }
