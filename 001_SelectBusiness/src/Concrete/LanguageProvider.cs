@@ -15,6 +15,7 @@ namespace SelectBusiness.Concrete
         string _language;
         ILanguageDataProvider _languageDataProvider;
         private readonly List<WeakReference> _listeners;
+        private readonly object _sync = new object();
 
         private static LanguageProvider _instance;
 
@@ -68,10 +69,15 @@ namespace SelectBusiness.Concrete
         /// </summary>
         public string GetTranslatedWord(string language, string key)
         {
-            this.CurrentLanguage = language;
-            if (_wordList.ContainsKey(key))
+            Dictionary<string, string> wordList;
+            lock (_sync)
             {
-                return _wordList[key];
+                this.CurrentLanguage = language;
+                wordList = _wordList;
+            }
+            if (wordList.ContainsKey(key))
+            {
+                return wordList[key];
             }
 
             return key;
