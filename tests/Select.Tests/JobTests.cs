@@ -90,6 +90,12 @@ namespace Select.Tests
 
             Assert.Equal(OpCondsPresetManager.EnMedTempPresets.EvapTemp, project.EvaporatingTemp);
             Assert.True(chain.ProjectManager.IsMedTempDefaults(project, MeasurementUnits.SI));
+
+            // in other units a field that the preset leaves empty keeps its stored SI value
+            var kept = new OpConditions { CondensingTemperature = 40 };
+            chain.ProjectManager.SetOpCondsToPreset(ref kept, new OpCondsPreset { EvapTemp = 14 }, MeasurementUnits.Imperial);
+            Assert.Equal(-10, kept.EvaporatingTemperature, 6);
+            Assert.Equal(40, kept.CondensingTemperature);
         }
 
         [Fact]

@@ -749,6 +749,7 @@ namespace SelectBusiness.Concrete
                     Compressor cp = _selectData.GetCompressorByIndex(chosenCompressor.Index);
                     project.CompressorIndex = cp.index;
                 }
+                _projectRepository.UpdateCurrentProject(project, userId);
             }
         }
 
@@ -1311,27 +1312,27 @@ namespace SelectBusiness.Concrete
 
         /// <summary>
         /// Each field the preset defines replaces the current value; each field it leaves empty
-        /// keeps the current value. Numeric fields pass through the SI conversion for the given
-        /// units either way. Advanced mode, line losses and speed are not touched.
+        /// keeps the current value. Numeric fields the preset defines pass through the SI
+        /// conversion for the given units. Advanced mode, line losses and speed are not touched.
         /// </summary>
         public void SetOpCondsToPreset(ref OpConditions opConditions, OpCondsPreset preset, MeasurementUnits units)
         {
             opConditions.useEvapTemp = preset.UseEvapTemp.HasValue ? preset.UseEvapTemp.GetValueOrDefault() : opConditions.useEvapTemp;
-            opConditions.EvaporatingPressure = UnitConversions.ConvertToSI(preset.EvapPressure.HasValue ? preset.EvapPressure.GetValueOrDefault() : opConditions.EvaporatingPressure, Params.EvapPressure, units);
-            opConditions.EvaporatingTemperature = UnitConversions.ConvertToSI(preset.EvapTemp.HasValue ? preset.EvapTemp.GetValueOrDefault() : opConditions.EvaporatingTemperature, Params.CondTemp, units);
+            opConditions.EvaporatingPressure = preset.EvapPressure.HasValue ? UnitConversions.ConvertToSI(preset.EvapPressure.GetValueOrDefault(), Params.EvapPressure, units) : opConditions.EvaporatingPressure;
+            opConditions.EvaporatingTemperature = preset.EvapTemp.HasValue ? UnitConversions.ConvertToSI(preset.EvapTemp.GetValueOrDefault(), Params.CondTemp, units) : opConditions.EvaporatingTemperature;
             opConditions.useAll = preset.UseAll.HasValue ? preset.UseAll.GetValueOrDefault() : opConditions.useAll;
-            opConditions.UsefulSuperheat = UnitConversions.ConvertToSI(preset.UsefulSuperheat.HasValue ? preset.UsefulSuperheat.GetValueOrDefault() : opConditions.UsefulSuperheat, Params.TempDiff, units);
+            opConditions.UsefulSuperheat = preset.UsefulSuperheat.HasValue ? UnitConversions.ConvertToSI(preset.UsefulSuperheat.GetValueOrDefault(), Params.TempDiff, units) : opConditions.UsefulSuperheat;
             opConditions.useSGR = preset.UseSGR.HasValue ? preset.UseSGR.GetValueOrDefault() : opConditions.useSGR;
-            opConditions.SuctionGasReturnTemperature = UnitConversions.ConvertToSI(preset.SuctGasReturn.HasValue ? preset.SuctGasReturn.GetValueOrDefault() : opConditions.SuctionGasReturnTemperature, Params.CondTemp, units);
-            opConditions.Superheat = UnitConversions.ConvertToSI(preset.SuctSuperheat.HasValue ? preset.SuctSuperheat.GetValueOrDefault() : opConditions.Superheat, Params.TempDiff, units);
+            opConditions.SuctionGasReturnTemperature = preset.SuctGasReturn.HasValue ? UnitConversions.ConvertToSI(preset.SuctGasReturn.GetValueOrDefault(), Params.CondTemp, units) : opConditions.SuctionGasReturnTemperature;
+            opConditions.Superheat = preset.SuctSuperheat.HasValue ? UnitConversions.ConvertToSI(preset.SuctSuperheat.GetValueOrDefault(), Params.TempDiff, units) : opConditions.Superheat;
             opConditions.useCondTemp = preset.UseCondTemp.HasValue ? preset.UseCondTemp.GetValueOrDefault() : opConditions.useCondTemp;
-            opConditions.CondensingPressure = UnitConversions.ConvertToSI(preset.CondPressure.HasValue ? preset.CondPressure.GetValueOrDefault() : opConditions.CondensingPressure, Params.EvapPressure, units);
-            opConditions.CondensingTemperature = UnitConversions.ConvertToSI(preset.CondTemp.HasValue ? preset.CondTemp.GetValueOrDefault() : opConditions.CondensingTemperature, Params.CondTemp, units);
+            opConditions.CondensingPressure = preset.CondPressure.HasValue ? UnitConversions.ConvertToSI(preset.CondPressure.GetValueOrDefault(), Params.EvapPressure, units) : opConditions.CondensingPressure;
+            opConditions.CondensingTemperature = preset.CondTemp.HasValue ? UnitConversions.ConvertToSI(preset.CondTemp.GetValueOrDefault(), Params.CondTemp, units) : opConditions.CondensingTemperature;
             opConditions.useLiq = preset.UseLiqTemp.HasValue ? preset.UseLiqTemp.GetValueOrDefault() : opConditions.useLiq;
-            opConditions.Subcooling = UnitConversions.ConvertToSI(preset.Subcooling.HasValue ? preset.Subcooling.GetValueOrDefault() : opConditions.Subcooling, Params.TempDiff, units);
-            opConditions.LiquidTemperature = UnitConversions.ConvertToSI(preset.LiqTemp.HasValue ? preset.LiqTemp.GetValueOrDefault() : opConditions.LiquidTemperature, Params.CondTemp, units);
-            opConditions.CoolGasTemperature = UnitConversions.ConvertToSI(preset.CoolGasTemp.HasValue ? preset.CoolGasTemp.GetValueOrDefault() : opConditions.CoolGasTemperature, Params.CondTemp, units);
-            opConditions.ambient = UnitConversions.ConvertToSI(preset.Ambient.HasValue ? preset.Ambient.GetValueOrDefault() : opConditions.ambient, Params.CondTemp, units);
+            opConditions.Subcooling = preset.Subcooling.HasValue ? UnitConversions.ConvertToSI(preset.Subcooling.GetValueOrDefault(), Params.TempDiff, units) : opConditions.Subcooling;
+            opConditions.LiquidTemperature = preset.LiqTemp.HasValue ? UnitConversions.ConvertToSI(preset.LiqTemp.GetValueOrDefault(), Params.CondTemp, units) : opConditions.LiquidTemperature;
+            opConditions.CoolGasTemperature = preset.CoolGasTemp.HasValue ? UnitConversions.ConvertToSI(preset.CoolGasTemp.GetValueOrDefault(), Params.CondTemp, units) : opConditions.CoolGasTemperature;
+            opConditions.ambient = preset.Ambient.HasValue ? UnitConversions.ConvertToSI(preset.Ambient.GetValueOrDefault(), Params.CondTemp, units) : opConditions.ambient;
 
             // Only a preset that requires dew point changes the protocol; false or null leaves it
             // as it was.
@@ -1684,7 +1685,7 @@ namespace SelectBusiness.Concrete
         public void ValidateProject(ref ProjectModel project, Guid userId)
         {
             //First make sure that the power supply matches the frequency of the project. If not, then update it.
-            if (project.PowerSupply.frequency != project.PowerFrequency)
+            if (project.PowerSupply == null || project.PowerSupply.frequency != project.PowerFrequency)
             {
                 // The first supply listed for the project frequency replaces a mismatched one;
                 // with no supply for that frequency the project is left without one.
@@ -1751,7 +1752,7 @@ namespace SelectBusiness.Concrete
                         // Custom-family models are looked up as compressors and added only when
                         // they use one of the selected refrigerants and the project's power
                         // supply.
-                        if (model != null && model.refrigerant.index == refrigerant.index && model.powerSupply.index == project.PowerSupply.index)
+                        if (model != null && project.PowerSupply != null && model.refrigerant.index == refrigerant.index && model.powerSupply.index == project.PowerSupply.index)
                         {
                             models.Add(model);
                         }
