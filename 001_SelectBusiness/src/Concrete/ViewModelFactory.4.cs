@@ -227,7 +227,6 @@ namespace SelectBusiness.Concrete
                                 opCons.Subcooling = 8.333333333333334; // ahri conditions for med and lbp
                                 opCons.Superheat = 11.11111111111111;
                             }
-                            opCons.Subcooling = 0;
                             break;
                         }
 
