@@ -596,10 +596,13 @@ namespace SelectBusiness.Concrete
                 // Superheat.
                 opConditions.advanced = false;
                 opConditions.useAll = true;
-                // The CO2 flag comes from the project's refrigerant, but the cycle below is
-                // calculated with the base model's refrigerant.
-                SetOpCondsToStandardConditions(ref opConditions, baseModel.stdCond, isAhri, project.Refrigerant.isCO2);
-                opConditions.calculateCycle(baseModel.refrigerant);
+                // The CO2 flag comes from the project's refrigerant, or the base model's when the
+                // project has none, but the cycle below is calculated with the base model's refrigerant.
+                if (baseModel != null)
+                {
+                    SetOpCondsToStandardConditions(ref opConditions, baseModel.stdCond, isAhri, (project.Refrigerant ?? baseModel.refrigerant).isCO2);
+                    opConditions.calculateCycle(baseModel.refrigerant);
+                }
                 SetConditionsSettingsFromOpConds(ref viewModel, opConditions, units);
 
                 viewModel.DayElectricityCost = project.DayElectricityCost ?? 0;
