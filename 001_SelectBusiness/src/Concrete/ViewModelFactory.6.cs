@@ -457,7 +457,7 @@ namespace SelectBusiness.Concrete
 
             // With one model or none, the minimum-capacity cap is 1000.
             result.MinimumCapacityMax = result.TotalNumberOfModels > 1
-                ? UnitConversions.PackMinimumCapacityMax(MeasurementUnits.SI)
+                ? UnitConversions.PackMinimumCapacityMax(units)
                 : 1000;
 
             return result;
