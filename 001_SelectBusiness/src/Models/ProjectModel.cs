@@ -276,7 +276,7 @@ namespace SelectBusiness.Models
 
             PowerSupply = _data.GetPowerSupplyByIndex(1);
             Refrigerant = _data.GetRefrigerantByDisplayName(Config.GetSetting("DefaultRefrigerant"));
-            SelectedRefrigerantIndexes = Refrigerant.index.ToString();
+            SelectedRefrigerantIndexes = Refrigerant != null ? Refrigerant.index.ToString() : String.Empty;
             // Assigning empty arrays stores "" for both family lists. One of them may be refilled
             // from DefaultFamilies below.
             CompressorFamilies = new Family[0];
@@ -316,6 +316,7 @@ namespace SelectBusiness.Models
             if (refrigerant != null)
             {
                 Refrigerant = refrigerant;
+                SelectedRefrigerantIndexes = refrigerant.index.ToString();
             }
 
             DisplayTabId = Config.GetSetting("DefaultTabId");
@@ -344,10 +345,10 @@ namespace SelectBusiness.Models
             if (model != null)
             {
                 // The BaseModelIndex setter routes by the IsCondensingUnitView value in force at
-                // this moment. The view flag is only changed on the next statement.
+                // this moment, so the view flag is set from the model first.
+                IsCondensingUnitView = model is CondensingUnit;
                 this.BaseModelIndex = model.index;
                 ManualSelection = true;
-                IsCondensingUnitView = model is CondensingUnit;
             }
 
             bool requirement;
