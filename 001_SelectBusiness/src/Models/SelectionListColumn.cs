@@ -34,7 +34,7 @@ namespace SelectBusiness.Models
             }
         }
 
-        public string ToString()
+        public override string ToString()
         {
             return IsTechItem ? "TECH" + TechParameter : Parameter.ToString();
         }
