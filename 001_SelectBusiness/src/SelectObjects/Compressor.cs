@@ -468,7 +468,7 @@ namespace SelectBusiness.SelectObjects {
                 while (goRound) {
                     status = doCalc(opConditions, rat, data);	
                     iterations++;
-                    if (errorCode != ErrorCode.NoError) {
+                    if (status > ErrorCode.LowSuperheatRiskZone) {
                         goRound = false;
                     }
                     else {
@@ -1769,7 +1769,7 @@ namespace SelectBusiness.SelectObjects {
                 double pevap = refrigerant.p1_p_B(evapTemp); // injection pressure
                 double evapDew = refrigerant.p1_t_D(pevap);
                 double hsuctSC = refrigerant.p1_h_L(tcBub - tu, pv2); // calc the enthalpy
-                double tsuctHX = evapDew + 5.0;
+                double tsuctHX = evapDew + hxsuper;
                 double vsuctHX = refrigerant.p1_v_V(tsuctHX, pevap); // specific volume of the injection gas
                 double hsuctHX = refrigerant.p1_h_V(tsuctHX, pevap); // injection gas enthalpy
 
