@@ -27,6 +27,21 @@ namespace Select.Tests
             Assert.Equal(expected, envelope.inside(condensing, evaporating, 'N'));
         }
 
+        [Fact]
+        public void MinimumEvaporatingFollowsTheLowerBoundary()
+        {
+            // three points below, two above
+            var envelope = new Envelope(new EnvelopeType("Standard", 1, 1, false, 10, 0), 0);
+            envelope.add(new EnvPoint(20, -40, true, 'N', 0, 0));
+            envelope.add(new EnvPoint(40, -30, true, 'N', 0, 0));
+            envelope.add(new EnvPoint(65, -30, true, 'N', 0, 0));
+            envelope.add(new EnvPoint(20, 10, false, 'N', 0, 0));
+            envelope.add(new EnvPoint(65, 10, false, 'N', 0, 0));
+
+            Assert.Equal(-35, envelope.getMinEvap(30, 'N'), 6);
+            Assert.Equal(-30, envelope.getMinEvap(50, 'N'), 6);
+        }
+
         [Theory]
         [InlineData(Params.CondTemp, 35, 95)]
         [InlineData(Params.TempDiff, 10, 18)]

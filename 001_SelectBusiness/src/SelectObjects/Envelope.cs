@@ -625,7 +625,7 @@ namespace SelectBusiness.SelectObjects
                 // and interpolates on the first segment whose far end lies above cond.
                 for (int i = 1; i < envMin.Count; i++)
                 {
-                    pt = envMax[i];
+                    pt = envMin[i];
                     maxC1 = pt.getCond(glide);
                     maxE1 = pt.getEvap(glide);
 
