@@ -23,6 +23,7 @@ namespace SelectBusiness.SelectObjects {
             UsefulSuperheat = opConditions.UsefulSuperheat;
             EvaporatingTemperature = opConditions.EvaporatingTemperature;
             CondensingTemperature = opConditions.CondensingTemperature;
+            EvapSuperheat = opConditions.EvapSuperheat;
             reqCap = opConditions.reqCap;
             LiquidTemperature = opConditions.LiquidTemperature;
 
@@ -344,6 +345,8 @@ namespace SelectBusiness.SelectObjects {
             }
 
             // Calculate P2 and Tb for saturated subcooled condensate
+            satDis = CondensingTemperature;
+            pressDis = CondensingPressure;
             if (!isTranscrit(refrig)) {
                 // useCondTemp picks the input side: either the temperature gives the pressure, or
                 // the pressure gives the temperature.
@@ -583,11 +586,11 @@ namespace SelectBusiness.SelectObjects {
 
             // no interpolation normally on min and max values of compressor function
             if (SpeedHz <= unitData.FunctionMinSpeed - epsilon)
-                return minSpeedDeltaT;
+                return minSpeedDeltaT + ambient;
             // Epsilon keeps a speed exactly at a limit on the interpolation path, which gives the
             // same end value there.
             if (SpeedHz >= unitData.FunctionMaxSpeed + epsilon)
-                return maxSpeedDeltaT;
+                return maxSpeedDeltaT + ambient;
 
             // variable speed value between min/max speeds interpolation required
             var speedRange = unitData.FunctionMaxSpeed - unitData.FunctionMinSpeed;
