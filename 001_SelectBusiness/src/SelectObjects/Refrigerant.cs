@@ -890,6 +890,10 @@ namespace SelectBusiness.SelectObjects
                 {
                     delta = tNew;
                 }
+                else
+                {
+                    delta = tx;
+                }
                 s2c = this.p1_s_V(delta, pv2);
                 return delta;
             }
@@ -973,6 +977,10 @@ namespace SelectBusiness.SelectObjects
                 {
                     delta = tNew;
                 }
+                else
+                {
+                    delta = tx;
+                }
                 return delta;
             }
 
@@ -1034,6 +1042,10 @@ namespace SelectBusiness.SelectObjects
                 if (iteration > 0)
                 {
                     delta = tNew;
+                }
+                else
+                {
+                    delta = tx;
                 }
                 return delta;
             }
@@ -1098,6 +1110,10 @@ namespace SelectBusiness.SelectObjects
                 if (iteration > 0)
                 {
                     delta = tNew;
+                }
+                else
+                {
+                    delta = tx;
                 }
                 return delta;
             }
