@@ -49,7 +49,7 @@ namespace SelectBusiness
                 // The table layout comes from the custom table, so no standard table is set here.
                 _dataTable = new TableObject(table);
 
-                if (isCondensingUnitView)
+                if (isCondensingUnitView && baseModel.isHlr == false)
                 {
                     baseModel.calculateTable(_dataTable, opConditions, ProductClass.CondUnit, units);
                 }
