@@ -904,9 +904,9 @@ namespace AccountingProject.Facade
                     }
                     else
                     {
-                        // TOP 1 has no ORDER BY here, so the database decides which matching row
-                        // is returned.
-                        OleDbCommand cmd = new OleDbCommand("select TOP 1 *  from C1AccountingPayments where AccPaymentDeleted='0' and AccSlsID=" + slsid + " and AccCustID=" + cstid, cnn);
+                        // TOP 1 with ORDER BY AccPaymentDate DESC returns the latest-due instalment;
+                        // ID breaks ties so that exactly one row is returned.
+                        OleDbCommand cmd = new OleDbCommand("select TOP 1 *  from C1AccountingPayments where AccPaymentDeleted='0' and AccSlsID=" + slsid + " and AccCustID=" + cstid + " order by AccPaymentDate desc, ID desc", cnn);
                         OleDbDataReader dr = null;
 
                         try
