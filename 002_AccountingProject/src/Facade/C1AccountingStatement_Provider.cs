@@ -92,10 +92,10 @@ namespace AccountingProject.Facade
                 blncamntstr = blncamntstr.Replace(",", ".");
 
                 com = Tools.GiveCommandSql(cnnSql, "sp_InsertC1AccountingStatement");
-                com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod);
-                com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote);
-                com.Parameters.AddWithValue("@acccshpayins", accstt.AccCashPaymentInstallment);
-                com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType);
+                com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod ?? "");
+                com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote ?? "");
+                com.Parameters.AddWithValue("@acccshpayins", accstt.AccCashPaymentInstallment ?? "");
+                com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType ?? "");
                 com.Parameters.AddWithValue("@acccustid", accstt.AccCustID);
                 com.Parameters.AddWithValue("@accrecdate", accstt.AccRecDate);
                 com.Parameters.AddWithValue("@accpaydate", accstt.AccPaymentDate);
@@ -146,10 +146,10 @@ namespace AccountingProject.Facade
                     blncamntstr = blncamntstr.Replace(",", ".");
 
                     com = Tools.GiveCommand(cnn, "sp_InsertC1AccountingStatement");
-                    com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod);
-                    com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote);
-                    com.Parameters.AddWithValue("@acccshpayins", accstt.AccCashPaymentInstallment);
-                    com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType);
+                    com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod ?? "");
+                    com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote ?? "");
+                    com.Parameters.AddWithValue("@acccshpayins", accstt.AccCashPaymentInstallment ?? "");
+                    com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType ?? "");
                     com.Parameters.AddWithValue("@acccustid", accstt.AccCustID);
                     com.Parameters.AddWithValue("@accrecdate", accstt.AccRecDate);
                     com.Parameters.AddWithValue("@accpaydate", accstt.AccPaymentDate);
@@ -232,9 +232,9 @@ namespace AccountingProject.Facade
                 SqlCommand com;
 
                 com = Tools.GiveCommandSql(cnnSql, "sp_UpdateC1AccountingStatement");
-                com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod);
-                com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote);
-                com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType);
+                com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod ?? "");
+                com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote ?? "");
+                com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType ?? "");
                 com.Parameters.AddWithValue("@acccustid", accstt.AccCustID);
                 com.Parameters.AddWithValue("@accpaydate", accstt.AccPaymentDate);
                 com.Parameters.AddWithValue("@accamount", amntstr);
@@ -279,9 +279,9 @@ namespace AccountingProject.Facade
                     blncamntstr = blncamntstr.Replace(",", ".");
 
                     com = Tools.GiveCommand(cnn, "sp_UpdateC1AccountingStatement");
-                    com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod);
-                    com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote);
-                    com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType);
+                    com.Parameters.AddWithValue("@accpayper", accstt.AccPaymentPeriod ?? "");
+                    com.Parameters.AddWithValue("@accpaynote", accstt.AccPaymentNote ?? "");
+                    com.Parameters.AddWithValue("@accsttexinc", accstt.AccSttExIncType ?? "");
                     com.Parameters.AddWithValue("@acccustid", accstt.AccCustID);
                     com.Parameters.AddWithValue("@accpaydate", accstt.AccPaymentDate);
                     com.Parameters.AddWithValue("@accamount", amntstr);
