@@ -253,7 +253,7 @@ namespace AccountingProject.Facade
                 }
                 else
                 {
-                    cmd = new OleDbCommand("delete C1BuyingProductsRelation where BygPrdctSID=?", cnn);
+                    cmd = new OleDbCommand("delete from C1BuyingProductsRelation where BygPrdctSID=?", cnn);
                     cmd.Parameters.AddWithValue("@sid", (object)slsid);
                 }
 
