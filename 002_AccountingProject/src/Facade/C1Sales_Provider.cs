@@ -1394,10 +1394,10 @@ namespace AccountingProject.Facade
                     //Access 97
                     DateTime btrh = ParseAccessDate(begindate, 0, 0, 0);
                     DateTime etrh = ParseAccessDate(enddate, 23, 59, 59);
-                    // This query takes the first 5 groups in descending CustID order, not by
-                    // amount, and does not filter on SlsDeleted. Access TOP also returns any rows
-                    // that tie with the fifth.
-                    OleDbCommand cmd = new OleDbCommand("Select top 5 sum(SlsTTLGeneralAmount) as ttl,CustID from C1Sales where SlsDate between ? and ? group by CustID order by CustID desc", cnn);
+                    // This query takes the first 5 groups in descending order of total amount, and
+                    // does not filter on SlsDeleted. Access TOP also returns any rows that tie
+                    // with the fifth.
+                    OleDbCommand cmd = new OleDbCommand("Select top 5 sum(SlsTTLGeneralAmount) as ttl,CustID from C1Sales where SlsDate between ? and ? group by CustID order by sum(SlsTTLGeneralAmount) desc", cnn);
                     cmd.Parameters.Add("@btrh", OleDbType.Date).Value = btrh;
                     cmd.Parameters.Add("@etrh", OleDbType.Date).Value = etrh;
                     OleDbDataAdapter adp = new OleDbDataAdapter(cmd);
