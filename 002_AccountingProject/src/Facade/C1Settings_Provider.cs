@@ -199,10 +199,11 @@ namespace AccountingProject.Facade
             }
             else
             {
-                // This branch stores only the version text. system_version_sirasi is ignored here,
-                // so on OleDb the stored order value stays unchanged.
-                OleDbCommand cmd = new OleDbCommand("Update C1Settings set SystemVersion=?", cnn);
+                // This branch stores the version text and its order. OleDb binds "?" markers by
+                // position, so the parameters follow the marker order.
+                OleDbCommand cmd = new OleDbCommand("Update C1Settings set SystemVersion=?,SystemVersionSirasi=?", cnn);
                 cmd.Parameters.AddWithValue("?", system_version ?? "");
+                cmd.Parameters.AddWithValue("?", system_version_sirasi);
                 try
                 {
                     if (cnn.State == ConnectionState.Closed) { cnn.Open(); }
