@@ -95,9 +95,8 @@ namespace AccountingProject.Facade
             if (Tools.CnnStrSql != "")
             {
                 SqlCommand cmd = Tools.GiveCommandSql(cnnSql, "sp_UpdateC1UserData");
-                // SearchWord is passed without a null fallback here. The Access branch below
-                // substitutes "" instead.
-                cmd.Parameters.AddWithValue("@sword", ud.SearchWord);
+                // SearchWord falls back to "" here, as in the Access branch below.
+                cmd.Parameters.AddWithValue("@sword", ud.SearchWord ?? "");
                 cmd.Parameters.AddWithValue("@row", ud.EditRow);
                 cmd.Parameters.AddWithValue("@id", ud.ID);
 
@@ -126,7 +125,7 @@ namespace AccountingProject.Facade
                 if (!AccountingProject.Data.Tools.CnnStr.Contains("Data.mdb"))
                 {
                     cmd = Tools.GiveCommand(cnn, "sp_UpdateC1UserData");
-                    cmd.Parameters.AddWithValue("@sword", ud.SearchWord);
+                    cmd.Parameters.AddWithValue("@sword", ud.SearchWord ?? "");
                     cmd.Parameters.AddWithValue("@row", ud.EditRow);
                     cmd.Parameters.AddWithValue("@id", ud.ID);
                 }
