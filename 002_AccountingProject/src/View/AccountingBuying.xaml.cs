@@ -22,6 +22,7 @@ namespace AccountingProject.View
         /// the user, so the delete button then only shows the no-permission message.
         /// </summary>
         Boolean is_del = false;
+        Window hookedWindow = null;
         public AccountingBuying()
         {
             InitializeComponent();
@@ -34,9 +35,22 @@ namespace AccountingProject.View
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window window = Window.GetWindow(this);
+            window.KeyDown -= window_KeyDown;
             window.KeyDown += window_KeyDown;
+            hookedWindow = window;
+            Unloaded -= AccountingBuying_Unloaded;
+            Unloaded += AccountingBuying_Unloaded;
             UserAuthentication();
             LoadData();
+        }
+
+        private void AccountingBuying_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hookedWindow != null)
+            {
+                hookedWindow.KeyDown -= window_KeyDown;
+                hookedWindow = null;
+            }
         }
 
         /// <summary>
@@ -78,7 +92,9 @@ namespace AccountingProject.View
                 var result_dr = accmsgboxdr.ShowDialog();
                 if (result_dr == true)
                 {
-                    int id = (int)gcPayments.GetFocusedRowCellValue("ID");
+                    object idValue = gcPayments.GetFocusedRowCellValue("ID");
+                    if (idValue == null) return;
+                    int id = (int)idValue;
                     AccountingProject.Entity.C1Buying item1 = AccountingProject.Facade.C1Buying_Provider.GetC1BuyingByID(id);
                     if (item1 != null)
                     {
@@ -113,7 +129,9 @@ namespace AccountingProject.View
         {
             // Editing only stores the focused row's ID as EditRow in the shared user data. The
             // details screen reads EditRow when it loads to fill its fields.
-            int id = (int)gcPayments.GetFocusedRowCellValue("ID");
+            object idValue = gcPayments.GetFocusedRowCellValue("ID");
+            if (idValue == null) return;
+            int id = (int)idValue;
             AccountingProject.Entity.C1UserData item = AccountingProject.Facade.C1UserData_Provider.GetC1UserData();
             if (item != null)
             {
