@@ -71,7 +71,9 @@ namespace AccountingProject.View
         {
             if (is_del)
             {
-                int idx = (int)gcCashiering.GetFocusedRowCellValue("ID");
+                object idv = gcCashiering.GetFocusedRowCellValue("ID");
+                if (idv == null) return;
+                int idx = (int)idv;
                 C1Cashiering c1c = C1Cashiering_Provider.GetC1CashieringByID(idx);
                 if (c1c != null)
                 {
@@ -116,7 +118,9 @@ namespace AccountingProject.View
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int idx = (int)gcCashiering.GetFocusedRowCellValue("ID");
+            object idv = gcCashiering.GetFocusedRowCellValue("ID");
+            if (idv == null) return;
+            int idx = (int)idv;
             // Update User Data -> Cashiering -> Edit Row
             C1UserData c1u = C1UserData_Provider.GetC1UserData();
             if (c1u != null)
