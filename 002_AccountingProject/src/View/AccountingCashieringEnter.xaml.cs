@@ -251,6 +251,13 @@ namespace AccountingProject.View
 
                     if (ceOk.IsChecked == true)
                     {
+                        if (txtRemainingAmount.Text.Trim() == "")
+                        {
+                            accmsgbox = new AccountingMsgBox("", "Lütfen Satış Fişi Seçiniz!", "warning");
+                            accmsgbox.ShowDialog();
+                            cbeInfo.Focus();
+                            return;
+                        }
                         decimal reminfo = Convert.ToDecimal(txtRemainingAmount.Text.Trim());
                         if (reminfo == 0 || cstamnt <= reminfo)
                         {
@@ -278,7 +285,16 @@ namespace AccountingProject.View
                             {
                                 if (ceOk.IsChecked == true)
                                 {
-                                    InsertAccPayment(cashpayins);
+                                    try
+                                    {
+                                        InsertAccPayment(cashpayins);
+                                    }
+                                    catch (Exception)
+                                    {
+                                        accmsgbox = new AccountingMsgBox("Ödeme Kaydı Eklenemedi!", "Lütfen Sistem Yöneticisine Haber Veriniz.", "warning");
+                                        accmsgbox.ShowDialog();
+                                        return;
+                                    }
                                     UpdateInstallment(cashpayins);
 
                                     int lstid = C1Cashiering_Provider.GetC1CashieringLastID();
@@ -601,7 +617,7 @@ namespace AccountingProject.View
                     else
                     {
                         accins.AccInsNextCount = count;
-                        accins.AccInsAmountNext = nxt - cstamnt;
+                        accins.AccInsAmountNext = remaminst - cstamnt;
 
                         C1AccountingInstallment_Provider.UpdateC1AccountingInstallment(accins);
                     }
@@ -677,12 +693,16 @@ namespace AccountingProject.View
                     c1accpymt.AccCashPaymentInstallment = cshpayins;
 
                     bool isins = C1AccountingPayments_Provider.InsertC1AccountingPayments(c1accpymt);
+                    if (!isins)
+                    {
+                        throw new InvalidOperationException("Ödeme kaydı eklenemedi.");
+                    }
                 }
 
             }
             catch (Exception)
             {
-
+                throw;
 
             }
 
