@@ -26,6 +26,7 @@ namespace AccountingProject.View
         private AccountingMsgBox accmsgbox = null;
 
         private bool is_del = false;
+        private Window hostWindow = null;
 
         #endregion
 
@@ -36,13 +37,21 @@ namespace AccountingProject.View
         public AccountingCashieringEnterList()
         {
             InitializeComponent();
+            Unloaded += UserControl_Unloaded;
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+                hostWindow.KeyDown -= window_KeyDown;
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // The handler is added on every Loaded event and never removed, so loading this view
-            // again adds another Backspace handler to the same window.
+            // The handler is added on every Loaded event and removed again on Unloaded.
             Window window = Window.GetWindow(this);
+            hostWindow = window;
+            window.KeyDown -= window_KeyDown;
             window.KeyDown += window_KeyDown;
 
             // Rights must be read before any button is used. If the user is not found, is_del
@@ -87,9 +96,11 @@ namespace AccountingProject.View
 
             if (is_del == true)
             {
-                // The cast assumes a focused row whose ID column holds an int. With no focused row
-                // the value is null and the unboxing throws.
-                int ID = (int)gcCashiering.GetFocusedRowCellValue("ID");
+                // With no focused row the value is null and nothing is deleted.
+                object focusedID = gcCashiering.GetFocusedRowCellValue("ID");
+                if (focusedID == null)
+                    return;
+                int ID = (int)focusedID;
                 C1Cashiering lcashiering = C1Cashiering_Provider.GetC1CashieringByID(ID);
 
                 if (lcashiering != null)
@@ -119,9 +130,9 @@ namespace AccountingProject.View
 
                                 accmsgbox = new AccountingMsgBox("", "Kasa Hareketi Silindi.", "info");
                                 accmsgbox.ShowDialog();
-                                // Only the grid is reloaded, so the total shown below keeps the
-                                // old sum until the view is loaded again.
+                                // The grid and the total shown below are both reloaded.
                                 LoadData();
+                                LoadCashData();
                             }
                         }
                     }
@@ -141,7 +152,10 @@ namespace AccountingProject.View
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int ID = (int)gcCashiering.GetFocusedRowCellValue("ID");
+            object focusedID = gcCashiering.GetFocusedRowCellValue("ID");
+            if (focusedID == null)
+                return;
+            int ID = (int)focusedID;
 
             C1UserData lusrData = AccountingProject.Facade.C1UserData_Provider.GetC1UserData();
 
