@@ -35,6 +35,11 @@ namespace AccountingProject.View
         /// refused.
         /// </summary>
         private bool is_ins = false;
+
+        /// <summary>
+        /// False when the last statement line could not be stored.
+        /// </summary>
+        private bool stmt_saved = true;
         #endregion
 
         public AccountingCashieringExit()
@@ -104,7 +109,15 @@ namespace AccountingProject.View
                         // parses as 12,50. A thousands separator such as "1.250,00" becomes
                         // "1,250,00" and fails to parse.
                         amount = amount.Replace('.', ',');
-                        lcashiering.CashAmount = Convert.ToDecimal(amount);
+                        decimal cashAmount;
+                        if (!decimal.TryParse(amount, out cashAmount))
+                        {
+                            accmsgbox = new AccountingMsgBox("", "Lütfen Çıkış Tutarı Giriniz!", "warning");
+                            accmsgbox.ShowDialog();
+                            txtCashAmount.Focus();
+                            return;
+                        }
+                        lcashiering.CashAmount = cashAmount;
                         lcashiering.CashPaymentInstallment = "";
                         lcashiering.CashExpType = cbeExpType.Text;
                         lcashiering.CashDetails = txtCashDetail.Text.Trim();
@@ -138,9 +151,17 @@ namespace AccountingProject.View
                             // deletes both together.
                             InsertAccStatement(csh_payins);
 
-                            accmsgbox = new AccountingMsgBox("", "Kasa Çıkışı Başarıyla Eklendi.", "ok");
-                            accmsgbox.ShowDialog();
-                            ClearText();
+                            if (stmt_saved)
+                            {
+                                accmsgbox = new AccountingMsgBox("", "Kasa Çıkışı Başarıyla Eklendi.", "ok");
+                                accmsgbox.ShowDialog();
+                                ClearText();
+                            }
+                            else
+                            {
+                                accmsgbox = new AccountingMsgBox("", "Cari Hesap Hareketi Eklenemedi!", "warning");
+                                accmsgbox.ShowDialog();
+                            }
                         }
                     }
                 }
@@ -248,8 +269,8 @@ namespace AccountingProject.View
         }
 
         /// <summary>
-        /// Only empty values and the literal "0" are rejected. Input such as "0,00" or non-numeric
-        /// text passes and fails later at Convert.ToDecimal.
+        /// Only empty values and the literal "0" are rejected. Input such as "0,00" passes, and
+        /// non-numeric text passes here but is rejected when the amount is parsed on save.
         /// </summary>
         private bool CheckUserInput()
         {
@@ -312,6 +333,7 @@ namespace AccountingProject.View
 
         private void InsertAccStatement(string cshpayins)
         {
+            stmt_saved = true;
             if (cbeCustomers.Text.Trim() != "" && txtCustCode.Text.Trim() != "")
             {
                 int custid = (int)cbeCustomers.EditValue;
@@ -356,6 +378,7 @@ namespace AccountingProject.View
                 lacc.AccSttExIncType = cbeExpType.Text;
 
                 bool result = C1AccountingStatement_Provider.InsertC1AccountingStatement(lacc);
+                stmt_saved = result;
 
             }
             else { }
