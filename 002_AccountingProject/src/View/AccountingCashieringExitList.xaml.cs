@@ -79,12 +79,15 @@ namespace AccountingProject.View
 
             if (is_del == true)
             {
-                // The user confirms before the focused row's ID is read. With no focused row, the
-                // cast throws after the user has confirmed.
+                // The user confirms before the focused row's ID is read. With no focused row, nothing
+                // is deleted after the user has confirmed.
                 accmsgboxdr = new AccountingMsgBoxDR("", "");
                 if (accmsgboxdr.ShowDialog().Value == true)
                 {
-                    int ID = (int)gcCashiering.GetFocusedRowCellValue("ID");
+                    object focusedID = gcCashiering.GetFocusedRowCellValue("ID");
+                    if (focusedID == null)
+                        return;
+                    int ID = (int)focusedID;
 
                     // Only the cashiering row is removed here. The statement line written under
                     // the same CashPaymentInstallment key is not deleted.
@@ -93,9 +96,9 @@ namespace AccountingProject.View
                     {
                         accmsgbox = new AccountingMsgBox("", "Kasa Hareketi Silindi.", "info");
                         accmsgbox.ShowDialog();
-                        // The grid is reloaded, but the total is not recomputed until the view
-                        // loads again.
+                        // The grid is reloaded and the total is recomputed.
                         LoadData();
+                        LoadCashData();
                     }
                 }
             }
@@ -107,7 +110,10 @@ namespace AccountingProject.View
         }
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int ID = (int)gcCashiering.GetFocusedRowCellValue("ID");
+            object focusedID = gcCashiering.GetFocusedRowCellValue("ID");
+            if (focusedID == null)
+                return;
+            int ID = (int)focusedID;
 
             C1UserData lusrData = AccountingProject.Facade.C1UserData_Provider.GetC1UserData();
 
