@@ -63,6 +63,13 @@ namespace AccountingProject.View
         {
                 if (is_edt == true)
                 {
+                    if (txtCashAmount.Text.Trim() == "")
+                    {
+                        accmsgbox = new AccountingMsgBox("", "Lütfen Çıkış Tutarı Giriniz!", "warning");
+                        accmsgbox.ShowDialog();
+                        txtCashAmount.Focus();
+                        return;
+                    }
                     EditData();
                 }
                 else
@@ -170,6 +177,7 @@ namespace AccountingProject.View
                         txtCashDetail.Text = cash.CashDetails;
                         txtCashInvoice.Text = cash.CashInvoiceNo;
                         txtCustCode.Text = cash.CashCstCode;
+                        txtCustCode_LostFocus(null, null);
                         cbeExpType.SelectedItem = cash.CashExpType;
                         deDate.Text = cash.CashInvoiceDate.ToShortDateString();
                     }
