@@ -58,7 +58,9 @@ namespace AccountingProject.View
         {
             if (is_del == true)
             {
-                int cashid = (int)gcCashiering.GetFocusedRowCellValue("ID");
+                object cashval = gcCashiering.GetFocusedRowCellValue("ID");
+                if (cashval == null) return;
+                int cashid = (int)cashval;
                 AccountingProject.Entity.C1Cashiering cash = AccountingProject.Facade.C1Cashiering_Provider.GetC1CashieringByID(cashid);
                 if (cash != null)
                 {
@@ -100,7 +102,9 @@ namespace AccountingProject.View
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int rowid = (int)gcCashiering.GetFocusedRowCellValue("ID");
+            object rowval = gcCashiering.GetFocusedRowCellValue("ID");
+            if (rowval == null) return;
+            int rowid = (int)rowval;
             AccountingProject.Entity.C1UserData us = AccountingProject.Facade.C1UserData_Provider.GetC1UserData();
             if (us != null)
             {
