@@ -299,10 +299,18 @@ namespace AccountingProject.View
                     // different value, and thousands separators typed as '.' turn into a second
                     // comma.
                     amountstr = amountstr.Replace('.', ',');
-                    // Convert.ToDecimal throws FormatException on non-numeric text such as "abc";
+                    // Non-numeric text such as "abc" is refused here with a warning;
                     // CheckUserInput only rejects "" and the literal "0", so "0.00" or "00" pass
                     // validation and reach this line.
-                    chq.CVAmount = Convert.ToDecimal(amountstr);
+                    decimal amount;
+                    if (!decimal.TryParse(amountstr, out amount))
+                    {
+                        accmsgbox = new AccountingMsgBox("", "Lütfen Çek Tutarı Giriniz!", "warning");
+                        accmsgbox.ShowDialog();
+                        txtAmount.Focus();
+                        return;
+                    }
+                    chq.CVAmount = amount;
 
                     chq.ChqBankCode = "";
                     chq.ChqBankName = txtBankName.Text.Trim();
@@ -567,7 +575,15 @@ namespace AccountingProject.View
 
                     string amountstr = txtVoucherAmount.Text.Trim();
                     amountstr = amountstr.Replace('.', ',');
-                    vch.CVAmount = Convert.ToDecimal(amountstr);
+                    decimal amount;
+                    if (!decimal.TryParse(amountstr, out amount))
+                    {
+                        accmsgbox = new AccountingMsgBox("", "Lütfen Senet Tutarı Giriniz!", "warning");
+                        accmsgbox.ShowDialog();
+                        txtVoucherAmount.Focus();
+                        return;
+                    }
+                    vch.CVAmount = amount;
 
                     vch.VchDetail = txtVoucherDetail.Text.Trim();
                     vch.VchKefilAdres = txtKefilAdres.Text.Trim();
