@@ -264,12 +264,12 @@ namespace AccountingProject.View
                                     foreach (DataRow dr in datatbl_list.Rows)
                                     {
                                         String zzz = dr["AccPaymentPeriod"].ToString();
-                                        Decimal bbb = Convert.ToDecimal(dr["AccPaymentPeriod"]);
+                                        Decimal bbb = Convert.ToDecimal(dr["AccAmount"]);
                                         DateTime ccc = Convert.ToDateTime(dr["AccRecDate"]);
                                         if (zzz == "Çek" && bbb == CVAmount)
                                         {
                                             TimeSpan t = ccc - SalesEntities.SlsRecDate;
-                                            if (t.Minutes < 2)
+                                            if (t.Duration().TotalMinutes < 2)
                                             {
                                                 String a1 = dr["AccPaymentNote"].ToString();
                                                 // The note must equal exactly the text written when
@@ -309,7 +309,7 @@ namespace AccountingProject.View
                     //hesap hareket kısmındaki ödemeyi ödendi olarak güncellemek
                     try
                     {
-                        AccountingProject.Entity.C1Sales SalesEntities = AccountingProject.Facade.C1Sales_Provider.GetC1SalesBySlsChequebillIDandSlsPayMethod(ID, Enums.C1Sales.slspaymethod.Çek.ToString());
+                        AccountingProject.Entity.C1Sales SalesEntities = AccountingProject.Facade.C1Sales_Provider.GetC1SalesBySlsChequebillIDandSlsPayMethod(ID, "Senet");
                         if (SalesEntities != null)
                         {
                             Int32 SlsCustID = SalesEntities.CustID;
@@ -321,12 +321,12 @@ namespace AccountingProject.View
                                     foreach (DataRow dr in datatbl_list.Rows)
                                     {
                                         String zzz = dr["AccPaymentPeriod"].ToString();
-                                        Decimal bbb = Convert.ToDecimal(dr["AccPaymentPeriod"]);
+                                        Decimal bbb = Convert.ToDecimal(dr["AccAmount"]);
                                         DateTime ccc = Convert.ToDateTime(dr["AccRecDate"]);
                                         if (zzz == "Senet" && bbb == CVAmount)
                                         {
                                             TimeSpan t = ccc - SalesEntities.SlsRecDate;
-                                            if (t.Minutes < 2)
+                                            if (t.Duration().TotalMinutes < 2)
                                             {
                                                 String a1 = dr["AccPaymentNote"].ToString();
                                                 String b1 = bbb.ToString("#,#.00 ₺") + " - SENET(ÖDENMEDİ)";
@@ -373,7 +373,8 @@ namespace AccountingProject.View
         {
             dt = C1Cheque_Provider.GetAllC1Cheque();
             DataTable dt2 = C1Voucher_Provider.GetAllC1Voucher();
-            dt.Merge(dt2);
+            if (dt == null) dt = dt2;
+            else if (dt2 != null) dt.Merge(dt2);
             if (dt != null)
             {
                 if (dt.Rows.Count > 0)
