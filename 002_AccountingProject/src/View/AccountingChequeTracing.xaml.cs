@@ -24,9 +24,19 @@ namespace AccountingProject.View
         /// Merged cheque and voucher tracing rows, each with a due date in CVVadeTarih.
         /// </summary>
         DataTable dt = null;
+        Window hostWindow = null;
         public AccountingChequeTracing()
         {
             InitializeComponent();
+            Unloaded += UserControl_Unloaded;
+        }
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+                hostWindow = null;
+            }
         }
         /// <summary>
         /// The Backspace handler is attached to the host window on every load, in the same way as
@@ -35,6 +45,8 @@ namespace AccountingProject.View
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window parent = Window.GetWindow(this);
+            hostWindow = parent;
+            parent.KeyDown -= window_KeyDown;
             parent.KeyDown += new KeyEventHandler(window_KeyDown);
             paoc.Header = "Çek & Senet Takip";
             gbCV.Header = "Çek & Senet Takip";
@@ -71,7 +83,8 @@ namespace AccountingProject.View
         {
             dt = C1Cheque_Provider.C1ChequeTracing();
             DataTable dt2 = C1Voucher_Provider.C1VoucherTracing();
-            dt.Merge(dt2);
+            if (dt == null) dt = dt2;
+            else if (dt2 != null) dt.Merge(dt2);
             
             if (dt != null)
             {
@@ -86,10 +99,10 @@ namespace AccountingProject.View
                         DateTime mydt = (DateTime)myRow["CVVadeTarih"];
                         DateTime mydt2 = DateTime.Now;
                         // TimeSpan.Days truncates toward zero and one is added. For example, 2.5
-                        // days left shows 3, and 0.5 days overdue gives -0 + 1 = 1, shown as still
-                        // remaining.
+                        // days left shows 3. Overdue spans get no added one, so a due date 0.5
+                        // days past gives 0 and 1.5 days past gives -1, the days since the due date.
                         TimeSpan remaingdays = mydt - mydt2;
-                        myRow["RemainingDays"] = remaingdays.Days+1;
+                        myRow["RemainingDays"] = remaingdays.Ticks < 0 ? remaingdays.Days : remaingdays.Days+1;
                         // The column temporarily holds only the folder path; the icon file name is
                         // appended below and the row is written back at the end of the loop.
                         myRow["ImgTracing"] = imgpath + "\\";
