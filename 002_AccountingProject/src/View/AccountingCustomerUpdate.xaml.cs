@@ -415,7 +415,14 @@ namespace AccountingProject.View
 
                         customer.CustDiscount = txtCstDiscount.Text.Trim();
                         // CheckUserInput only checks the group text, so a typed text with no
-                        // matching item leaves EditValue null and this cast throws.
+                        // matching item leaves EditValue null and the group is asked for again.
+                        if (!(cbeCstGroup.EditValue is int))
+                        {
+                            accmsgbox = new AccountingMsgBox("", "Lütfen Müşteri Grup Seçiniz!", "warning");
+                            accmsgbox.ShowDialog();
+                            cbeCstGroup.Focus();
+                            return;
+                        }
                         customer.CustGroupID = (int)cbeCstGroup.EditValue;
 
                         #region Müşteri Resim
@@ -450,8 +457,14 @@ namespace AccountingProject.View
                                 customer.CustImgName = smallimg;
 
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                if (ms != null)
+                                {
+                                    accmsgbox = new AccountingMsgBox("", ex.Message, "warning");
+                                    accmsgbox.ShowDialog();
+                                    return;
+                                }
                                 if (theImage == null)
                                 {
                                     customer.CustImgName = "default.png";
