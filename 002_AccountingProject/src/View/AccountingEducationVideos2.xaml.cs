@@ -18,11 +18,12 @@ namespace AccountingProject.View
         {
             InitializeComponent();
             // The timer refreshes the position readout once a second for as long as the window
-            // lives; it is never stopped here.
+            // lives; it is stopped when the window closes.
             DispatcherTimer timer = new DispatcherTimer();
             timer.Interval = TimeSpan.FromSeconds(1);
             timer.Tick += new EventHandler(timer_Tick);
             timer.Start();
+            this.Closed += (s, args) => timer.Stop();
         }
 
         private void DXWindow_Loaded(object sender, RoutedEventArgs e)
