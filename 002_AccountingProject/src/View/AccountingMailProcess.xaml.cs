@@ -117,20 +117,23 @@ namespace AccountingProject.View
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
-            // Assumes a row is focused; with none the cast or ToString call throws.
-            int rec = (int)gcUsers.GetFocusedRowCellValue("DTID");
+            // With no focused row there is nothing to add.
+            object focusedId = gcUsers.GetFocusedRowCellValue("DTID");
+            if (focusedId == null)
+            {
+                return;
+            }
+            int rec = (int)focusedId;
             string userinfo = gcUsers.GetFocusedRowCellValue("STDNAMEMAIL").ToString();
-            // Only the text before the first hyphen is kept, so an address containing a hyphen is
-            // cut short.
-            string[] userinfoarray = userinfo.Split('-');
+            // The whole address is kept, hyphens included.
 
             if (txtMails.Text != "")
             {
-                txtMails.Text = txtMails.Text + ";" + userinfoarray[0];
+                txtMails.Text = txtMails.Text + ";" + userinfo;
             }
             else
             {
-                txtMails.Text = txtMails.Text + userinfoarray[0];
+                txtMails.Text = txtMails.Text + userinfo;
             }
 
             // Removing the row keeps the same customer from being added twice through this button.
@@ -425,16 +428,16 @@ namespace AccountingProject.View
                 smtp.EnableSsl = cbCMailEnableSsl.IsChecked == true ? true : false;
             }
 
-            MailAddress from = new MailAddress(txtCmailMail.Text.Trim(), "Test");
-            // The test message is sent from the account to itself, so success proves the
-            // credentials and server only.
-            MailAddress to = new MailAddress(txtCmailMail.Text.Trim(), "Test");
-            MailMessage message = new MailMessage(from, to);
-            message.Subject = "Test";
-            message.IsBodyHtml = true;
-            message.Body = body;
             try
             {
+                MailAddress from = new MailAddress(txtCmailMail.Text.Trim(), "Test");
+                // The test message is sent from the account to itself, so success proves the
+                // credentials and server only.
+                MailAddress to = new MailAddress(txtCmailMail.Text.Trim(), "Test");
+                MailMessage message = new MailMessage(from, to);
+                message.Subject = "Test";
+                message.IsBodyHtml = true;
+                message.Body = body;
                 smtp.Send(message);
                 log = true;
             }
