@@ -109,6 +109,10 @@ namespace AccountingProject.View
             {
                 slctcat = tree.SelectedItem.ToString();
             }
+            else
+            {
+                slctcat = "";
+            }
         }
 
         private void TreeView_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -246,7 +250,7 @@ namespace AccountingProject.View
         {
             if (CheckUserInputUnder())
             {
-                if (slctcat != "")
+                if (slctcat != "" && SelectCtgID() != -1)
                 {
                     C1ProductsCategory pc = new C1ProductsCategory()
                     {
@@ -286,7 +290,10 @@ namespace AccountingProject.View
             else
             {
                 C1ProductsCategory pc = C1ProductsCategory_Provider.GetC1ProductsCategoryByPrdctCtgName(slctcat);
-                ctgid = pc.ID;
+                if (pc != null)
+                {
+                    ctgid = pc.ID;
+                }
             }
 
             return ctgid;
