@@ -59,7 +59,10 @@ namespace AccountingProject.View
         {
             if (is_del)
             {
-                int pid = int.Parse((gcProducts.GetFocusedRowCellValue("ID")).ToString());
+                object idValue = gcProducts.GetFocusedRowCellValue("ID");
+                if (idValue == null)
+                    return;
+                int pid = int.Parse(idValue.ToString());
                 if (!ControlPrdctIDIsUsedSalesorBuying(pid))
                 {
                     accmsgboxdr = new AccountingMsgBoxDR("", "");
@@ -93,7 +96,10 @@ namespace AccountingProject.View
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int pid = int.Parse((gcProducts.GetFocusedRowCellValue("ID")).ToString());
+            object idValue = gcProducts.GetFocusedRowCellValue("ID");
+            if (idValue == null)
+                return;
+            int pid = int.Parse(idValue.ToString());
             C1UserData ud = C1UserData_Provider.GetC1UserData();
             if (ud != null)
             {
