@@ -63,7 +63,10 @@ namespace AccountingProject.View
         {
             if (is_del == true)
             {
-                int ID = (int)gcProducts.GetFocusedRowCellValue("ID");
+                object idValue = gcProducts.GetFocusedRowCellValue("ID");
+                if (idValue == null)
+                    return;
+                int ID = (int)idValue;
                 bool isused = ControlPrdctIDIsUsedSalesorBuying(ID);
                 if (isused == false)
                 {
@@ -97,7 +100,10 @@ namespace AccountingProject.View
         #region EDIT
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int ID = (int)gcProducts.GetFocusedRowCellValue("ID");
+            object idValue = gcProducts.GetFocusedRowCellValue("ID");
+            if (idValue == null)
+                return;
+            int ID = (int)idValue;
 
             C1UserData data = C1UserData_Provider.GetC1UserData();
             if (data != null)
