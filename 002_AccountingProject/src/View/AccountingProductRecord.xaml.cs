@@ -417,11 +417,16 @@ namespace AccountingProject.View
                         // Category entries are expected in a "text-id" form, and the number after
                         // the first '-' is the ID. For example, "Drinks-7" gives 7. A name with no
                         // '-' leaves PrdctCategoryID unset. A name with more than one '-' takes
-                        // the second piece, which fails to convert unless it is numeric.
+                        // the second piece when it is numeric, else the last piece; if neither is
+                        // numeric, PrdctCategoryID stays unset.
                         if (category_id.Contains('-'))
                         {
                             category_idarr = category_id.Split('-');
-                            new_prdct.PrdctCategoryID = Convert.ToInt32(category_idarr[1]);
+                            int category_val;
+                            if (int.TryParse(category_idarr[1], out category_val) || int.TryParse(category_idarr[category_idarr.Length - 1], out category_val))
+                            {
+                                new_prdct.PrdctCategoryID = category_val;
+                            }
                         }
 
                         new_prdct.PrdctDetail = txtPrdctDetail.Text.Trim();
@@ -429,7 +434,15 @@ namespace AccountingProject.View
                         // The '.' to ',' swap assumes a culture that uses ',' as the decimal
                         // separator. Under such a culture "12.5" parses as 12.5.
                         prdctamount = prdctamount.Replace('.', ',');
-                        new_prdct.PrdctAmount = Convert.ToDecimal(prdctamount);
+                        decimal prdctamountval;
+                        if (!decimal.TryParse(prdctamount, out prdctamountval))
+                        {
+                            accmsgbox = new AccountingMsgBox("", "Lütfen Geçerli Bir Ürün Satış Fiyatı Giriniz!", "warning");
+                            accmsgbox.ShowDialog();
+                            txtPrdctAmount.Focus();
+                            return;
+                        }
+                        new_prdct.PrdctAmount = prdctamountval;
 
                         string prdctkdv;
                         if (txtPrdctKDV.Text != "")
@@ -445,7 +458,15 @@ namespace AccountingProject.View
 
                         if (txtPrdctStock.Text != "")
                         {
-                            new_prdct.PrdctStock = Convert.ToInt32(txtPrdctStock.Text.Trim());
+                            int prdctstockval;
+                            if (!int.TryParse(txtPrdctStock.Text.Trim(), out prdctstockval))
+                            {
+                                accmsgbox = new AccountingMsgBox("", "Lütfen Geçerli Bir Stok Miktarı Giriniz!", "warning");
+                                accmsgbox.ShowDialog();
+                                txtPrdctStock.Focus();
+                                return;
+                            }
+                            new_prdct.PrdctStock = prdctstockval;
                         }
                         else
                         {
@@ -466,7 +487,15 @@ namespace AccountingProject.View
                         {
                             buyingprdctamount = txtBuyingPrdctAmount.Text.Trim();
                             buyingprdctamount = buyingprdctamount.Replace('.', ',');
-                            new_prdct.PrdctBuyAmount = Convert.ToDecimal(buyingprdctamount);
+                            decimal buyingprdctamountval;
+                            if (!decimal.TryParse(buyingprdctamount, out buyingprdctamountval))
+                            {
+                                accmsgbox = new AccountingMsgBox("", "Lütfen Geçerli Bir Ürün Alış Fiyatı Giriniz!", "warning");
+                                accmsgbox.ShowDialog();
+                                txtBuyingPrdctAmount.Focus();
+                                return;
+                            }
+                            new_prdct.PrdctBuyAmount = buyingprdctamountval;
 
                             // Gain is only computed when a buying price was given. For example,
                             // sale 100 with buy 60 gives 40, while a buy price of 0 gives a gain
