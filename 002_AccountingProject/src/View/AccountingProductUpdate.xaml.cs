@@ -92,7 +92,7 @@ namespace AccountingProject.View
                 try
                 {
                     int kdvrate = Convert.ToInt32(cbeKDV.Text.Trim());
-                    decimal amount = Convert.ToDecimal(txtPrdctAmount.Text.Trim());
+                    decimal amount = Convert.ToDecimal(txtPrdctAmount.Text.Trim().Replace('.', ','));
                     decimal kdvamount = (amount * kdvrate) / 100;
                     txtPrdctKDV.Text = kdvamount.ToString();
                 }
@@ -333,32 +333,45 @@ namespace AccountingProject.View
                         string catdet = cbeCategory.Text;
                         if (catdet.Contains("-"))
                         {
-                            // Takes the ID part of "Name - ID". Convert.ToInt32 accepts the
+                            // Takes the ID part of "Name - ID". int.TryParse accepts the
                             // leading space left after the split.
                             string[] arr = catdet.Split('-');
-                            clstc1p.PrdctCategoryID = Convert.ToInt32(arr[1]);
+                            int catid;
+                            if (int.TryParse(arr[arr.Length - 1], out catid))
+                            {
+                                clstc1p.PrdctCategoryID = catid;
+                            }
                         }
                         clstc1p.PrdctDetail = txtPrdctDetail.Text.Trim();
                         string amount = txtPrdctAmount.Text.Trim();
                         amount = amount.Replace('.', ',');
-                        clstc1p.PrdctAmount = Convert.ToDecimal(amount);
-                        if (txtPrdctKDV.Text != "")
+                        try
                         {
-                            string kdv = txtPrdctKDV.Text.Trim();
-                            kdv = kdv.Replace('.', ',');
-                            clstc1p.PrdctKDV = Convert.ToDecimal(kdv);
+                            clstc1p.PrdctAmount = Convert.ToDecimal(amount);
+                            if (txtPrdctKDV.Text != "")
+                            {
+                                string kdv = txtPrdctKDV.Text.Trim();
+                                kdv = kdv.Replace('.', ',');
+                                clstc1p.PrdctKDV = Convert.ToDecimal(kdv);
+                            }
+                            else
+                            {
+                                clstc1p.PrdctKDV = 0;
+                            }
+                            if (txtPrdctStock.Text != "")
+                            {
+                                clstc1p.PrdctStock = Convert.ToInt32(txtPrdctStock.Text.Trim());
+                            }
+                            else
+                            {
+                                clstc1p.PrdctStock = 0;
+                            }
                         }
-                        else
+                        catch (FormatException)
                         {
-                            clstc1p.PrdctKDV = 0;
-                        }
-                        if (txtPrdctStock.Text != "")
-                        {
-                            clstc1p.PrdctStock = Convert.ToInt32(txtPrdctStock.Text.Trim());
-                        }
-                        else
-                        {
-                            clstc1p.PrdctStock = 0;
+                            accmsgbox = new AccountingMsgBox("", "Lütfen Geçerli Bir Sayı Giriniz!", "warning");
+                            accmsgbox.ShowDialog();
+                            return;
                         }
                         if (cbeKDV.Text != "")
                         {
