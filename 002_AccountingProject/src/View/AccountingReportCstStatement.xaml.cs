@@ -19,21 +19,34 @@ namespace AccountingProject.View
     {
         DataTable dt = null;
         AccountingMsgBox accmsgbox = null;
+        Window hostWindow = null;
         public AccountingReportCstStatement()
         {
             InitializeComponent();
+            Unloaded += UserControl_Unloaded;
         }
 
         /// <summary>
-        /// The handler is attached on every Loaded event and never detached, so each reload adds
-        /// one more KeyDown subscription to the window.
+        /// The handler is attached on every Loaded event and detached on Unloaded, so the window
+        /// holds at most one KeyDown subscription for this control.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window window = Window.GetWindow(this);
+            hostWindow = window;
+            window.KeyDown -= window_KeyDown;
             window.KeyDown += window_KeyDown;
 
             LoadData();
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+                hostWindow = null;
+            }
         }
 
         private void btnHome_Click(object sender, RoutedEventArgs e)
