@@ -282,8 +282,11 @@ namespace AccountingProject.View
                         var _c1cst = C1Customers_Provider.GetC1CustomersByID(CustID);
                         var _c1slslist = C1Sales_Provider.GetC1SalesByCustIDandSlsDate(CustID, _begin, _end);
 
-                        minedt.Rows[i]["CstCode"] = _c1cst.CustCode;
-                        minedt.Rows[i]["CstTitle"] = _c1cst.CustTitle;
+                        if (_c1cst != null)
+                        {
+                            minedt.Rows[i]["CstCode"] = _c1cst.CustCode;
+                            minedt.Rows[i]["CstTitle"] = _c1cst.CustTitle;
+                        }
                         // CstCount is the number of sales in the range. CstPrdctCode holds the
                         // summed product count of those sales, not a code.
                         minedt.Rows[i]["CstCount"] = _c1slslist.Count;
@@ -304,6 +307,11 @@ namespace AccountingProject.View
 
             // The grid keeps every row while the chart gets a copy trimmed to the first five.
             // Trimming the original would empty the grid too.
+            if (minedt == null)
+            {
+                chartMenu1.DataSource = null;
+                return;
+            }
             var chartdata = minedt.Copy();
             while (chartdata.Rows.Count > 5)
             {
@@ -494,6 +502,11 @@ namespace AccountingProject.View
                 }
             }
 
+            if (dt == null)
+            {
+                chartMenu2.DataSource = null;
+                return;
+            }
             var dv = dt.DefaultView;
             dv.Sort = "pcnt desc";
             var sortdt = dv.Table.Clone();
@@ -548,6 +561,11 @@ namespace AccountingProject.View
                 }
             }
 
+            if (dt == null)
+            {
+                chartMenu2.DataSource = null;
+                return;
+            }
             var dv = dt.DefaultView;
             dv.Sort = "pcnt desc";
             var sortdt = dv.Table.Clone();
@@ -591,6 +609,11 @@ namespace AccountingProject.View
             }
 
 
+            if (dt == null)
+            {
+                gcMenu2.ItemsSource = null;
+                return;
+            }
             var dv = dt.DefaultView;
             dv.Sort = "pcnt desc";
             var sortdt = dv.Table.Clone();
@@ -656,6 +679,11 @@ namespace AccountingProject.View
 
 
 
+            if (dt == null)
+            {
+                gcMenu2.ItemsSource = null;
+                return;
+            }
             var dv = dt.DefaultView;
             dv.Sort = "pcnt desc";
             var sortdt = dv.Table.Clone();
@@ -706,7 +734,19 @@ namespace AccountingProject.View
             // together by ttl.
             DataTable dt1 = C1Cashiering_Provider.GetChartInc(_begin, _end);
             DataTable dt2 = C1Cashiering_Provider.GetChartEx(_begin, _end);
-            dt1.Merge(dt2);
+            if (dt1 == null)
+            {
+                dt1 = dt2;
+            }
+            else
+            {
+                dt1.Merge(dt2);
+            }
+            if (dt1 == null)
+            {
+                chartMenu3.DataSource = null;
+                return;
+            }
 
             var dv = dt1.DefaultView;
             dv.Sort = "ttl desc";
