@@ -24,16 +24,29 @@ namespace AccountingProject.View
         /// Product id taken from the shared user data on load; stays 0 when no user data exists.
         /// </summary>
         int pid = 0;
+        private Window hostWindow = null;
 
         public AccountingReportProductDetail()
         {
             InitializeComponent();
+            Unloaded += UserControl_Unloaded;
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= new KeyEventHandler(window_KeyDown);
+                hostWindow = null;
+            }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window w = Window.GetWindow(this);
+            w.KeyDown -= new KeyEventHandler(window_KeyDown);
             w.KeyDown += new KeyEventHandler(window_KeyDown);
+            hostWindow = w;
 
             // The product id and date range are handed over through the shared user data record,
             // with SearchWord holding "begin-end".
