@@ -19,6 +19,7 @@ namespace AccountingProject.View
         /// </summary>
         DataTable dt = null;
         private AccountingMsgBox accmsgbox = null;
+        private Window hostWindow = null;
 
         public AccountingReportSalesDetails()
         {
@@ -29,8 +30,20 @@ namespace AccountingProject.View
         {
             Window w = Window.GetWindow(this);
             w.KeyDown += new KeyEventHandler(window_KeyDown);
+            hostWindow = w;
+            Unloaded -= UserControl_Unloaded;
+            Unloaded += UserControl_Unloaded;
 
             LoadData();
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+                hostWindow = null;
+            }
         }
 
         private void btnHome_Click(object sender, RoutedEventArgs e)
