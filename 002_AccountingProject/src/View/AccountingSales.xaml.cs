@@ -25,14 +25,31 @@ namespace AccountingProject.View
         /// </summary>
         bool is_del = false;
 
+        private Window hostWindow = null;
+
         public AccountingSales()
         {
             InitializeComponent();
+            Unloaded += UserControl_Unloaded;
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+                hostWindow = null;
+            }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window w = Window.GetWindow(this);
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+            }
+            hostWindow = w;
             w.KeyDown += new KeyEventHandler(window_KeyDown);
 
             // Rights are read before the list loads so the delete button already knows is_del.
