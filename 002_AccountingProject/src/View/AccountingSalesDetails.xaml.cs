@@ -23,10 +23,21 @@ namespace AccountingProject.View
         string cststrdisc = "";
         int selectslsid = 0;
         DataTable dt = null;
+        Window hostWindow = null;
                 
         public AccountingSalesDetails()
         {
             InitializeComponent();
+            this.Unloaded += UserControl_Unloaded;
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+                hostWindow = null;
+            }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
@@ -34,6 +45,12 @@ namespace AccountingProject.View
             Window window = Window.GetWindow(this);
             // The handler is attached to the host window, so Backspace anywhere in that window
             // goes back one page.
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+            }
+            hostWindow = window;
+            window.KeyDown -= window_KeyDown;
             window.KeyDown += window_KeyDown;
             LoadData();
         }
