@@ -197,6 +197,10 @@ namespace AccountingProject.View
                     // The customer discount percentage is used by every later row calculation. It
                     // is kept as a string and converted where it is used.
                     cststrdisc = customer.CustDiscount;
+                    if (cststrdisc == "")
+                    {
+                        cststrdisc = "0";
+                    }
                 }
 
                 // Saves the chosen customer so the draft restores it.
@@ -444,7 +448,7 @@ namespace AccountingProject.View
                         decimal amount = (decimal)dr["PRDCTAMONT"];
                         // The row amount holds price × count. For example, 300 for 3 items prints
                         // a unit price of 100,00.
-                        decimal tlamount = amount / count;
+                        decimal tlamount = count != 0 ? amount / count : (decimal)dr["PRDCTAMONT2"];
                         string tlamountstr = tlamount.ToString("#,#.00");
                         decimal cntlamount = (decimal)dr["PRDCTTOTALAMONT"];
                         string cntlamountstr = cntlamount.ToString("#,#.00");
@@ -543,18 +547,26 @@ namespace AccountingProject.View
             accmsgboxdr = new AccountingMsgBoxDR("Girdiğiniz Tüm Veriler Silinecektir.", "Silmek İstediğinize Emin Misiniz?");
             if (accmsgboxdr.ShowDialog().Value)
             {
+                string chqnostr = txtchqno.Text;
+                string vchnostr = txtvchno.Text;
                 ClearText();
 
                 try
                 {
-                    // The stored cheque or voucher number is reset first. Each Convert call below
-                    // throws on empty text and leaves the try block at that point.
+                    // The stored cheque or voucher number is reset first. An empty number is
+                    // skipped.
                     myInfile.WriteInteger("CV", "cvno", 0);
                     myInfile.WriteString("CV", "cvtype", "");
-                    int cvno = Convert.ToInt32(txtchqno.Text);
-                    C1Cheque_Provider.DeleteC1Cheque(cvno);
-                    int vchno = Convert.ToInt32(txtvchno.Text);
-                    C1Voucher_Provider.DeleteC1Voucher(vchno);
+                    if (chqnostr != "")
+                    {
+                        int cvno = Convert.ToInt32(chqnostr);
+                        C1Cheque_Provider.DeleteC1Cheque(cvno);
+                    }
+                    if (vchnostr != "")
+                    {
+                        int vchno = Convert.ToInt32(vchnostr);
+                        C1Voucher_Provider.DeleteC1Voucher(vchno);
+                    }
                 }
                 catch (Exception)
                 {
@@ -927,9 +939,10 @@ namespace AccountingProject.View
             }
             else
             {
-                // Clearing the box resets only the display. txtTotalAmount is not recalculated
-                // here.
+                // Clearing the box resets the display, the grand total and the saved discount.
                 txtMDisc.Text = "0";
+                txtTotalAmount.Text = txtttlamnt.Text;
+                myInfile.WriteString("Sales", "slsmdisc", "0");
             }
         }
 
@@ -1520,6 +1533,8 @@ namespace AccountingProject.View
                                 {
                                     int deleteslsid = C1Sales_Provider.GetC1SalesLastID();
                                     C1Sales_Provider.DelC1Sales(deleteslsid);
+                                    RollBackUpdateProductStock(deleteslsid);
+                                    C1SalesProductsRelation_Provider.DeleteC1SalesProductsRelationBySlsPrdctSID(deleteslsid);
                                     accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Satış Fişi Girilemedi.", "warning");
                                     accmsgbox.ShowDialog();
                                 }
