@@ -16,17 +16,34 @@ namespace AccountingProject.View
     public partial class AccountingSalesTracing : UserControl
     {
         DataTable dt = null;
+        Window hostWindow = null;
 
         public AccountingSalesTracing()
         {
             InitializeComponent();
+            Unloaded += UserControl_Unloaded;
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+                hostWindow = null;
+            }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window win = Window.GetWindow(this);
-            // The handler is attached on every Loaded event and never removed, so each reload adds
-            // another Backspace handler to the window.
+            // The handler is attached on every Loaded event and removed on Unloaded, so only one
+            // Backspace handler is attached to the window at a time.
+            if (hostWindow != null)
+            {
+                hostWindow.KeyDown -= window_KeyDown;
+            }
+            hostWindow = win;
+            win.KeyDown -= window_KeyDown;
             win.KeyDown += window_KeyDown;
 
             LoadData();
