@@ -816,11 +816,32 @@ namespace AccountingProject.View
                         txtCash.Text = sls.SlsCreditCashAmount.ToString();
                         txtCreditDay.Text = sls.SlsCreditDay.ToString();
                         txtSlsDetail.Text = sls.SlsDetail;
-                        // Both fields receive the same stored id. Which one matters is decided by
-                        // the payment method text, through CheckUserInputCekSenet and the print
-                        // branch.
-                        txtchqno.Text = sls.SlsChequebillID.ToString();
-                        txtvchno.Text = sls.SlsChequebillID.ToString();
+                        // The stored id goes only to the field that matches the payment method,
+                        // and the EDITCV section is set to that id and type for the save.
+                        txtchqno.Text = "";
+                        txtvchno.Text = "";
+                        myInfile.WriteInteger("EDITCV", "cvno", 0);
+                        myInfile.WriteString("EDITCV", "cvtype", "");
+                        if (cbePaymentMethod.Text.Contains("Çek"))
+                        {
+                            txtchqno.Text = sls.SlsChequebillID.ToString();
+                            myInfile.WriteInteger("EDITCV", "cvno", sls.SlsChequebillID);
+                            myInfile.WriteString("EDITCV", "cvtype", "çek");
+                        }
+                        else if (cbePaymentMethod.Text.Contains("Senet"))
+                        {
+                            txtvchno.Text = sls.SlsChequebillID.ToString();
+                            myInfile.WriteInteger("EDITCV", "cvno", sls.SlsChequebillID);
+                            myInfile.WriteString("EDITCV", "cvtype", "senet");
+                        }
+                        if (txtchqno.Text != "" || txtvchno.Text != "")
+                        {
+                            C1Cashiering cvcash = C1Cashiering_Provider.GetC1CashieringByByCashPaymentInstallment(sls.SlsCashPaymentInstallment);
+                            if (cvcash != null)
+                            {
+                                chqvchamnt = cvcash.CashAmount;
+                            }
+                        }
 
                         LoadGrid(sls.ID);
                         // These run after LoadGrid, so the stored totals are what the screen
