@@ -1595,6 +1595,7 @@ namespace AccountingProject.View
         {
             if (is_del)
             {
+                if (cbeBank.EditValue == null) return;
                 int id = (int)cbeBank.EditValue;
 
                 bool result = AccountingProject.Facade.C1CompanyBank_Provider.DeleteC1CompanyBank(id);
