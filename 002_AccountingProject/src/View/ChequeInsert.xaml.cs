@@ -105,7 +105,8 @@ namespace AccountingProject.View
 
         private void cmbChequeType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (cmbChequeType.Text.Contains("Alınan"))
+            string selectedType = cmbChequeType.SelectedItem != null ? cmbChequeType.SelectedItem.ToString() : "";
+            if (selectedType.Contains("Alınan"))
             {
                 btnBank.Visibility = Visibility.Visible;
             }
@@ -307,7 +308,15 @@ namespace AccountingProject.View
                 
                 string amnt = txtAmount.Text.Trim();
                 amnt = amnt.Replace('.', ',');
-                Entity.CVAmount = Convert.ToDecimal (amnt) ;
+                decimal parsedAmount;
+                if (!decimal.TryParse(amnt, out parsedAmount))
+                {
+                    accmsgbox = new AccountingMsgBox("", "Lütfen Çek Tutarı Giriniz!", "warning");
+                    accmsgbox.ShowDialog();
+                    txtAmount.Focus();
+                    return;
+                }
+                Entity.CVAmount = parsedAmount;
                 Entity.ChqBankCode = "";
                 Entity.ChqBankName = txtBankName.Text.Trim();
                 Entity.ChqBranchCode = txtBranchCode.Text.Trim();
@@ -414,7 +423,15 @@ namespace AccountingProject.View
                     
                     string amnt = txtAmount.Text.Trim();
                     amnt = amnt.Replace('.', ',');
-                    Entity.CVAmount = Convert.ToDecimal(amnt);
+                    decimal parsedAmount;
+                    if (!decimal.TryParse(amnt, out parsedAmount))
+                    {
+                        accmsgbox = new AccountingMsgBox("", "Lütfen Çek Tutarı Giriniz!", "warning");
+                        accmsgbox.ShowDialog();
+                        txtAmount.Focus();
+                        return;
+                    }
+                    Entity.CVAmount = parsedAmount;
                     Entity.ChqBankCode = "";
                     Entity.ChqBankName = txtBankName.Text.Trim();
                     Entity.ChqBranchCode = txtBranchCode.Text.Trim();
