@@ -33,6 +33,21 @@ namespace AccountingProject.View
 
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
+            if (slctid != 0 && dt != null && dt.Columns.Contains("STDCHECK"))
+            {
+                bool ticked = false;
+                foreach (System.Data.DataRow dr in dt.Rows)
+                {
+                    if ((int)dr["ID"] == slctid && dr["STDCHECK"] is bool && (bool)dr["STDCHECK"])
+                    {
+                        ticked = true;
+                    }
+                }
+                if (!ticked)
+                {
+                    slctid = 0;
+                }
+            }
             if (slctid!=0)
             {
                 this.DialogResult = true;
