@@ -230,6 +230,7 @@ namespace AccountingProject.View
         /// </summary>
         private bool CheckUserInputVoucher()
         {
+            decimal parsedAmount;
             if (cmbVoucherType.Text == "")
             {
                 accmsgbox = new AccountingMsgBox("", "Lütfen Senet Türü Seçiniz!", "warning");
@@ -252,6 +253,13 @@ namespace AccountingProject.View
                 return false;
             }
             else if (txtVoucherAmount.Text == "0")
+            {
+                accmsgbox = new AccountingMsgBox("", "Lütfen Senet Tutarı Giriniz!", "warning");
+                accmsgbox.ShowDialog();
+                txtVoucherAmount.Focus();
+                return false;
+            }
+            else if (!decimal.TryParse(txtVoucherAmount.Text.Trim().Replace('.', ','), out parsedAmount))
             {
                 accmsgbox = new AccountingMsgBox("", "Lütfen Senet Tutarı Giriniz!", "warning");
                 accmsgbox.ShowDialog();
