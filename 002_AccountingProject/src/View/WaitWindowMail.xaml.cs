@@ -97,9 +97,11 @@ namespace AccountingProject.View
                 }
                
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                MessageBox.Show("");
+                MessageBox.Show(ex.Message);
+                sendnotmailcount = Mail_List.Count - sendmailcount;
+                sendmlist.Add(false);
                 ok = false;
             }
             return ok;
