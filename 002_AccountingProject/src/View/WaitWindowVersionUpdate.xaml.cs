@@ -80,6 +80,7 @@ namespace AccountingProject.View
                     if (extflist != null)
                     {
                         string sonuc = "";
+                        bool tumuOk = true;
                         foreach (var extfitem in extflist)
                         {
                             sonuc = FTPdenDosyaIndir(extfitem);
@@ -89,11 +90,13 @@ namespace AccountingProject.View
                                 foreach (var itemf in flist)
                                 {
                                     sonuc = FTPdenDosyaIndir(itemf);
+                                    if (sonuc != "ok") tumuOk = false;
                                 }
+                                if (sonuc != "ok") tumuOk = false;
                             }
                         }
 
-                        if (sonuc == "ok" )
+                        if (tumuOk)
                         {
                             ok = UpdateVersionFiles();
                             if (ok )
@@ -108,20 +111,23 @@ namespace AccountingProject.View
 
         public string FTPdenDosyaIndir(string filename)
         {
+            FileStream fs = null;
+            FtpWebResponse response = null;
+            string localfile = Application.StartupPath + "\\Version\\" + ftplastversion + "/" + filename;
             try
             {
                 System.Net.FtpWebRequest request;
                 string fpath = Application.StartupPath + "\\Version\\" + ftplastversion;
                 Directory.CreateDirectory(fpath);
                 string requestUriString = "ftp://" + ftpipadress + "/" + ftpversionpath + "/" + ftplastversion + "/" + filename;
-                FileStream fs = File.Create(Application.StartupPath + "\\Version\\" + ftplastversion + "/" + filename);
+                fs = File.Create(localfile);
                 request = (FtpWebRequest)WebRequest.Create(requestUriString);
                 request.Method = System.Net.WebRequestMethods.Ftp.DownloadFile;
                 request.KeepAlive = false;
                 request.UseBinary = true;
                 request.UsePassive = false;
                 request.Credentials = new System.Net.NetworkCredential(ftpuser, ftppwd);
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                response = (FtpWebResponse)request.GetResponse();
                 Stream responseStream = response.GetResponseStream();
 
                 int readBytesSize = 2048;
@@ -139,6 +145,18 @@ namespace AccountingProject.View
             }
             catch (Exception ex)
             {
+                try
+                {
+                    if (fs != null)
+                    {
+                        fs.Close();
+                        File.Delete(localfile);
+                    }
+                    if (response != null) response.Close();
+                }
+                catch
+                {
+                }
                 return ex.Message;
             }
         }
@@ -204,13 +222,13 @@ namespace AccountingProject.View
                             {
                                 string oldpath = filenamex.Replace(".exe", "_");
                                 oldpath = oldpath + randomfilename + ".exe";
-                                System.IO.File.Move(filenamex, oldpath);
+                                if (System.IO.File.Exists(filenamex)) System.IO.File.Move(filenamex, oldpath);
                             }
                             else if (filenamex.Contains(".pdb"))
                             {
                                 string oldpath = filenamex.Replace(".pdb", "_");
                                 oldpath = oldpath + randomfilename + ".pdb";
-                                System.IO.File.Move(filenamex, oldpath);
+                                if (System.IO.File.Exists(filenamex)) System.IO.File.Move(filenamex, oldpath);
                             }
                             System.IO.File.Copy(filename, filenamex, true);
                         }
@@ -222,21 +240,21 @@ namespace AccountingProject.View
                             foreach (var itemsutb in files_sut)
                             {
                                 string str2ibr = "\\Version\\" + ftplastversion;
-                                string filenamex = filename.Replace(str2ibr, "");
+                                string filenamex = itemsutb.Replace(str2ibr, "");
                                 //eski ad+.exe varsa değiştiriliyor 
                                 if (filenamex.Contains(".exe"))
                                 {
                                     string oldpath = filenamex.Replace(".exe", "_");
                                     oldpath = oldpath + randomfilename + ".exe";
-                                    System.IO.File.Move(filenamex, oldpath);
+                                    if (System.IO.File.Exists(filenamex)) System.IO.File.Move(filenamex, oldpath);
                                 }
                                 else if (filenamex.Contains(".pdb"))
                                 {
                                     string oldpath = filenamex.Replace(".pdb", "_");
                                     oldpath = oldpath + randomfilename + ".pdb";
-                                    System.IO.File.Move(filenamex, oldpath);
+                                    if (System.IO.File.Exists(filenamex)) System.IO.File.Move(filenamex, oldpath);
                                 }
-                                System.IO.File.Copy(filename, filenamex, true);
+                                System.IO.File.Copy(itemsutb, filenamex, true);
                             }
                         }
                     }
@@ -305,12 +323,12 @@ namespace AccountingProject.View
                         if (iurl.Contains("StdImages/"))
                         {
                             storagepath = cset.ProductImgPath;
-                            iurl = iurl.Replace("PrdctImages/", "");
+                            iurl = iurl.Replace("StdImages/", "");
                         }
                         else if (iurl.Contains("SSImages/"))
                         {
                             storagepath = cset.CustomerImgPath;
-                            iurl = iurl.Replace("CstImages/", "");
+                            iurl = iurl.Replace("SSImages/", "");
                         }
                         iurl = iurl.Replace(AccountingProject.Facade.Tools.CnnDBName, "");
                     }
