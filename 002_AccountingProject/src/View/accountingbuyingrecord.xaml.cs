@@ -136,7 +136,7 @@ namespace AccountingProject.View
         }
         /// <summary>
         /// Backspace anywhere in the window navigates back. This handler is attached to the window,
-        /// not the control, so it also fires while typing in text boxes.
+        /// not the control; text boxes handle Backspace themselves, so typing does not reach it.
         /// </summary>
         private void window_KeyDown(object sender, KeyEventArgs e)
         {
@@ -1139,7 +1139,7 @@ namespace AccountingProject.View
                         // and the part after it are kept.
                         long ticks = DateTime.Now.Ticks;
                         string[] splt = filepath.Split('.');
-                        newfilename = splt[0] + "_" + ticks + "." + splt[1];
+                        newfilename = splt[0] + "_" + ticks + (splt.Length > 1 ? "." + splt[1] : "");
 
                         string dt = Path.Combine(System.Windows.Forms.Application.StartupPath, "BuyingFolder\\");
                         dt += newfilename;
@@ -1180,7 +1180,7 @@ namespace AccountingProject.View
                                 string cvtype = myInfile.GetString("Buying", "cvtype", "");
 
                                 //çek ok
-                                if (cvno != 0)
+                                if (cvno != 0 && bg.BygChequebillID != 0)
                                 {
                                     if (cvtype == "çek")
                                     {
@@ -1210,7 +1210,7 @@ namespace AccountingProject.View
                                 C1Buying_Provider.DeleteC1Buying(dtlid);
 
                                 RollBackUpdateProductStock(dtlid);
-                                AccountingProject.Facade.C1SalesProductsRelation_Provider.DeleteC1SalesProductsRelationBySlsPrdctSID(dtlid);
+                                C1BuyingProductsRelation_Provider.DeleteC1BuyingProductsRelationByBygPrdctSID(dtlid);
 
                                 accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Alış Fişi Girilemedi.", "warning");
                                 accmsgbox.ShowDialog();
@@ -1218,9 +1218,13 @@ namespace AccountingProject.View
                         }
                         else
                         {
-                            // Line or stock insert failed. Only the header is removed here.
+                            // Line or stock insert failed. The header is removed, stock
+                            // increases are reversed from the relation rows, and then the
+                            // relations are removed.
                             int dtlid = C1Buying_Provider.GetC1BuyingLastID();
                             C1Buying_Provider.DeleteC1Buying(dtlid);
+                            RollBackUpdateProductStock(dtlid);
+                            C1BuyingProductsRelation_Provider.DeleteC1BuyingProductsRelationByBygPrdctSID(dtlid);
 
                             accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Alış Fişi Girilemedi.", "warning");
                             accmsgbox.ShowDialog();
