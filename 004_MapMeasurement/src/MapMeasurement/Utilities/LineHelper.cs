@@ -19,7 +19,7 @@ namespace MapMeasurement.Utilities
             // and is converted to degrees below.
             double theta = lon1 - lon2;
             double dist = Math.Sin(deg2rad(lat1)) * Math.Sin(deg2rad(lat2)) + Math.Cos(deg2rad(lat1)) * Math.Cos(deg2rad(lat2)) * Math.Cos(deg2rad(theta));
-            dist = Math.Acos(dist);
+            dist = Math.Acos(Math.Max(-1.0, Math.Min(1.0, dist)));
             dist = rad2deg(dist);
             // Each degree of arc is 60 nautical miles, and 1.1515 turns that into statute miles.
             // So 1 degree is 60 * 1.1515 = 69.09 miles.
