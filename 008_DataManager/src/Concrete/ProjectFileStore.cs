@@ -49,6 +49,7 @@ namespace DataManager.Concrete
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
