@@ -468,7 +468,7 @@ namespace DataManager
             var customLoadsModel = GetCustomLoadsForLocation(customLoad.UserId, customLoad.Location);
             if (customLoadsModel != null)
             {
-                customLoadsModel.ID = customLoad.ID;
+                customLoad.ID = customLoadsModel.ID;
                 customLoadsModel.UserId = customLoad.UserId;
                 customLoadsModel.Location = customLoad.Location;
 
