@@ -455,10 +455,13 @@ namespace FileReader.Concrete
                     result = "&deg;C";
                     break;
                 case Params.Current:
-                    // The project's base model index must resolve to a model here. If getVNom
-                    // returns 400, the text is "400V, A".
+                    // When the project's base model index does not resolve to a model, the text
+                    // stays empty. If getVNom returns 400, the text is "400V, A".
                     BaseModel baseModel = GetBaseModelByIndex(project.BaseModelIndex, project.IsCondensingUnitView);
-                    result = String.Format("{0}{1}, {2}", baseModel.getVNom(), "V", "A");
+                    if (baseModel != null)
+                    {
+                        result = String.Format("{0}{1}, {2}", baseModel.getVNom(), "V", "A");
+                    }
                     break;
                 case Params.PressureDrop:
                     result = "bar";
