@@ -190,8 +190,8 @@ namespace SelectDesktop.Tools
             _downloadedSize = 0;
 
             var OK = false;
-            // With abortOnException false this loops with no delay and no limit while the service
-            // stays unreachable.
+            // With abortOnException false this retries every five seconds, with no limit, while
+            // the service stays unreachable.
             while (!OK)
             {
                 try
@@ -222,6 +222,7 @@ namespace SelectDesktop.Tools
                     else
                     {
                         File.AppendAllText(_dataFolder + "data-download-error-log.txt", string.Format("{0}: (1) {1}\n", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+                        System.Threading.Thread.Sleep(5000);
                     }
                 }
             }
@@ -260,8 +261,10 @@ namespace SelectDesktop.Tools
 
                     var bytes = client.GetDownloadBytes(_downloadId, _downloadedSize, requestSize);
 
-                    // A null reply adds nothing, so the loop simply asks for the same offset
-                    // again.
+                    // A null or empty reply adds nothing, so the loop stops and a later run
+                    // resumes from the same offset.
+                    if (bytes == null || bytes.Length == 0)
+                    { break; }
                     if (bytes != null)
                     {
                         using (var stream = new FileStream(_dataFolder + _downloadData.CurrentTempFile, FileMode.Append))
@@ -287,6 +290,7 @@ namespace SelectDesktop.Tools
                     else
                     {
                         File.AppendAllText(_dataFolder + "data-download-error-log.txt", string.Format("{0}: (2) {1}\n", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+                        break;
                     }
                 }
 
