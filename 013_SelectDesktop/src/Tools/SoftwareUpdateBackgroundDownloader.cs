@@ -140,6 +140,7 @@ namespace SelectDesktop.Tools
                 {
                     File.AppendAllText(_dataFolder + "software-download-error-log.txt", string.Format("\n{0}: (1) {1}",
                         DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+                    System.Threading.Thread.Sleep(5000);
                 }
             }
 
@@ -170,11 +171,14 @@ namespace SelectDesktop.Tools
                         }
                         _downloadedSize += bytes.Length;
                     }
+                    if (bytes == null || bytes.Length == 0)
+                        System.Threading.Thread.Sleep(5000);
                 }
                 catch (Exception ex)
                 {
                     File.AppendAllText(_dataFolder + "software-download-error-log.txt", string.Format("\n{0}: (2) {1}",
                         DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss"), ex.Message));
+                    System.Threading.Thread.Sleep(5000);
                 }
             }
 
