@@ -40,6 +40,11 @@ namespace SelectDesktop.Tools
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
             IProvideValueTarget target = (IProvideValueTarget)serviceProvider.GetService(typeof(IProvideValueTarget));
+            // An instance already bound to one element hands each further element its own instance.
+            if (_targetObject is DependencyObject && target.TargetObject is DependencyObject && target.TargetObject != _targetObject)
+            {
+                return new Translate(_key).ProvideValue(serviceProvider);
+            }
             _targetObject = target.TargetObject;
             // Inside templates the target is not a DependencyObject. Returning this lets WPF call
             // ProvideValue again later for each real element.
