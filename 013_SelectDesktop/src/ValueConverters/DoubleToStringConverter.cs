@@ -53,9 +53,12 @@ namespace SelectDesktop.ValueConverters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             double returndouble = 0;
-            // Unparseable text returns zero, and parsing uses the current culture, not the
-            // separator used when formatting.
-            double.TryParse((string)value, out returndouble);
+            // Unparseable text returns zero, and parsing follows the app language setting,
+            // as formatting does, falling back to a dot.
+            var theCulture = CultureInfo.GetCultures(CultureTypes.AllCultures)
+                .FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+            IFormatProvider provider = theCulture != null ? theCulture.NumberFormat : CultureInfo.InvariantCulture.NumberFormat;
+            double.TryParse((string)value, NumberStyles.Float | NumberStyles.AllowThousands, provider, out returndouble);
             return returndouble;
         }
     }
