@@ -275,6 +275,8 @@ namespace SelectDesktop.ViewModels
         public void DeleteCustomTable(Guid userId, CustomTableViewModel customTable)
         {
             CustomDataManager.DeleteCustomTable(userId, customTable.ID);
+            if (SelectedTable != null && SelectedTable.ID == customTable.ID)
+            { SelectedTable = null; }
             PopulateCustomTables(userId);
         }
     }
