@@ -287,6 +287,7 @@ namespace SelectDesktop.ViewModels
             // Index among the rebuilt models.
             BaseModelViewModel selectedComparisonModel = this.ComparisonModel;
             ComparisonModels.Clear();
+            this.ComparisonModel = null;
             if (this.SelectedBaseModel != null)
             {
                 List<BaseModelViewModel> altModels = ViewModelFactory.GetAlternateVersionsOfModel(
