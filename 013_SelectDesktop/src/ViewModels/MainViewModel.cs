@@ -458,7 +458,7 @@ namespace SelectDesktop.ViewModels
 
                 SetProperty(ref _isCondensingUnitView, value, "IsCondensingUnitView");
                 this.RaisePropertyChanged("IsCompressorView");
-                this.RaisePropertyChanged("IsCompressorViewOrHlr");
+                this.RaisePropertyChanged("IsCompressorOrHlr");
                 this.RaisePropertyChanged("FamiliesTabSelectedIndex");
                 this.RaisePropertyChanged("ShowTranscritOpConds");
                 this.RaisePropertyChanged("ShowSystemDiagram");
