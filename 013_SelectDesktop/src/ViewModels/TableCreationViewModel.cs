@@ -245,8 +245,8 @@ namespace SelectDesktop.ViewModels
         public void Clear()
         {
             // Setting the flag first stops each assignment from rebuilding headers or raising
-            // StatusUpdated. The header collections are replaced, not cleared, so views bound to
-            // the old ones must be notified some other way.
+            // StatusUpdated. The header collections are cleared in place, so views bound to them
+            // see the change.
             _loadingInProgress = true;
             IsCustom = false;
             CustomRowCount = 0;
@@ -257,8 +257,8 @@ namespace SelectDesktop.ViewModels
             RowStart = 0;
             RowIncrement = 0;
             RowEnd = 0;
-            ColumnHeaders = new ObservableCollection<TableHeaderCreationViewModel>();
-            RowHeaders = new ObservableCollection<TableHeaderCreationViewModel>();
+            ColumnHeaders.Clear();
+            RowHeaders.Clear();
             CustomColumnCount = 0;
             CustomRowCount = 0;
             _loadingInProgress = false;
@@ -278,15 +278,17 @@ namespace SelectDesktop.ViewModels
             RowEnd = Convert.ToDecimal(customTable.RowEnd);
             RowIncrement = Convert.ToDecimal(customTable.RowIncrement);
 
-            // A new regular table gets headers generated from its range before SetHeaders is
-            // called. SetHeaders then overwrites them with the stored lists, even when those are
-            // empty.
+            // A new regular table gets headers generated from its range; any other table loads
+            // the stored lists through SetHeaders.
             if (isNewTable && !IsCustom.GetValueOrDefault())
             {
                 UpdateStandardColumnHeadersFromStart();
                 UpdateStandardRowHeadersFromStart();
             }
-            SetHeaders(customTable.ColumnHeaders, customTable.RowHeaders);
+            else
+            {
+                SetHeaders(customTable.ColumnHeaders, customTable.RowHeaders);
+            }
 
             _loadingInProgress = false;
         }
