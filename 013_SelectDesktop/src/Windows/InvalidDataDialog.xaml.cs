@@ -84,7 +84,10 @@ namespace SelectDesktop.Windows
         /// </summary>
         private void DXWindow_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                DragMove();
+            }
         }
 
 
