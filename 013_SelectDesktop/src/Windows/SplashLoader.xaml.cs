@@ -18,8 +18,9 @@ namespace SelectDesktop.Windows {
         public SplashLoader() {
             InitializeComponent();
 
-            // Runs before the update checks below, so the first-run copy happens and
-            // FirstRunComplete is already true when checked at 289.
+            // Runs before the update checks below, so the first-run copy happens first; the
+            // first-run state is captured beforehand for those checks.
+            bool firstRun = !Properties.Settings.Default.FirstRunComplete;
             DoFileValidation();
 
             txtCopyright.Text = string.Format("Copyright © 1998-{0} Velledex Climate Technologies GmbH. All rights reserved.", DateTime.Now.Year);
@@ -28,9 +29,9 @@ namespace SelectDesktop.Windows {
                 //Remove installer used for previous software update
                 SoftwareUpdateBackgroundDownloader.DeleteUsedInstaller();
 
-                // This reads the flag after DoFileValidation has set it, so this block runs only
-                // if DoFileValidation left it false.
-                if (!Properties.Settings.Default.FirstRunComplete) {
+                // This uses the flag as it was before DoFileValidation set it, so this block runs
+                // on the first run after install or upgrade.
+                if (firstRun) {
                     //First run since upgrade.  Remove download data for previous version.
                     SoftwareUpdateBackgroundDownloader.ClearDataFromPreviousVersion();
 
