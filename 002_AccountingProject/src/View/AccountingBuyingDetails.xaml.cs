@@ -36,6 +36,7 @@ namespace AccountingProject.View
         {
             Window window = Window.GetWindow(this);
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
             LoadData();
         }
         void window_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)

@@ -37,6 +37,7 @@ namespace AccountingProject.View
             // Add event listener
             Window window = Window.GetWindow(this);
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
             // Process
             UserAuthentication();
             LoadGroupBoxHeader();

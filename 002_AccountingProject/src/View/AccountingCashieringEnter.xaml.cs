@@ -37,6 +37,7 @@ namespace AccountingProject.View
         {
             Window win = Window.GetWindow(this);
             win.KeyDown += window_KeyDown;
+            Unloaded += delegate { win.KeyDown -= window_KeyDown; };
 
             UserAuthentication();
             ClearText();

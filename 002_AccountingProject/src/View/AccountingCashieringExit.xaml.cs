@@ -50,6 +50,7 @@ namespace AccountingProject.View
         {
             Window window = Window.GetWindow(this);
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
 
             // Rights are read before the form is cleared and the lists are filled.
             UserAuthentication();

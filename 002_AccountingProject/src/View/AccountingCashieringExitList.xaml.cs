@@ -41,9 +41,9 @@ namespace AccountingProject.View
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window window = Window.GetWindow(this);
-            // The handler is added on every Loaded event and never removed, so loading this view
-            // again adds another Backspace handler to the same window.
+            // The handler is added on every Loaded event and removed again on Unloaded.
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
 
             UserAuthentication();
             LoadData();

@@ -27,6 +27,7 @@ namespace AccountingProject.View
         {
             Window window = Window.GetWindow(this);
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
 
             UserAuthentication();
             LoadData("01.01.1900");

@@ -40,10 +40,9 @@ namespace AccountingProject.View
             UserAuthentication();
 
             Window win = Window.GetWindow(this);
-            // The handler is attached to the whole window and never removed, so each load of this
-            // control adds another one, and Backspace navigates back even while typing in a text
-            // box.
+            // The handler is attached to the whole window while this control is loaded.
             win.KeyDown += new KeyEventHandler(window_KeyDown);
+            Unloaded += delegate { win.KeyDown -= window_KeyDown; };
 
             paoc.Header = "Çek & Senet";
             btnBank.Visibility = System.Windows.Visibility.Collapsed;

@@ -50,6 +50,7 @@ namespace AccountingProject.View
             // Subscribes on the host window, so Backspace navigates back from anywhere in the
             // window, not only when this control has focus.
             parent.KeyDown += new KeyEventHandler(window_KeyDown);
+            Unloaded += delegate { parent.KeyDown -= window_KeyDown; };
             UserAuthentication();
             paoc.Header = "Çek & Senet Listesi";
             gbCV.Header = "Çek & Senet Listesi";

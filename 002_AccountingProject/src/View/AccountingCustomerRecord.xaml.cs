@@ -38,6 +38,7 @@ namespace AccountingProject.View
             // The handler is attached to the hosting window, so Backspace anywhere in that window
             // navigates back while this view is loaded.
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
             UserAuthentication();
             // The tax rows start hidden and appear only after a customer type is chosen.
             spTaxOffice.Visibility = Visibility.Collapsed;

@@ -51,9 +51,10 @@ namespace AccountingProject.View
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             Window window = Window.GetWindow(this);
-            // The handler is added on every Loaded event and never removed, so Backspace anywhere
-            // in the window navigates back while this control is alive.
+            // The handler is added on every Loaded event and removed again on Unloaded, so
+            // Backspace anywhere in the window navigates back while this control is loaded.
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
 
             UserAuthentication();
             LoadGroupData();

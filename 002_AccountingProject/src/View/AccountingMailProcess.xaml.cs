@@ -49,6 +49,7 @@ namespace AccountingProject.View
             // The handler is attached on every Loaded event, so reloading the control adds another
             // Backspace handler to the same window.
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
             gbMails.Visibility = Visibility.Hidden;
             btnMails.IsEnabled = true;
             LoadCompanyMail();

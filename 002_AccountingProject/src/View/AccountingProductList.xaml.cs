@@ -30,6 +30,7 @@ namespace AccountingProject.View
         {
             Window win = Window.GetWindow(this);
             win.KeyDown += new KeyEventHandler(window_KeyDown);
+            Unloaded += delegate { win.KeyDown -= window_KeyDown; };
 
             UserAuthentication();
             LoadData();

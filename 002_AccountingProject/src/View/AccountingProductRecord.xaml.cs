@@ -44,6 +44,7 @@ namespace AccountingProject.View
             // The handler is attached to the host window on every Loaded, so Backspace anywhere in
             // the window navigates back, even while typing in a text box.
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
 
             UserAuthentication();
 

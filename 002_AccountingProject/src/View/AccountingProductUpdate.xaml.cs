@@ -45,6 +45,7 @@ namespace AccountingProject.View
             // Attaches to the host window so that Backspace anywhere in the window navigates back
             // (see window_KeyDown).
             win.KeyDown += new KeyEventHandler(window_KeyDown);
+            Unloaded += delegate { win.KeyDown -= window_KeyDown; };
 
             // Runs before the product is shown; is_edt stays false unless a matching user with
             // edit rights is found.

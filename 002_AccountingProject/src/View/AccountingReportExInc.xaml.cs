@@ -28,6 +28,7 @@ namespace AccountingProject.View
         {
             Window window = Window.GetWindow(this);
             window.KeyDown += window_KeyDown;
+            Unloaded += delegate { window.KeyDown -= window_KeyDown; };
 
             LoadExData();
             LoadIncData();

@@ -49,6 +49,7 @@ namespace AccountingProject.View
             // The handler is attached to the host window, so Backspace anywhere in that window
             // navigates back, and not only inside this control.
             mainwindow.KeyDown += new KeyEventHandler(window_KeyDown);
+            Unloaded += delegate { mainwindow.KeyDown -= window_KeyDown; };
 
             // The work grid always keeps one trailing blank row with PRDCTID 0. More than one row,
             // or a single row with a non-zero PRDCTID, means an unsaved slip is still stored.

@@ -49,6 +49,7 @@ namespace AccountingProject.View
             // Backspace anywhere in the window steps the navigation frame back. The handler is
             // attached every time this control loads.
             win.KeyDown += new System.Windows.Input.KeyEventHandler(window_KeyDown);
+            Unloaded += delegate { win.KeyDown -= window_KeyDown; };
             UserAuthentication();
             // The temporary grid table is emptied first, so that LoadGrid starts from only the
             // edited sale's lines.

@@ -74,6 +74,7 @@ namespace AccountingProject.View
             myInfile = new AccountingProject.DataAccess.IniFile(System.Windows.Forms.Application.StartupPath + "\\settings.ini");
             Window win = Window.GetWindow(this);
             win.KeyDown += window_KeyDown;
+            Unloaded += delegate { win.KeyDown -= window_KeyDown; };
 
             // With only the placeholder row present there are no real lines, so one row with
             // PRDCTID 0 counts as empty. More than one row, or a single real product, means a
