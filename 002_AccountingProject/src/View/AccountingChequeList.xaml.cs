@@ -127,7 +127,9 @@ namespace AccountingProject.View
                 {
                     // The button sits inside the row's cell template, so the focused row is taken
                     // to be the row whose button was clicked.
-                    int ID = (int)gcPayments.GetFocusedRowCellValue("ID");
+                    object IDValue = gcPayments.GetFocusedRowCellValue("ID");
+                    if (IDValue == null) return;
+                    int ID = (int)IDValue;
                     string CVType = (string)gcPayments.GetFocusedRowCellValue("CVType");
                     // The type text decides which table is used; any type without "Çek" is handled
                     // as a voucher (senet).
@@ -210,7 +212,9 @@ namespace AccountingProject.View
         /// </summary>
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int ID = (int)gcPayments.GetFocusedRowCellValue("ID");
+            object IDValue = gcPayments.GetFocusedRowCellValue("ID");
+            if (IDValue == null) return;
+            int ID = (int)IDValue;
             string CVType = (string)gcPayments.GetFocusedRowCellValue("CVType");
             if (CVType.Contains("Çek"))
             {
@@ -240,7 +244,9 @@ namespace AccountingProject.View
             // already paid.
             if (CVIsPayed == "0")
             {
-                int ID = (int)gcPayments.GetFocusedRowCellValue("ID");
+                object IDValue = gcPayments.GetFocusedRowCellValue("ID");
+                if (IDValue == null) return;
+                int ID = (int)IDValue;
                 decimal CVAmount = (decimal)gcPayments.GetFocusedRowCellValue("CVAmount");
                 if (CVType.Contains("Çek"))
                 {

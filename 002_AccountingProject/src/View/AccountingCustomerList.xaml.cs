@@ -59,7 +59,9 @@ namespace AccountingProject.View
         {
             if (is_del == true)
             {
-                int ID = (int)gcCustomers.GetFocusedRowCellValue("ID");
+                object IDValue = gcCustomers.GetFocusedRowCellValue("ID");
+                if (IDValue == null) return;
+                int ID = (int)IDValue;
                 if (C1Sales_Provider.ControlCustIDC1Sales(ID) || C1Buying_Provider.ControlCustIDC1Buying(ID))
                 {
                     accmsgbox = new AccountingMsgBox("Bu Müşteri Silinemez!", "Satış/Alış Fişinde Bu Müşteri Var.", "info");
@@ -86,7 +88,9 @@ namespace AccountingProject.View
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            int ID = (int)gcCustomers.GetFocusedRowCellValue("ID");
+            object IDValue = gcCustomers.GetFocusedRowCellValue("ID");
+            if (IDValue == null) return;
+            int ID = (int)IDValue;
 
             C1UserData data = C1UserData_Provider.GetC1UserData();
             if (data != null)

@@ -100,9 +100,11 @@ namespace AccountingProject.View
 
         private void btnDetail_Click(object sender, RoutedEventArgs e)
         {
-            // Reads ID from the focused row, not from the row whose button was clicked. The cast
-            // throws if no row is focused or the cell is null.
-            int cshid = (int)gcCashiering.GetFocusedRowCellValue("ID");
+            // Reads ID from the focused row, not from the row whose button was clicked. Nothing
+            // opens if no row is focused or the cell is null.
+            object cshidValue = gcCashiering.GetFocusedRowCellValue("ID");
+            if (cshidValue == null) return;
+            int cshid = (int)cshidValue;
             AccountingReportCstStateDetail acdwin = new AccountingReportCstStateDetail(cshid);
             acdwin.ShowDialog();
         }

@@ -125,7 +125,9 @@ namespace AccountingProject.View
         {
             try
             {
-                int id = (int)gcUsers.GetFocusedRowCellValue("ID");
+                object idValue = gcUsers.GetFocusedRowCellValue("ID");
+                if (idValue == null) return;
+                int id = (int)idValue;
                 AccountingProject.Entity.C1Users usr = AccountingProject.Facade.C1Users_Provider.GetC1UsersByID(id);
                 if (usr != null)
                 {
@@ -278,7 +280,9 @@ namespace AccountingProject.View
         {
             if (CheckUserInput())
             {
-                int id = (int)gcUsers.GetFocusedRowCellValue("ID");
+                object idValue = gcUsers.GetFocusedRowCellValue("ID");
+                if (idValue == null) return;
+                int id = (int)idValue;
                 if (ControlUserName() == id)
                 {
                     AccountingProject.Entity.C1Users usr = AccountingProject.Facade.C1Users_Provider.GetC1UsersByID(id);
@@ -310,7 +314,9 @@ namespace AccountingProject.View
 
         private void DeleteUser()
         {
-            int id = (int)gcUsers.GetFocusedRowCellValue("ID");
+            object idValue = gcUsers.GetFocusedRowCellValue("ID");
+            if (idValue == null) return;
+            int id = (int)idValue;
             AccountingProject.Entity.C1Users usr = AccountingProject.Facade.C1Users_Provider.GetC1UsersByID(id);
             if (usr != null)
             {
@@ -548,7 +554,9 @@ namespace AccountingProject.View
                 try
                 {
 
-                    int id = (int)gcKDV.GetFocusedRowCellValue("ID");
+                    object idValue = gcKDV.GetFocusedRowCellValue("ID");
+                    if (idValue == null) return;
+                    int id = (int)idValue;
                     bool result = AccountingProject.Facade.C1KDVRate_Provider.DeleteC1KDVRate(id);
                     if (result)
                     {
@@ -1294,7 +1302,9 @@ namespace AccountingProject.View
             {
                 try
                 {
-                    int id = (int)gcDisc.GetFocusedRowCellValue("ID");
+                    object idValue = gcDisc.GetFocusedRowCellValue("ID");
+                    if (idValue == null) return;
+                    int id = (int)idValue;
                     AccountingProject.Entity.C1DiscountRate disc = AccountingProject.Facade.C1DiscountRate_Provider.GetC1DiscountRateByID(id);
                     if (disc != null)
                     {
@@ -1374,7 +1384,9 @@ namespace AccountingProject.View
 
         private bool ControlDiscNormal()
         {
-            int id = (int)gcDisc.GetFocusedRowCellValue("ID");
+            object idValue = gcDisc.GetFocusedRowCellValue("ID");
+            if (idValue == null) return false;
+            int id = (int)idValue;
             AccountingProject.Entity.C1DiscountRate disc = AccountingProject.Facade.C1DiscountRate_Provider.GetC1DiscountRateByID(id);
             string name = disc.CstGroupName;
 
@@ -1424,7 +1436,9 @@ namespace AccountingProject.View
         {
             if (CheckUserInputDisc())
             {
-                int id = (int)gcDisc.GetFocusedRowCellValue("ID");
+                object idValue = gcDisc.GetFocusedRowCellValue("ID");
+                if (idValue == null) return;
+                int id = (int)idValue;
                 if (ControlCstGroupName() == 0 || ControlCstGroupName() == id)
                 {
                     AccountingProject.Entity.C1DiscountRate disc = AccountingProject.Facade.C1DiscountRate_Provider.GetC1DiscountRateByID(id);
@@ -1461,7 +1475,9 @@ namespace AccountingProject.View
                 {
                     try
                     {
-                        int id = (int)gcDisc.GetFocusedRowCellValue("ID");
+                        object idValue = gcDisc.GetFocusedRowCellValue("ID");
+                        if (idValue == null) return;
+                        int id = (int)idValue;
                         bool result = AccountingProject.Facade.C1DiscountRate_Provider.DeleteC1DiscountRate(id);
                         if (result)
                         {

@@ -65,7 +65,9 @@ namespace AccountingProject.View
         /// </summary>
         private void cbSelect_Checked(object sender, RoutedEventArgs e)
         {
-            int ID = (int)gcUsers.GetFocusedRowCellValue("ID");
+            object IDValue = gcUsers.GetFocusedRowCellValue("ID");
+            if (IDValue == null) return;
+            int ID = (int)IDValue;
             foreach(System.Data.DataRow dr in dt.Rows)
             {
                 if ((int)dr["ID"]!= ID)
