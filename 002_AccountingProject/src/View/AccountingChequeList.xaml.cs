@@ -270,29 +270,29 @@ namespace AccountingProject.View
                                 {
                                     foreach (DataRow dr in datatbl_list.Rows)
                                     {
-                                        String zzz = dr["AccPaymentPeriod"].ToString();
-                                        Decimal bbb = Convert.ToDecimal(dr["AccAmount"]);
-                                        DateTime ccc = Convert.ToDateTime(dr["AccRecDate"]);
-                                        if (zzz == "Çek" && bbb == CVAmount)
+                                        String paymentPeriod = dr["AccPaymentPeriod"].ToString();
+                                        Decimal amount = Convert.ToDecimal(dr["AccAmount"]);
+                                        DateTime recordDate = Convert.ToDateTime(dr["AccRecDate"]);
+                                        if (paymentPeriod == "Çek" && amount == CVAmount)
                                         {
-                                            TimeSpan t = ccc - SalesEntities.SlsRecDate;
+                                            TimeSpan t = recordDate - SalesEntities.SlsRecDate;
                                             if (t.Duration().TotalMinutes < 2)
                                             {
-                                                String a1 = dr["AccPaymentNote"].ToString();
+                                                String storedNote = dr["AccPaymentNote"].ToString();
                                                 // The note must equal exactly the text written when
                                                 // the sale was recorded, with amount format "#,#.00
                                                 // ₺". For example, 1234.5 gives "1.234,50 ₺ -
                                                 // ÇEK(ÖDENMEDİ)" under a Turkish culture. Any
                                                 // formatting difference leaves the note unchanged.
-                                                String b1 = bbb.ToString("#,#.00 ₺") + " - ÇEK(ÖDENMEDİ)";
-                                                if (a1 == b1)
+                                                String note = amount.ToString("#,#.00 ₺") + " - ÇEK(ÖDENMEDİ)";
+                                                if (storedNote == note)
                                                 {
                                                     // DateTime.Now.ToString() uses the current culture,
                                                     // so the stored payment date text depends on the
                                                     // machine's settings.
-                                                    b1 = bbb.ToString("#,#.00 ₺") + " - ÇEK(ÖDENDİ - ödeme tarihi : " + DateTime.Now.ToString() + ")";
-                                                    int id_ = Convert.ToInt32(dr["ID"]);
-                                                    AccountingProject.Facade.C1AccountingStatement_Provider.UpdateC1AccountingStatementAccPaymentNote(id_, b1);
+                                                    note = amount.ToString("#,#.00 ₺") + " - ÇEK(ÖDENDİ - ödeme tarihi : " + DateTime.Now.ToString() + ")";
+                                                    int statementId = Convert.ToInt32(dr["ID"]);
+                                                    AccountingProject.Facade.C1AccountingStatement_Provider.UpdateC1AccountingStatementAccPaymentNote(statementId, note);
                                                 }
                                             }
                                         }
@@ -327,21 +327,21 @@ namespace AccountingProject.View
                                 {
                                     foreach (DataRow dr in datatbl_list.Rows)
                                     {
-                                        String zzz = dr["AccPaymentPeriod"].ToString();
-                                        Decimal bbb = Convert.ToDecimal(dr["AccAmount"]);
-                                        DateTime ccc = Convert.ToDateTime(dr["AccRecDate"]);
-                                        if (zzz == "Senet" && bbb == CVAmount)
+                                        String paymentPeriod = dr["AccPaymentPeriod"].ToString();
+                                        Decimal amount = Convert.ToDecimal(dr["AccAmount"]);
+                                        DateTime recordDate = Convert.ToDateTime(dr["AccRecDate"]);
+                                        if (paymentPeriod == "Senet" && amount == CVAmount)
                                         {
-                                            TimeSpan t = ccc - SalesEntities.SlsRecDate;
+                                            TimeSpan t = recordDate - SalesEntities.SlsRecDate;
                                             if (t.Duration().TotalMinutes < 2)
                                             {
-                                                String a1 = dr["AccPaymentNote"].ToString();
-                                                String b1 = bbb.ToString("#,#.00 ₺") + " - SENET(ÖDENMEDİ)";
-                                                if (a1 == b1)
+                                                String storedNote = dr["AccPaymentNote"].ToString();
+                                                String note = amount.ToString("#,#.00 ₺") + " - SENET(ÖDENMEDİ)";
+                                                if (storedNote == note)
                                                 {
-                                                    b1 = bbb.ToString("#,#.00 ₺") + " - SENET(ÖDENDİ - ödeme tarihi : " + DateTime.Now.ToString() + ")";
-                                                    int id_ = Convert.ToInt32(dr["ID"]);
-                                                    AccountingProject.Facade.C1AccountingStatement_Provider.UpdateC1AccountingStatementAccPaymentNote(id_, b1);
+                                                    note = amount.ToString("#,#.00 ₺") + " - SENET(ÖDENDİ - ödeme tarihi : " + DateTime.Now.ToString() + ")";
+                                                    int statementId = Convert.ToInt32(dr["ID"]);
+                                                    AccountingProject.Facade.C1AccountingStatement_Provider.UpdateC1AccountingStatementAccPaymentNote(statementId, note);
                                                 }
                                             }
                                         }

@@ -106,42 +106,42 @@ namespace AccountingProject.View
                         // The column temporarily holds only the folder path; the icon file name is
                         // appended below and the row is written back at the end of the loop.
                         myRow["ImgTracing"] = imgpath + "\\";
-                        string a1 =  myRow["ImgTracing"].ToString();
-                        int a2 =  Convert.ToInt32(myRow["RemainingDays"]);
+                        string imgTracing =  myRow["ImgTracing"].ToString();
+                        int remainingDays =  Convert.ToInt32(myRow["RemainingDays"]);
 
-                        if (a2 < 0)
+                        if (remainingDays < 0)
                         {
-                            string b1 = a2.ToString() + " Gün Geçti";
+                            string remainingDaysText = remainingDays.ToString() + " Gün Geçti";
                             // Removing the minus sign turns -3 into "3 Gün Geçti", so overdue days
                             // show as a positive count.
-                            b1 = b1.Replace("-","");
-                            myRow["RemainingDaysStr"] = b1;
-                            a1 = a1 + "lightred.png";
+                            remainingDaysText = remainingDaysText.Replace("-","");
+                            myRow["RemainingDaysStr"] = remainingDaysText;
+                            imgTracing = imgTracing + "lightred.png";
                         }
                         else
                         {
-                            string b1 = a2.ToString() + " Gün Kaldı";
-                            myRow["RemainingDaysStr"] = b1;
+                            string remainingDaysText = remainingDays.ToString() + " Gün Kaldı";
+                            myRow["RemainingDaysStr"] = remainingDaysText;
 
                             // The last branch catches every value from 0 to 5, so each
                             // non-negative count gets exactly one icon.
-                            if (a2 > 10)
+                            if (remainingDays > 10)
                             {
-                                a1 = a1 + "green.png";
+                                imgTracing = imgTracing + "green.png";
                             }
-                            else if (a2 <= 10 && a2 > 5)
+                            else if (remainingDays <= 10 && remainingDays > 5)
                             {
-                                a1 = a1 + "orange.png";
+                                imgTracing = imgTracing + "orange.png";
                             }
-                            else if (a2 <= 5)
+                            else if (remainingDays <= 5)
                             {
-                                a1 = a1 + "lightred.png";
+                                imgTracing = imgTracing + "lightred.png";
                             }
 
                         }
 
 
-                        myRow["ImgTracing"] = a1;
+                        myRow["ImgTracing"] = imgTracing;
 
                     }
 
