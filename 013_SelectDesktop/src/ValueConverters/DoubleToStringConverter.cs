@@ -30,8 +30,7 @@ namespace SelectDesktop.ValueConverters
                 doubleValue = (double)decimalValue;
             }
 
-            var theCulture = CultureInfo.GetCultures(CultureTypes.AllCultures)
-                .FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+            var theCulture = AppLanguageCulture();
             string cultureDecimalSeparator = theCulture != null ? theCulture.NumberFormat.NumberDecimalSeparator : ".";
             var returnString = doubleValue.ToRoundedString(DecimalPlaces, cultureDecimalSeparator);
             // Rounds again with one fewer place while the text ends in zero. Example: 2.500 with
@@ -55,11 +54,19 @@ namespace SelectDesktop.ValueConverters
             double returndouble = 0;
             // Unparseable text returns zero, and parsing follows the app language setting,
             // as formatting does, falling back to a dot.
-            var theCulture = CultureInfo.GetCultures(CultureTypes.AllCultures)
-                .FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
+            var theCulture = AppLanguageCulture();
             IFormatProvider provider = theCulture != null ? theCulture.NumberFormat : CultureInfo.InvariantCulture.NumberFormat;
             double.TryParse((string)value, NumberStyles.Float | NumberStyles.AllowThousands, provider, out returndouble);
             return returndouble;
+        }
+
+        /// <summary>
+        /// The culture of the app language setting, or null when none matches.
+        /// </summary>
+        private static CultureInfo AppLanguageCulture()
+        {
+            return CultureInfo.GetCultures(CultureTypes.AllCultures)
+                .FirstOrDefault(c => c.TwoLetterISOLanguageName == Properties.Settings.Default.Language);
         }
     }
 }
