@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Omu.ValueInjecter;
 using SelectBusiness.Abstract;
@@ -65,7 +66,7 @@ namespace DataManager.Concrete
             {
                 try
                 {
-                    var binFormatter = new BinaryFormatter();
+                    var binFormatter = new BinaryFormatter { Binder = new ProjectFileBinder() };
 
                     projectFile = ((ProjectFile)(binFormatter.Deserialize(stream)));
                 }
@@ -97,5 +98,27 @@ namespace DataManager.Concrete
         #endregion IProjectFileStore Implementation
 
         protected readonly SelectData _data = SelectData.Instance;
+
+        /// <summary>
+        /// A project file holds only a ProjectFile of plain values, so any other type named in the
+        /// file is refused, and the file does not load.
+        /// </summary>
+        private sealed class ProjectFileBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(ProjectFile).FullName)
+                {
+                    return typeof(ProjectFile);
+                }
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                Type valueType = type == null ? null : Nullable.GetUnderlyingType(type) ?? type;
+                if (valueType != null && (valueType.IsPrimitive || valueType == typeof(string) || valueType == typeof(Guid) || valueType == typeof(DateTime) || valueType == typeof(decimal)))
+                {
+                    return type;
+                }
+                throw new SerializationException("Unexpected type in project file: " + typeName);
+            }
+        }
     }
 }
