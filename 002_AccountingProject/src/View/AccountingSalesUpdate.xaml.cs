@@ -35,6 +35,7 @@ namespace AccountingProject.View
         private int editid = 0;
         private int selectslsid = 0;
         private int oldcustid = 0;
+        private List<C1SalesProductsRelation> oldslsprdctlines = null;
         public AccountingSalesUpdate()
         {
             InitializeComponent();
@@ -1180,6 +1181,11 @@ namespace AccountingProject.View
                                 C1Sales slsupd = C1Sales_Provider.GetC1SalesByID(editid);
                                 if (slsupd != null)
                                 {
+                                    // The sale and its product lines as saved, put back if a later
+                                    // step fails.
+                                    C1Sales oldsls = C1Sales_Provider.GetC1SalesByID(editid);
+                                    oldslsprdctlines = C1SalesProductsRelation_Provider.GetC1SalesProductsRelationBySlsPrdctSID(editid);
+
                                     slsupd.SlsDate = Convert.ToDateTime(deDate.DateTime.ToString("dd.MM.yyyy"));
 
                                     slsupd.SlsPayMethod = cbePaymentMethod.Text.Trim();
@@ -1292,20 +1298,18 @@ namespace AccountingProject.View
                                             }
                                             else
                                             {
-                                                // On a failed cash step, the sale with the highest
-                                                // id is deleted together with its product lines.
-                                                int delsalesid = C1Sales_Provider.GetC1SalesLastID();
-                                                C1Sales_Provider.DelC1Sales(delsalesid);
-                                                RollBackUpdateProductStock(delsalesid);
-                                                C1SalesProductsRelation_Provider.DeleteC1SalesProductsRelationBySlsPrdctSID(delsalesid);
+                                                // On a failed cash step, the edit is rolled back: the
+                                                // sale and its product lines are put back as saved.
+                                                C1Sales_Provider.UpdateC1Sales(oldsls);
+                                                RollBackUpdateProductStock(editid);
                                                 accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Satış Fişi Girilemedi.", "warning");
                                                 accmsgbox.ShowDialog();
                                             }
                                         }
                                         else
                                         {
-                                            int delsalesid = C1Sales_Provider.GetC1SalesLastID();
-                                            C1Sales_Provider.DelC1Sales(delsalesid);
+                                            C1Sales_Provider.UpdateC1Sales(oldsls);
+                                            RollBackUpdateProductStock(editid);
                                             accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Satış Fişi Girilemedi.", "warning");
                                             accmsgbox.ShowDialog();
                                         }
@@ -2276,8 +2280,32 @@ namespace AccountingProject.View
             return result;
         }
 
-        private void RollBackUpdateProductStock(int delsalesid)
+        /// <summary>
+        /// Gives back the stock held by the sale's lines now saved and deletes them, then saves the
+        /// lines the sale had before the edit again and deducts their stock.
+        /// </summary>
+        private void RollBackUpdateProductStock(int editsalesid)
         {
+            foreach (C1SalesProductsRelation slsprdctrelation in C1SalesProductsRelation_Provider.GetC1SalesProductsRelationBySlsPrdctSID(editsalesid))
+            {
+                C1Products prdct = C1Products_Provider.GetC1ProductsByID(slsprdctrelation.SlsPrdctPID);
+                if (prdct != null)
+                {
+                    prdct.PrdctStock = prdct.PrdctStock + slsprdctrelation.SlsPrdctPCount;
+                    C1Products_Provider.UpdateC1Products(prdct);
+                }
+            }
+            C1SalesProductsRelation_Provider.DeleteC1SalesProductsRelationBySlsPrdctSID(editsalesid);
+
+            foreach (C1SalesProductsRelation slsprdctrelation in oldslsprdctlines)
+            {
+                C1Products prdct = C1Products_Provider.GetC1ProductsByID(slsprdctrelation.SlsPrdctPID);
+                if (C1SalesProductsRelation_Provider.InsertC1SalesProductsRelation(slsprdctrelation) && prdct != null)
+                {
+                    prdct.PrdctStock = prdct.PrdctStock - slsprdctrelation.SlsPrdctPCount;
+                    C1Products_Provider.UpdateC1Products(prdct);
+                }
+            }
         }
 
         private bool InsertCashEnter()
