@@ -121,9 +121,7 @@ namespace AccountingProject.View
                 C1Voucher currVoucher = C1Voucher_Provider.GetC1VoucherByID(id);
                 if (currVoucher!=null)
                 {
-                    // The chained assignment gives cbeCustomers.EditValue the value just assigned
-                    // to cmbVoucherType.Text.
-                    cbeCustomers.EditValue = cmbVoucherType.Text = currVoucher.CVType;
+                    cmbVoucherType.Text = currVoucher.CVType;
                     txtVoucherNo.Text = currVoucher.CVNo;
                     txtVoucherAmount.Text = currVoucher.CVAmount.ToString();
                     // Dates are written as day.month.year text into the date editors.
