@@ -928,8 +928,7 @@ namespace AccountingProject.Facade
 
         /// <summary>
         /// The highest-ID row's balance is taken as the customer's current balance. It returns 0
-        /// when the customer has no rows. It also returns 0 on any error, without a message, so a
-        /// caller cannot tell those cases apart from a real zero balance.
+        /// when the customer has no rows. On an error it shows the message and returns 0.
         /// </summary>
         public static decimal GetC1AccountingStatementLastAccBalanceAmount(int custid)
         {
@@ -960,9 +959,10 @@ namespace AccountingProject.Facade
                         result = System.Convert.ToDecimal(dr["AccBalanceAmount"]);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
                     result = 0;
+                    XtraMessageBox.Show("C1AccountingStatement_Provider - GetC1AccountingStatementLastAccBalanceAmount Error:\n" + ex.Message);
                 }
 
                 finally
@@ -1001,9 +1001,10 @@ namespace AccountingProject.Facade
                         result = System.Convert.ToDecimal(dr["AccBalanceAmount"]);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
                     result = 0;
+                    XtraMessageBox.Show("C1AccountingStatement_Provider - GetC1AccountingStatementLastAccBalanceAmount Error:\n" + ex.Message);
                 }
 
                 finally
