@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using SelectBusiness.Models;
 using SelectBusiness.SelectObjects;
 using Xunit;
 
@@ -25,6 +27,21 @@ namespace Select.Tests
             Assert.Empty(list.ValidCompressors);
             Assert.Equal(2, list.ErrorCompressors.Count);
             Assert.All(list.ErrorCompressors, c => Assert.True(c.IsFatalError));
+        }
+
+        [Fact]
+        public void SelectionListIsSortedByTheChosenColumn()
+        {
+            // gathered by refrigerant: R134a's models (capacity scaled 0.8 and 1.1), then R404A's (1 and 1.4)
+            var project = chain.ProjectRepository.GetCurrentProject(chain.UserId);
+            project.SelectedRefrigerants = new List<Refrigerant> { chain.SelectData.GetRefrigerantByDisplayName("R134a"), chain.SelectData.GetRefrigerantByDisplayName("R404A") };
+            var capacity = new SelectionListColumn(Params.Capacity);
+
+            var list = chain.SelectData.GetSelectionList(project, new List<CustomFamilyModel>(), capacity, true);
+
+            var capacities = list.CompressorData.Select(c => c.GetSortValue(capacity)).ToList();
+            Assert.Equal(4, capacities.Count);
+            Assert.Equal(capacities.OrderByDescending(c => c), capacities);
         }
 
         [Fact]

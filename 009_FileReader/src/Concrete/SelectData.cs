@@ -546,8 +546,8 @@ namespace FileReader.Concrete
 
             }
 
-            // Reversing flips the gather order, which is by refrigerant and then by store order.
-            // No sort happens here.
+            // Sorted ascending by the chosen column, then reversed for a descending list.
+            comp = comp.OrderBy(c => c.GetSortValue(sortColumn)).ToList();
             if (descending)
             {
                 comp.Reverse();
