@@ -591,6 +591,8 @@ namespace FileReader
 		{
 			bool retVal = true;
 			Dictionary<int, PerformanceData> performanceDatas = new Dictionary<int, PerformanceData>();
+			// Each record's units by envelope number, applied once CreateEnvelopes has made them.
+			Dictionary<PerformanceData, MeasurementUnits[]> envelopeUnits = new Dictionary<PerformanceData, MeasurementUnits[]>();
 			List<Compressor> removeList = new List<Compressor>();
 			List<Compressor> removeHiddenList = new List<Compressor>();
 			BinaryReader reader = null;
@@ -698,6 +700,7 @@ namespace FileReader
 							datas.envHeaderIndexes = envIndex.ToArray();
 
 							// units
+							envelopeUnits[datas] = new MeasurementUnits[6];
 							for (int i = 0; i < 6; i++)
 							{
 								// UnitBPT
@@ -712,17 +715,7 @@ namespace FileReader
 									units = MeasurementUnits.PSI;
 								}
 
-								if (units != MeasurementUnits.SI)
-								{
-									foreach (Envelope env in datas.envelopeList)
-									{
-										if (env.number == i)
-										{
-											env.units = units;
-											break;
-										}
-									}
-								}
+								envelopeUnits[datas][i] = units;
 							}
 
 							datas.gFactor = reader.ReadSingle();
@@ -754,6 +747,13 @@ namespace FileReader
 
 			// create envelopes
 			this.CreateEnvelopes(data, ref performanceDatas);
+			foreach (KeyValuePair<PerformanceData, MeasurementUnits[]> recordUnits in envelopeUnits)
+			{
+				foreach (Envelope env in recordUnits.Key.envelopeList)
+				{
+					env.units = recordUnits.Value[env.number];
+				}
+			}
 
 			foreach (Compressor compressor in data.Compressors.Values)
 			{

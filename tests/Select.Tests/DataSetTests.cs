@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using FileReader;
 using FileReader.Concrete;
+using SelectBusiness.SelectObjects;
 using Xunit;
 
 namespace Select.Tests
@@ -31,7 +32,10 @@ namespace Select.Tests
         }
 
         // the shipped data set, loaded from a copy whose header names another data version
-        static DataStore LoadWithHeaderVersion(short version)
+        static DataStore LoadWithHeaderVersion(short version) => LoadPatched("header5.DWM", 0, BitConverter.GetBytes(version));
+
+        // the shipped data set, loaded from a copy with some bytes of one file replaced
+        static DataStore LoadPatched(string fileName, int offset, byte[] bytes)
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
@@ -39,9 +43,9 @@ namespace Select.Tests
             {
                 foreach (string file in Directory.GetFiles(DataPath))
                     File.Copy(file, folder + Path.GetFileName(file));
-                byte[] header = File.ReadAllBytes(folder + "header5.DWM");
-                BitConverter.GetBytes(version).CopyTo(header, 0);
-                File.WriteAllBytes(folder + "header5.DWM", header);
+                byte[] content = File.ReadAllBytes(folder + fileName);
+                bytes.CopyTo(content, offset);
+                File.WriteAllBytes(folder + fileName, content);
                 var store = new DataStore();
 
                 Assert.True(new SelectReader(folder).LoadData(store));
@@ -51,6 +55,15 @@ namespace Select.Tests
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void EnvelopeUnitsOfAPerformanceRecordReachItsEnvelopes()
+        {
+            // the first performance record's first envelope unit byte: 2 is Fahrenheit
+            var store = LoadPatched("crate5.DWM", 478 + 440, new byte[] { 2 });
+
+            Assert.Equal(MeasurementUnits.Imperial, Assert.Single(store.Compressors[1].data.envelopeList).units);
         }
 
         [Fact]
