@@ -35,7 +35,6 @@ namespace AccountingProject.View
         private int editid = 0;
         private int selectslsid = 0;
         private int oldcustid = 0;
-        private List<C1SalesProductsRelation> oldslsprdctlines = null;
         public AccountingSalesUpdate()
         {
             InitializeComponent();
@@ -1184,7 +1183,7 @@ namespace AccountingProject.View
                                     // The sale and its product lines as saved, put back if a later
                                     // step fails.
                                     C1Sales oldsls = C1Sales_Provider.GetC1SalesByID(editid);
-                                    oldslsprdctlines = C1SalesProductsRelation_Provider.GetC1SalesProductsRelationBySlsPrdctSID(editid);
+                                    List<C1SalesProductsRelation> oldslsprdctlines = C1SalesProductsRelation_Provider.GetC1SalesProductsRelationBySlsPrdctSID(editid);
 
                                     slsupd.SlsDate = Convert.ToDateTime(deDate.DateTime.ToString("dd.MM.yyyy"));
 
@@ -1301,7 +1300,7 @@ namespace AccountingProject.View
                                                 // On a failed cash step, the edit is rolled back: the
                                                 // sale and its product lines are put back as saved.
                                                 C1Sales_Provider.UpdateC1Sales(oldsls);
-                                                RollBackUpdateProductStock(editid);
+                                                RollBackUpdateProductStock(editid, oldslsprdctlines);
                                                 accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Satış Fişi Girilemedi.", "warning");
                                                 accmsgbox.ShowDialog();
                                             }
@@ -1309,7 +1308,7 @@ namespace AccountingProject.View
                                         else
                                         {
                                             C1Sales_Provider.UpdateC1Sales(oldsls);
-                                            RollBackUpdateProductStock(editid);
+                                            RollBackUpdateProductStock(editid, oldslsprdctlines);
                                             accmsgbox = new AccountingMsgBox("İşlem Yarım Kaldı.", "Satış Fişi Girilemedi.", "warning");
                                             accmsgbox.ShowDialog();
                                         }
@@ -2282,9 +2281,9 @@ namespace AccountingProject.View
 
         /// <summary>
         /// Gives back the stock held by the sale's lines now saved and deletes them, then saves the
-        /// lines the sale had before the edit again and deducts their stock.
+        /// lines the sale had before the edit, oldslsprdctlines, again and deducts their stock.
         /// </summary>
-        private void RollBackUpdateProductStock(int editsalesid)
+        private void RollBackUpdateProductStock(int editsalesid, List<C1SalesProductsRelation> oldslsprdctlines)
         {
             foreach (C1SalesProductsRelation slsprdctrelation in C1SalesProductsRelation_Provider.GetC1SalesProductsRelationBySlsPrdctSID(editsalesid))
             {
